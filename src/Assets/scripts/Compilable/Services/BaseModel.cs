@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BaseModel
+{
+    #region Constructor
+    public BaseModel()
+    {
+
+    }
+    #endregion
+}
