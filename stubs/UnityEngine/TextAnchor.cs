@@ -1,0 +1,5 @@
+// Stands in for the Unity engine: UnityEngine.TextAnchor.
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}
