@@ -1,0 +1,4 @@
+// Namespace imported by the chart models.
+namespace GarvoTix.PopUp.Utility
+{
+}
