@@ -1,0 +1,8 @@
+public enum EUPnPItemFolderType
+{
+    Other,
+    Folder,
+    Audio,
+    Video,
+    Image
+}
