@@ -1,0 +1,4 @@
+namespace syvelin.Eden.SceneGraph
+{
+    public enum EComponentGuiViewMode { Classic, ClassicWithText, TextOnly, KeepOpened }
+}

@@ -1,0 +1,5 @@
+namespace syvelin.Eden.SceneGraph
+{
+    // A lock: a row with a closed and an open icon.
+    public class Lock : Base { }
+}

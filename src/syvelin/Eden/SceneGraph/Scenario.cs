@@ -1,0 +1,5 @@
+namespace syvelin.Eden.SceneGraph
+{
+    // A scenario the server runs.
+    public class Scenario : Base { }
+}

@@ -1,0 +1,5 @@
+namespace syvelin.Eden.SceneGraph
+{
+    // A seeker row (back and forward).
+    public class Seeker : Base { }
+}
