@@ -10,5 +10,22 @@ public static class syvelinMathUtility
         return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2") + color.a.ToString("X2");
     }
 
+    // Colour at t of the gradient whose stops are colors[i] at ranges[i] (ascending)
+    public static Color Gradient(Color[] colors, float[] ranges, float t)
+    {
+        if (t <= ranges[0])
+        {
+            return colors[0];
+        }
+        for (int i = 1; i < ranges.Length; i++)
+        {
+            if (t <= ranges[i])
+            {
+                return Color.Lerp(colors[i - 1], colors[i], (t - ranges[i - 1]) / (ranges[i] - ranges[i - 1]));
+            }
+        }
+        return colors[ranges.Length - 1];
+    }
+
     #endregion
 }

@@ -1,0 +1,5 @@
+public enum EBarGraphOrientation
+{
+	Horizontal,
+	Vertical
+}

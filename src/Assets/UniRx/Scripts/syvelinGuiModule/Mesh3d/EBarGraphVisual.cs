@@ -1,0 +1,7 @@
+public enum EBarGraphVisual
+{
+	Square,
+	SquareIncrease,
+	SquareDecrease,
+	Circle
+}
