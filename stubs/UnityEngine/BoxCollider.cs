@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.BoxCollider, an axis-aligned box (rotation is ignored).
+// Stands in for the Unity engine: UnityEngine.BoxCollider, a box turned with its transform's rotation.
 namespace UnityEngine
 {
     public class BoxCollider : Collider
@@ -6,12 +6,14 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        // Slab test against the world box: transform's world position + center, size scaled by the world scale.
+        // Slab test in the box's turned frame: transform's world position + center, size scaled by the world scale.
         // A ray that starts inside the box does not hit it, as in Unity.
         internal override float Hit(Ray ray)
         {
-            Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(s, center), h = Vector3.Scale(s, size) * 0.5f;
-            float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+            Quaternion q = Quaternion.Inverse(transform.rotation);
+            Vector3 s = transform.lossyScale, c = Vector3.Scale(s, center), h = Vector3.Scale(s, size) * 0.5f;
+            Vector3 ro = q * (ray.origin - transform.position), rd = q * ray.direction;
+            float[] o = { ro.x, ro.y, ro.z }, d = { rd.x, rd.y, rd.z };
             float[] mid = { c.x, c.y, c.z }, half = { Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z) };
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)

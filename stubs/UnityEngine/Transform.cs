@@ -33,6 +33,9 @@ namespace UnityEngine
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
+        // The point in this transform's own space (its rotation and scale undone).
+        public Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Div(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
+
         public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
 
         // As in Unity, the world position and scale stay unless worldPositionStays is false.

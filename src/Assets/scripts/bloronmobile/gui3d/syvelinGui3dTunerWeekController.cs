@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using bloronlib;
 using syvelin;
 using syvelin.Unity.Gui;
 using System;

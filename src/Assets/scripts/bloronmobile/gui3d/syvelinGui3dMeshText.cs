@@ -1,0 +1,53 @@
+using UnityEngine;
+
+//! A line of text on its own GameObject. Nothing is drawn: Update lays the text out in its container,
+//! from the container's top-left corner plus offset, by anchor, and keeps the result in textBounds (local).
+public class syvelinGui3dMeshText : syvelinIGui3dMeshText
+{
+  //! Glyph width per font size.
+  private const float                           kCharWidth = 0.6f;
+  private GameObject                            _gameObject;
+  private string                                _text = "";
+  private Color                                 _color = Color.white;
+  private float                                 _fontSize = syvelinGui3dSystem.fontSize;
+  private bool                                  _editable;
+  private TextAnchor                            _anchor = TextAnchor.MiddleCenter;
+  private Vector3                               _containerSize = Vector3.zero;
+  private Vector3                               _offset = Vector3.zero;
+  private Bounds                                _textBounds;
+
+  #region Properties
+  public GameObject                     gameObject { get { return _gameObject; } }
+  public Transform                      transform { get { return _gameObject.transform; } }
+  public string                         text { get { return _text; } set { _text = value ?? ""; } }
+  public Color                          color { get { return _color; } set { _color = value; } }
+  public float                          fontSize { get { return _fontSize; } set { _fontSize = value; } }
+  public bool                           editable { get { return _editable; } set { _editable = value; } }
+  public TextAnchor                     anchor { get { return _anchor; } set { _anchor = value; } }
+  public Vector3                        containerSize { get { return _containerSize; } set { _containerSize = value; } }
+  public Vector3                        offset { get { return _offset; } set { _offset = value; } }
+  public Bounds                         textBounds { get { return _textBounds; } }
+  #endregion
+
+  #region Methods
+  public void                           Init()
+  {
+    _gameObject = new GameObject("text");
+  }
+
+  public Vector3                        MeasureText(string text)
+  {
+    return new Vector3(text.Length * _fontSize * kCharWidth, _fontSize, 0.0f);
+  }
+
+  public void                           Update()
+  {
+    Vector3 size = MeasureText(_text);
+    int column = (int) _anchor % 3;
+    int row = (int) _anchor / 3;
+    float x = _offset.x + ((_containerSize.x - size.x) * column * 0.5f);
+    float y = _offset.y - ((_containerSize.y - size.y) * row * 0.5f);
+    _textBounds = new Bounds(new Vector3(x + (size.x * 0.5f), y - (size.y * 0.5f), 0.0f), size);
+  }
+  #endregion
+}

@@ -1,0 +1,9 @@
+//! A Pro button; only its graphic states are named so far.
+public class syvelinGui3dButtonProController : syvelinIGui3dButtonProController
+{
+    public enum EGfxState
+    {
+        Normal,
+        Selected,
+    }
+}

@@ -1,0 +1,4 @@
+//! A Pro button, as its graphic state callbacks name it.
+public interface syvelinIGui3dButtonProController
+{
+}
