@@ -1,0 +1,3 @@
+public delegate void LogicDataTunnelManagerEvent();
+public delegate void LogicDataTunnelManagerMessageEvent(LogicDataTunnelProtocol message);
+public delegate void LogicDataTunnelManagerUPnPMethodEvent(object data);
