@@ -5,8 +5,13 @@ using Xunit;
 
 // The manager keeps its tunnel node in a static field, so these run with the other engine tests, one at a time.
 [Collection("Engine")]
-public class LogicTunnelTests
+public class LogicTunnelTests : System.IDisposable
 {
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+    }
+
     static Dictionary<string, string> Params(string key, string value)
     {
         return new Dictionary<string, string> { { key, value } };
@@ -61,7 +66,6 @@ public class LogicTunnelTests
     [Fact]
     public void LogicPingAnswerGivesVersionAndActivity()
     {
-        EngineLoop.Reset();
         LogicDataTunnel node = TestScene.Tunnel();
         msLogicPing ping = new GameObject().AddComponent<msLogicPing>();
         ping.logicDataTunnelManager = new LogicDataTunnelManager(node, msUtility.InstanceID());
@@ -77,7 +81,6 @@ public class LogicTunnelTests
         Assert.Equal(1, answers);
         Assert.True(ping.IsLogicActive);
         Assert.Equal("2018.6.1", ping.LogicVersion);
-        ping.Stop();
     }
 }
 

@@ -1,15 +1,20 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class StartTests
+public class StartTests : IDisposable
 {
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+    }
+
     [Fact]
     public void StartConnectsLoadsTheSceneAndPingsTheLogic()
     {
         using (EveServerProcess server = new EveServerProcess()) {
-            EngineLoop.Reset();
             string settings = Path.GetTempFileName();
             File.WriteAllText(settings, "{\"ip\":\"127.0.0.1\",\"port\":\"" + server.port + "\",\"user\":\"admin\",\"password\":\"admin\",\"displayOrientation\":\"Portrait\"}");
             GameObject go = new GameObject("msAppController");
@@ -22,7 +27,7 @@ public class StartTests
 
             EveServerProcess.Until(() => app.logicPing.IsLogicActive, () => EngineLoop.Frame());
             Assert.Equal("2018.6.1", app.logicPing.LogicVersion);
-            Object.Destroy(go);
+            UnityEngine.Object.Destroy(go);
             EngineLoop.Frame();
             File.Delete(settings);
         }
