@@ -31,12 +31,7 @@ public class syvelinGui3dImageProController : syvelinIGui3dBaseController
         _imageObj = new GameObject("_image");
         _imageObj.transform.parent = oObj.transform;
         _imageMesh.Init(_imageObj);
-        _textItem = new syvelinGui3dMeshText();
-        _textItem.Init();
-        _textItem.gameObject.name = "_text";
-        _textItem.color = syvelinGui3dSystem.fontColor;
-        _textItem.gameObject.transform.parent = oObj.transform;
-        _textItem.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.01f);
+        _textItem = syvelinGui3dMeshText.Create(oObj, "_text");
     }
 
     public void onDestroy()

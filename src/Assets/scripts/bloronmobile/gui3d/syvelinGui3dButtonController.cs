@@ -18,12 +18,7 @@ public class syvelinGui3dButtonController : syvelinIGui3dButtonController
     _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this);
     _baseItem.onSizeChangedCallback += onSizeChanged;
     _baseItem.mesh.color = syvelinGui3dSystem.backgroundColor;
-    _textItem = new syvelinGui3dMeshText();
-    _textItem.Init();
-    _textItem.gameObject.name = "_text";
-    _textItem.color = syvelinGui3dSystem.fontColor;
-    _textItem.gameObject.transform.parent = oObj.transform;
-    _textItem.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.01f);
+    _textItem = syvelinGui3dMeshText.Create(oObj, "_text");
   }
 
   public void                           onDestroy()

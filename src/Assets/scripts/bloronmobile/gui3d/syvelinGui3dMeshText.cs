@@ -35,6 +35,18 @@ public class syvelinGui3dMeshText : syvelinIGui3dMeshText
     _gameObject = new GameObject("text");
   }
 
+  //! A text item in the font colour, just in front of its parent.
+  public static syvelinGui3dMeshText    Create(GameObject oParent, string name)
+  {
+    syvelinGui3dMeshText oText = new syvelinGui3dMeshText();
+    oText.Init();
+    oText.gameObject.name = name;
+    oText.color = syvelinGui3dSystem.fontColor;
+    oText.gameObject.transform.parent = oParent.transform;
+    oText.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.01f);
+    return oText;
+  }
+
   public Vector3                        MeasureText(string text)
   {
     return new Vector3(text.Length * _fontSize * kCharWidth, _fontSize, 0.0f);

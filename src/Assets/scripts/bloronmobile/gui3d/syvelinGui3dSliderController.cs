@@ -46,12 +46,7 @@ public class syvelinGui3dSliderController : syvelinIGui3dSliderController
     _slider = new syvelinGui3dItem();
     _slider.Init(oSlider, null, this);
     _slider.mesh.color = syvelinGui3dSystem.skin.selectionColor;
-    _textItem = new syvelinGui3dMeshText();
-    _textItem.Init();
-    _textItem.gameObject.name = "_text";
-    _textItem.color = syvelinGui3dSystem.fontColor;
-    _textItem.gameObject.transform.parent = oObj.transform;
-    _textItem.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.01f);
+    _textItem = syvelinGui3dMeshText.Create(oObj, "_text");
   }
 
   public void                           onDestroy()

@@ -68,16 +68,11 @@ public static class syvelinGui3dSystem
     _messageBox.mesh.Update();
 
     float margin = _cornerRadiusWidget * 2.0f;
-    syvelinGui3dMeshText oText = new syvelinGui3dMeshText();
-    oText.Init();
-    oText.gameObject.name = "_message";
+    syvelinGui3dMeshText oText = syvelinGui3dMeshText.Create(oBox, "_message");
     oText.text = message;
     oText.anchor = TextAnchor.UpperCenter;
-    oText.color = fontColor;
     oText.containerSize = size;
     oText.offset = new Vector3(0.0f, -margin, 0.0f);
-    oText.gameObject.transform.parent = oBox.transform;
-    oText.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.01f);
     oText.Update();
 
     string[] labels = { button0, button1, button2 };
