@@ -65,6 +65,7 @@ public class msAppController : MonoBehaviour
 
     void Update()
     {
+        syvelin.Unity.syvelinSystem.Update();
         if (_eve != null) {
             _eve.Update();
         }
