@@ -32,7 +32,7 @@ namespace EveServer
                 return 1;
             }
             byte[] text = File.ReadAllBytes(args[0]);
-            _scene = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
+            _scene = JsonNode.Parse(text).AsObject();
             _md5 = Convert.ToHexString(System.Security.Cryptography.MD5.HashData(text)).ToLowerInvariant();
             if (args.Length > 2) {
                 _serial = args[2];
