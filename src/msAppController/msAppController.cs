@@ -15,6 +15,7 @@ public class msAppController : MonoBehaviour
     private EveClientController _eve = null;
     private LogicDataTunnelManager _logicDataTunnelManager = null;
     private msLogicPing _logicPing = null;
+    private msSceneController _sceneController = null;
 
     #endregion
 
@@ -28,6 +29,7 @@ public class msAppController : MonoBehaviour
     public IEveClientController eve { get { return _eve; } }
     public LogicDataTunnelManager logicDataTunnelManager { get { return _logicDataTunnelManager; } }
     public msLogicPing logicPing { get { return _logicPing; } }
+    public msSceneController sceneController { get { return _sceneController; } }
 
     #endregion
 
@@ -61,6 +63,10 @@ public class msAppController : MonoBehaviour
         _logicPing.logicDataTunnelManager = _logicDataTunnelManager;
         _logicPing.onResponseReceived += () => syvelin.Console.WriteLine("[msAppController] logic ping: version " + _logicPing.LogicVersion + ", active " + _logicPing.IsLogicActive);
         _logicPing.Init();
+
+        _sceneController = new msSceneController(_eve);
+        _sceneController.ShowNode(scene.pages[0]);
+        syvelin.Console.WriteLine("[msAppController] page " + scene.pages[0].name + ": " + _sceneController.controllers.Count + " rows");
     }
 
     void Update()

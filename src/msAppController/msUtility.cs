@@ -1,7 +1,40 @@
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using syvelin.Eden;
+
+public delegate void msUtilityEvent(EEditMode mode);
+
 // The app's shared services, reached from everywhere.
 public static class msUtility
 {
+    // Rows that one screen's height holds.
+    private const float kRowsPerScreen = 12.0f;
+
     private static string _instanceID = System.Guid.NewGuid().ToString();
+    private static EEditMode _editMode = EEditMode.Normal;
+    private static msUtilityEvent _onChangeEditMode;
+    private static syvelin.Unity.ResourcesManager _resources = new syvelin.Unity.ResourcesManager();
+
+    // What the rows are edited for; the app's menu sets it, and each change is told to onChangeEditMode.
+    public static EEditMode editMode
+    {
+        get { return _editMode; }
+        set
+        {
+            _editMode = value;
+            if (_onChangeEditMode != null)
+            {
+                _onChangeEditMode(value);
+            }
+        }
+    }
+
+    public static msUtilityEvent onChangeEditMode
+    {
+        get { return _onChangeEditMode; }
+        set { _onChangeEditMode = value; }
+    }
 
     // The id of this app instance on the logic tunnel (sender and receiver of its messages).
     public static string InstanceID()
@@ -12,5 +45,39 @@ public static class msUtility
     public static LogicDataTunnelManager logicDataTunnelManager()
     {
         return msAppController.instance.logicDataTunnelManager;
+    }
+
+    // The app's textures: icons and images.
+    public static syvelin.Unity.ResourcesManager Resources()
+    {
+        return _resources;
+    }
+
+    // The part of a texture to show, from an icon's size and offset (fractions of the texture).
+    public static Rect textureTransform(float[] size, float[] offset)
+    {
+        return new Rect(offset[0], offset[1], size[0], size[1]);
+    }
+
+    // The height of a row, and of each more line that it takes.
+    public static float CalculateHeightRow(int row = 0)
+    {
+        return (row + 1) * msScreen.AppHeight / kRowsPerScreen;
+    }
+
+    public static Color32 colorToColor32(Color c)
+    {
+        return c;
+    }
+
+    // The lowercase hex MD5 of the text's UTF-8 bytes.
+    public static string CalculateMD5Hash(string input)
+    {
+        return hex(MD5.HashData(Encoding.UTF8.GetBytes(input)));
+    }
+
+    private static string hex(byte[] hash)
+    {
+        return System.Convert.ToHexString(hash).ToLowerInvariant();
     }
 }

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: UnityEngine.Input. The host or a test sets the touches, the mouse position and the buttons.
+// Stands in for the Unity engine: UnityEngine.Input. The host or a test sets the touches, the mouse position, the buttons
+// and the text typed in a frame.
 namespace UnityEngine
 {
     public static class Input
@@ -8,6 +9,8 @@ namespace UnityEngine
         public static Touch[] touches { get; set; } = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Vector3 mousePosition { get; set; }
+        // Typed this frame: '\b' erases, '\n' confirms.
+        public static string inputString { get; set; } = "";
 
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetMouseButton(int button) { return _held[button]; }
@@ -26,6 +29,7 @@ namespace UnityEngine
         {
             global::System.Array.Clear(_down, 0, 3);
             global::System.Array.Clear(_up, 0, 3);
+            inputString = "";
         }
     }
 }

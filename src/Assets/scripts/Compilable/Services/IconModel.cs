@@ -1,4 +1,5 @@
 using UnityEngine;
+using syvelin.Eden;
 
 // The icon of a widget: its texture with size, offset and tint, the same for the selected state, and a text.
 public class IconModel
@@ -93,7 +94,7 @@ public class IconModel
 
     #region Public Methods
 
-    public void Init(Texture2D icon, Vector3 iconSize, Vector3 iconOffset, Color32 iconColor, Texture2D iconSelected, Vector3 iconSelectedSize, Vector3 iconSelectedOffset, Color32 iconSelectedColor, string text = "", bool isSwitch = false, bool switchValue = false)
+    public void Init(Texture2D icon, Vector3 iconSize, Vector3 iconOffset, Color32 iconColor, Texture2D iconSelected, Vector3 iconSelectedSize, Vector3 iconSelectedOffset, Color32 iconSelectedColor, string text = "", bool isSwitch = false, bool switchValue = false, float value = -1f, EEditMode mode = EEditMode.Normal)
     {
         _icon = icon;
         _iconTextureSize = iconSize;
@@ -106,6 +107,11 @@ public class IconModel
         _text = text;
         _isSwitch = isSwitch;
         _switchValue = switchValue;
+    }
+
+    public void Init(Texture2D icon, Vector3 iconSize, Vector3 iconOffset, Color32 iconColor, Texture2D iconSelected, Vector3 iconSelectedSize, Vector3 iconSelectedOffset, Color32 iconSelectedColor, EEditMode mode)
+    {
+        Init(icon, iconSize, iconOffset, iconColor, iconSelected, iconSelectedSize, iconSelectedOffset, iconSelectedColor, "", false, false, -1f, mode);
     }
 
     #endregion

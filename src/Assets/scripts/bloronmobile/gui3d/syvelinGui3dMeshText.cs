@@ -52,6 +52,22 @@ public class syvelinGui3dMeshText : syvelinIGui3dMeshText
     return new Vector3(text.Length * _fontSize * kCharWidth, _fontSize, 0.0f);
   }
 
+  //! Types into an editable text: '\b' erases the last character; true when '\n' or '\r' confirms it.
+  public bool                           Type(string input)
+  {
+    bool confirmed = false;
+    foreach (char c in _editable ? input : "") {
+      if (c == '\b') {
+        _text = _text.Length > 0 ? _text.Substring(0, _text.Length - 1) : _text;
+      } else if (c == '\n' || c == '\r') {
+        confirmed = true;
+      } else {
+        _text += c;
+      }
+    }
+    return confirmed;
+  }
+
   public void                           Update()
   {
     Vector3 size = MeasureText(_text);

@@ -1,20 +1,21 @@
 using System;
 using System.Linq;
-using blr.Unity.Gui;
-using blr.Eden.SceneGraph;
+using syvelin.Unity.Gui;
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden;
 using UnityEngine;
 
 public class editUIMVController : IBaseMVController
 {
-    private blrIGui3dEveEditUIProController _editUIGfx;
-    public blrIGui3dBaseController       baseGfx
+    private syvelinIGui3dEveEditUIProController _editUIGfx;
+    public syvelinIGui3dBaseController       baseGfx
     {
         get { return _editUIGfx;}
     }
 
-    private blrIGui3dBaseController _itemGfx;
+    private syvelinIGui3dBaseController _itemGfx;
 
-    private blr.Eden.SceneGraph.Base _node;
+    private syvelin.Eden.SceneGraph.Base _node;
     public string referenceID {
         get { return _node.reference; }
     }
@@ -40,8 +41,8 @@ public class editUIMVController : IBaseMVController
         set { _onRemoveClicked = value; }
     }
 
-    public blr.Eden.SceneGraph.Base nodeBase { get { return _node; } }
-    public editUIMVController(blr.Eden.SceneGraph.Base node, blrIGui3dBaseController itemGfx, bool isRemoveButtonActive = true)
+    public syvelin.Eden.SceneGraph.Base nodeBase { get { return _node; } }
+    public editUIMVController(syvelin.Eden.SceneGraph.Base node, syvelinIGui3dBaseController itemGfx, bool isRemoveButtonActive = true)
     {
         _node = node;
         _itemGfx = itemGfx;
@@ -65,7 +66,7 @@ public class editUIMVController : IBaseMVController
 
         _editUIGfx.SetText(_node.name);
         _editUIGfx.disableRemoveButton = !isRemoveButtonActive;
-        _editUIGfx.onDeleteClicked = delegate(blrIGui3dEveEditUIProController sender)
+        _editUIGfx.onDeleteClicked = delegate(syvelinIGui3dEveEditUIProController sender)
         {
             if (_onRemoveClicked != null)
             {
@@ -103,27 +104,27 @@ public class editUIMVController : IBaseMVController
                 break;
             
             case EType.Combo:
-                _editUIGfx.onChangeIcon = delegate(blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate(syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowDropDownProController rowDropDownController = _itemGfx as blrIGui3dEveRowDropDownProController;
-                        blr.Eden.SceneGraph.Combo comboNode = node as blr.Eden.SceneGraph.Combo;
+                        syvelinIGui3dEveRowDropDownProController rowDropDownController = _itemGfx as syvelinIGui3dEveRowDropDownProController;
+                        syvelin.Eden.SceneGraph.Combo comboNode = node as syvelin.Eden.SceneGraph.Combo;
                         if (rowDropDownController != null)
                         {
                             int selectedItemId = rowDropDownController.selectedItem;
@@ -162,9 +163,9 @@ public class editUIMVController : IBaseMVController
                     }
                 };
 
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowDropDownProController rowDropDownController = _itemGfx as blrIGui3dEveRowDropDownProController;
+                    syvelinIGui3dEveRowDropDownProController rowDropDownController = _itemGfx as syvelinIGui3dEveRowDropDownProController;
                     if (rowDropDownController != null)
                     {
                         rowDropDownController.baseItemRow.label = text;
@@ -176,26 +177,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.InfoColor:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowInfoColorProController rowInfoColorController = _itemGfx as blrIGui3dEveRowInfoColorProController;
+                        syvelinIGui3dEveRowInfoColorProController rowInfoColorController = _itemGfx as syvelinIGui3dEveRowInfoColorProController;
                         if (rowInfoColorController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -209,7 +210,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -228,9 +229,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowInfoColorProController rowInfoColorController = _itemGfx as blrIGui3dEveRowInfoColorProController;
+                    syvelinIGui3dEveRowInfoColorProController rowInfoColorController = _itemGfx as syvelinIGui3dEveRowInfoColorProController;
                     if (rowInfoColorController != null)
                     {
                         rowInfoColorController.baseItemRow.label = text;
@@ -243,31 +244,31 @@ public class editUIMVController : IBaseMVController
 
                 break;
             case EType.InfoText:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Update Edit UI
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowInfoColorTextProController rowInfoColorTextController = _itemGfx as blrIGui3dEveRowInfoColorTextProController;
+                    syvelinIGui3dEveRowInfoColorTextProController rowInfoColorTextController = _itemGfx as syvelinIGui3dEveRowInfoColorTextProController;
                     if (rowInfoColorTextController != null)
                     {
                         rowInfoColorTextController.baseItemRow.label = text;
@@ -279,31 +280,31 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Info:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Update Edit UI
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowInfoProController rowInfoController = _itemGfx as blrIGui3dEveRowInfoProController;
+                    syvelinIGui3dEveRowInfoProController rowInfoController = _itemGfx as syvelinIGui3dEveRowInfoProController;
                     if (rowInfoController != null)
                     {
                         rowInfoController.baseItemRow.label = text;
@@ -315,26 +316,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Lock:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowLockProController rowLockController = _itemGfx as blrIGui3dEveRowLockProController;
+                        syvelinIGui3dEveRowLockProController rowLockController = _itemGfx as syvelinIGui3dEveRowLockProController;
                         if (rowLockController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -348,7 +349,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -367,9 +368,9 @@ public class editUIMVController : IBaseMVController
                         }
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowLockProController rowLockController = _itemGfx as blrIGui3dEveRowLockProController;
+                    syvelinIGui3dEveRowLockProController rowLockController = _itemGfx as syvelinIGui3dEveRowLockProController;
                     if (rowLockController != null)
                     {
                         rowLockController.baseItemRow.label = text;
@@ -381,26 +382,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Pulse:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowPulseProController rowPulseController = _itemGfx as blrIGui3dEveRowPulseProController;
+                        syvelinIGui3dEveRowPulseProController rowPulseController = _itemGfx as syvelinIGui3dEveRowPulseProController;
                         if (rowPulseController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -414,7 +415,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -433,9 +434,9 @@ public class editUIMVController : IBaseMVController
                         }
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowPulseProController rowPulseController = _itemGfx as blrIGui3dEveRowPulseProController;
+                    syvelinIGui3dEveRowPulseProController rowPulseController = _itemGfx as syvelinIGui3dEveRowPulseProController;
                     if (rowPulseController != null)
                     {
                         rowPulseController.baseItemRow.label = text;
@@ -447,26 +448,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Scenario:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowScenarioProController rowScenarioController = _itemGfx as blrIGui3dEveRowScenarioProController;
+                        syvelinIGui3dEveRowScenarioProController rowScenarioController = _itemGfx as syvelinIGui3dEveRowScenarioProController;
                         if (rowScenarioController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -480,7 +481,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -496,7 +497,7 @@ public class editUIMVController : IBaseMVController
                         }
                         else
                         {
-                            blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                            syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                             if (iconController != null)
                             {
                                 UnityEngine.Texture2D tex = msUtility.Resources().GetTexture2D(node.icons[id].srcId);
@@ -533,9 +534,9 @@ public class editUIMVController : IBaseMVController
                         }
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowScenarioProController rowScenarioController = _itemGfx as blrIGui3dEveRowScenarioProController;
+                    syvelinIGui3dEveRowScenarioProController rowScenarioController = _itemGfx as syvelinIGui3dEveRowScenarioProController;
                     if (rowScenarioController != null)
                     {
                         rowScenarioController.baseItemRow.label = text;
@@ -543,7 +544,7 @@ public class editUIMVController : IBaseMVController
                     }
                     else
                     {
-                        blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                        syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                         if (iconController != null)
                         {
                             iconController.text.text = text;
@@ -556,26 +557,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Seeker:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowSeekerProController rowSeekerController = _itemGfx as blrIGui3dEveRowSeekerProController;
+                        syvelinIGui3dEveRowSeekerProController rowSeekerController = _itemGfx as syvelinIGui3dEveRowSeekerProController;
                         if (rowSeekerController != null)
                         {
                             IconModel iconModelLeft = new IconModel();
@@ -590,7 +591,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -608,7 +609,7 @@ public class editUIMVController : IBaseMVController
                             offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             colorLeft = UnityEngine.Color.white;
-                            colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                            colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[1].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[1].color.r, node.icons[1].color.g, node.icons[1].color.b, node.icons[1].color.a);
@@ -625,9 +626,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowSeekerProController rowSeekerController = _itemGfx as blrIGui3dEveRowSeekerProController;
+                    syvelinIGui3dEveRowSeekerProController rowSeekerController = _itemGfx as syvelinIGui3dEveRowSeekerProController;
                     if (rowSeekerController != null)
                     {
                         rowSeekerController.baseItemRow.label = text;
@@ -639,32 +640,32 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Shutter:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowShutterProController rowShutterController = _itemGfx as blrIGui3dEveRowShutterProController;
+                        syvelinIGui3dEveRowShutterProController rowShutterController = _itemGfx as syvelinIGui3dEveRowShutterProController;
                         if (rowShutterController != null)
                         {
                             IconModel iconModelCenter = null;
                             IconModel iconModelLeft = null;
                             IconModel iconModelRight = null;
-                            blr.Eden.SceneGraph.Shutter shutterNode = node as blr.Eden.SceneGraph.Shutter;
+                            syvelin.Eden.SceneGraph.Shutter shutterNode = node as syvelin.Eden.SceneGraph.Shutter;
                             for (int i = 0; i < shutterNode.icons.Count; i++)
                             {
                                 if (i == 0)
@@ -690,7 +691,7 @@ public class editUIMVController : IBaseMVController
                                             msUtility.Resources().GetTexture2D(shutterNode.icons[i].srcId + "_selected"),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.size[0], shutterNode.icons[i].textureTransform.size[1]),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.offset[0], shutterNode.icons[i].textureTransform.offset[1]),
-                                            blr.Unity.Gui.System.skin.eveSelectionColor);
+                                            syvelin.Unity.Gui.System.skin.eveSelectionColor);
                                     }
                                 }
                                 else if (i == 2)
@@ -716,7 +717,7 @@ public class editUIMVController : IBaseMVController
                                             msUtility.Resources().GetTexture2D(shutterNode.icons[i].srcId + "_selected"),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.size[0], shutterNode.icons[i].textureTransform.size[1]),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.offset[0], shutterNode.icons[i].textureTransform.offset[1]),
-                                            blr.Unity.Gui.System.skin.eveSelectionColor);
+                                            syvelin.Unity.Gui.System.skin.eveSelectionColor);
                                     }
                                 }
                                 else if (i == 1)
@@ -742,7 +743,7 @@ public class editUIMVController : IBaseMVController
                                             msUtility.Resources().GetTexture2D(shutterNode.icons[i].srcId + "_selected"),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.size[0], shutterNode.icons[i].textureTransform.size[1]),
                                             new UnityEngine.Vector3(shutterNode.icons[i].textureTransform.offset[0], shutterNode.icons[i].textureTransform.offset[1]),
-                                            blr.Unity.Gui.System.skin.eveSelectionColor);
+                                            syvelin.Unity.Gui.System.skin.eveSelectionColor);
                                     }
                                 }
                             }
@@ -768,9 +769,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowShutterProController rowShutterController = _itemGfx as blrIGui3dEveRowShutterProController;
+                    syvelinIGui3dEveRowShutterProController rowShutterController = _itemGfx as syvelinIGui3dEveRowShutterProController;
                     if (rowShutterController != null)
                     {
                         rowShutterController.baseItemRow.label = text;
@@ -782,26 +783,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Slider:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowSliderProController rowSliderController = _itemGfx as blrIGui3dEveRowSliderProController;
+                        syvelinIGui3dEveRowSliderProController rowSliderController = _itemGfx as syvelinIGui3dEveRowSliderProController;
                         if (rowSliderController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -820,9 +821,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowSliderProController rowSliderController = _itemGfx as blrIGui3dEveRowSliderProController;
+                    syvelinIGui3dEveRowSliderProController rowSliderController = _itemGfx as syvelinIGui3dEveRowSliderProController;
                     if (rowSliderController != null)
                     {
                         rowSliderController.baseItemRow.label = text;
@@ -834,26 +835,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Switch:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowSwitchProController rowSwitchController = _itemGfx as blrIGui3dEveRowSwitchProController;
+                        syvelinIGui3dEveRowSwitchProController rowSwitchController = _itemGfx as syvelinIGui3dEveRowSwitchProController;
                         if (rowSwitchController != null)
                         {
                             IconModel iconModelNormal = new IconModel();
@@ -868,7 +869,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetOn = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorOff = UnityEngine.Color.white,
-                                                colorOn = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorOn = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorOff = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -889,9 +890,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowSwitchProController rowSwitchController = _itemGfx as blrIGui3dEveRowSwitchProController;
+                    syvelinIGui3dEveRowSwitchProController rowSwitchController = _itemGfx as syvelinIGui3dEveRowSwitchProController;
                     if (rowSwitchController != null)
                     {
                         rowSwitchController.baseItemRow.label = text;
@@ -903,26 +904,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.RemoteScenario:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowRemoteControlProController rowRemoteScenarioController = _itemGfx as blrIGui3dEveRowRemoteControlProController;
+                        syvelinIGui3dEveRowRemoteControlProController rowRemoteScenarioController = _itemGfx as syvelinIGui3dEveRowRemoteControlProController;
                         if (rowRemoteScenarioController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -947,9 +948,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowRemoteScenarioProController rowRemoteScenarioController = _itemGfx as blrIGui3dEveRowRemoteScenarioProController;
+                    syvelinIGui3dEveRowRemoteScenarioProController rowRemoteScenarioController = _itemGfx as syvelinIGui3dEveRowRemoteScenarioProController;
                     if (rowRemoteScenarioController != null)
                     {
                         rowRemoteScenarioController.baseItemRow.label = text;
@@ -961,26 +962,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Browser:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowBrowserProController rowBrowserController = _itemGfx as blrIGui3dEveRowBrowserProController;
+                        syvelinIGui3dEveRowBrowserProController rowBrowserController = _itemGfx as syvelinIGui3dEveRowBrowserProController;
                         if (rowBrowserController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1005,9 +1006,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowBrowserProController rowBrowserController = _itemGfx as blrIGui3dEveRowBrowserProController;
+                    syvelinIGui3dEveRowBrowserProController rowBrowserController = _itemGfx as syvelinIGui3dEveRowBrowserProController;
                     if (rowBrowserController != null)
                     {
                         rowBrowserController.baseItemRow.label = text;
@@ -1019,26 +1020,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Web:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowBrowserProController rowWebController = _itemGfx as blrIGui3dEveRowBrowserProController;
+                        syvelinIGui3dEveRowBrowserProController rowWebController = _itemGfx as syvelinIGui3dEveRowBrowserProController;
                         if (rowWebController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1063,9 +1064,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowBrowserProController rowWebController = _itemGfx as blrIGui3dEveRowBrowserProController;
+                    syvelinIGui3dEveRowBrowserProController rowWebController = _itemGfx as syvelinIGui3dEveRowBrowserProController;
                     if (rowWebController != null)
                     {
                         rowWebController.baseItemRow.label = text;
@@ -1077,26 +1078,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Thermostat:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowTunerProController rowTunerController = _itemGfx as blrIGui3dEveRowTunerProController;
+                        syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                         if (rowTunerController != null)
                         {
                             IconModel icon3 = new IconModel();
@@ -1107,7 +1108,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[1].enableColors)
                             {
@@ -1124,7 +1125,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetLeft1 = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft1 = UnityEngine.Color.white,
-                                                colorRight1 = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight1 = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[1].enableColors)
                             {
@@ -1142,7 +1143,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight1 = new UnityEngine.Vector3(node.icons[3].textureTransform.offset[0], node.icons[3].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft2 = UnityEngine.Color.white,
-                                                colorRight2 = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight2 = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[3].enableColors)
                             {
@@ -1158,9 +1159,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowTunerProController rowTunerController = _itemGfx as blrIGui3dEveRowTunerProController;
+                    syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                     if (rowTunerController != null)
                     {
                         rowTunerController.baseItemRow.label = text;
@@ -1172,26 +1173,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Tuner:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowTunerProController rowTunerController = _itemGfx as blrIGui3dEveRowTunerProController;
+                        syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                         if (rowTunerController != null)
                         {
                             IconModel icon3 = new IconModel();
@@ -1202,7 +1203,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[1].enableColors)
                             {
@@ -1219,7 +1220,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetLeft1 = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft1 = UnityEngine.Color.white,
-                                                colorRight1 = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight1 = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[0].enableColors)
                             {
@@ -1237,7 +1238,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight1 = new UnityEngine.Vector3(node.icons[3].textureTransform.offset[0], node.icons[3].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft2 = UnityEngine.Color.white,
-                                                colorRight2 = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight2 = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[3].enableColors)
                             {
@@ -1254,9 +1255,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowTunerProController rowTunerController = _itemGfx as blrIGui3dEveRowTunerProController;
+                    syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                     if (rowTunerController != null)
                     {
                         rowTunerController.baseItemRow.label = text;
@@ -1268,26 +1269,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.TimedThermostat:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowChronothermostatProController rowChronothermostatController = _itemGfx as blrIGui3dEveRowChronothermostatProController;
+                        syvelinIGui3dEveRowChronothermostatProController rowChronothermostatController = _itemGfx as syvelinIGui3dEveRowChronothermostatProController;
                         if (rowChronothermostatController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1301,7 +1302,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -1320,9 +1321,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowChronothermostatProController rowChronothermostatController = _itemGfx as blrIGui3dEveRowChronothermostatProController;
+                    syvelinIGui3dEveRowChronothermostatProController rowChronothermostatController = _itemGfx as syvelinIGui3dEveRowChronothermostatProController;
                     if (rowChronothermostatController != null)
                     {
                         rowChronothermostatController.baseItemRow.label = text;
@@ -1334,26 +1335,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.RGBLight:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowRGBProController rowRGBController = _itemGfx as blrIGui3dEveRowRGBProController;
+                        syvelinIGui3dEveRowRGBProController rowRGBController = _itemGfx as syvelinIGui3dEveRowRGBProController;
                         if (rowRGBController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1367,7 +1368,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[1].textureTransform.offset[0], node.icons[1].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -1386,9 +1387,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowRGBProController rowRGBController = _itemGfx as blrIGui3dEveRowRGBProController;
+                    syvelinIGui3dEveRowRGBProController rowRGBController = _itemGfx as syvelinIGui3dEveRowRGBProController;
                     if (rowRGBController != null)
                     {
                         rowRGBController.baseItemRow.label = text;
@@ -1401,26 +1402,26 @@ public class editUIMVController : IBaseMVController
                 break;
             case EType.RemoteControl:
 
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowRemoteControlProController rowRemoteController = _itemGfx as blrIGui3dEveRowRemoteControlProController;
+                        syvelinIGui3dEveRowRemoteControlProController rowRemoteController = _itemGfx as syvelinIGui3dEveRowRemoteControlProController;
                         if (rowRemoteController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1434,7 +1435,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -1450,9 +1451,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowRemoteControlProController rowRemoteController = _itemGfx as blrIGui3dEveRowRemoteControlProController;
+                    syvelinIGui3dEveRowRemoteControlProController rowRemoteController = _itemGfx as syvelinIGui3dEveRowRemoteControlProController;
                     if (rowRemoteController != null)
                     {
                         rowRemoteController.baseItemRow.label = text;
@@ -1464,26 +1465,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Chart:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowChartProController rowChartController = _itemGfx as blrIGui3dEveRowChartProController;
+                        syvelinIGui3dEveRowChartProController rowChartController = _itemGfx as syvelinIGui3dEveRowChartProController;
                         if (rowChartController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1506,9 +1507,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowChartProController rowChartController = _itemGfx as blrIGui3dEveRowChartProController;
+                    syvelinIGui3dEveRowChartProController rowChartController = _itemGfx as syvelinIGui3dEveRowChartProController;
                     if (rowChartController != null)
                     {
                         rowChartController.baseItemRow.label = text;
@@ -1520,26 +1521,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.WeekTimerCalendar:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowWeekTimerCalendarProController rowWeekTimeController = _itemGfx as blrIGui3dEveRowWeekTimerCalendarProController;
+                        syvelinIGui3dEveRowWeekTimerCalendarProController rowWeekTimeController = _itemGfx as syvelinIGui3dEveRowWeekTimerCalendarProController;
                         if (rowWeekTimeController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1562,9 +1563,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowWeekTimerCalendarProController rowWeekTimeController = _itemGfx as blrIGui3dEveRowWeekTimerCalendarProController;
+                    syvelinIGui3dEveRowWeekTimerCalendarProController rowWeekTimeController = _itemGfx as syvelinIGui3dEveRowWeekTimerCalendarProController;
                     if (rowWeekTimeController != null)
                     {
                         rowWeekTimeController.baseItemRow.label = text;
@@ -1576,27 +1577,27 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.IPCamera:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveIPCameraProController rowIPCameraController = _itemGfx as blrIGui3dEveIPCameraProController;
-                        if (rowIPCameraController != null && node.viewMode != blr.Eden.SceneGraph.EIPCameraViewMode.VIF_NONE)
+                        syvelinIGui3dEveIPCameraProController rowIPCameraController = _itemGfx as syvelinIGui3dEveIPCameraProController;
+                        if (rowIPCameraController != null && node.viewMode != syvelin.Eden.SceneGraph.EIPCameraViewMode.VIF_NONE)
                         {
                             IconModel iconModel = new IconModel();
 
@@ -1604,7 +1605,7 @@ public class editUIMVController : IBaseMVController
                             UnityEngine.Vector3 offset = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
                             UnityEngine.Vector3 size = new UnityEngine.Vector3(node.icons[0].textureTransform.size[0], node.icons[0].textureTransform.size[1]);
                             UnityEngine.Color32 color = UnityEngine.Color.white;
-                            UnityEngine.Color32 colorSelected = blr.Unity.Gui.System.skin.selectionColor;
+                            UnityEngine.Color32 colorSelected = syvelin.Unity.Gui.System.skin.selectionColor;
 
                             if (node.icons[0].enableColors)
                             {
@@ -1620,33 +1621,33 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
                     _node.name = text;
                     _node.SetEditUI(new EditUIModel { Name = _node.name });
                 };
                 break;
             case EType.TabBar:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                        syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                         if (iconController != null)
                         {
                             UnityEngine.Texture2D tex = msUtility.Resources().GetTexture2D(node.icons[id].srcId);
@@ -1681,9 +1682,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                    syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                     if (iconController != null)
                     {
                         iconController.text.text = text;
@@ -1695,26 +1696,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.MainBar:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                        syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                         if (iconController != null)
                         {
                             UnityEngine.Texture2D tex = msUtility.Resources().GetTexture2D(node.icons[id].srcId);
@@ -1749,9 +1750,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                    syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                     if (iconController != null)
                     {
                         iconController.text.text = text;
@@ -1763,26 +1764,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.GoTo:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                        syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                         if (iconController != null)
                         {
                             UnityEngine.Texture2D tex = msUtility.Resources().GetTexture2D(node.icons[id].srcId);
@@ -1817,9 +1818,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveIconProController iconController = _itemGfx as blrIGui3dEveIconProController;
+                    syvelinIGui3dEveIconProController iconController = _itemGfx as syvelinIGui3dEveIconProController;
                     if (iconController != null)
                     {
                         iconController.text.text = text;
@@ -1831,26 +1832,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.ListView:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowListViewProController rowListViewController = _itemGfx as blrIGui3dEveRowListViewProController;
+                        syvelinIGui3dEveRowListViewProController rowListViewController = _itemGfx as syvelinIGui3dEveRowListViewProController;
                         if (rowListViewController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1864,7 +1865,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -1880,9 +1881,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowListViewProController rowListViewController = _itemGfx as blrIGui3dEveRowListViewProController;
+                    syvelinIGui3dEveRowListViewProController rowListViewController = _itemGfx as syvelinIGui3dEveRowListViewProController;
                     if (rowListViewController != null)
                     {
                         rowListViewController.baseItemRow.label = text;
@@ -1894,26 +1895,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.DatePicker:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowDatePickerProController rowDatePickerController = _itemGfx as blrIGui3dEveRowDatePickerProController;
+                        syvelinIGui3dEveRowDatePickerProController rowDatePickerController = _itemGfx as syvelinIGui3dEveRowDatePickerProController;
                         if (rowDatePickerController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1936,9 +1937,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowDatePickerProController rowDatePickerController = _itemGfx as blrIGui3dEveRowDatePickerProController;
+                    syvelinIGui3dEveRowDatePickerProController rowDatePickerController = _itemGfx as syvelinIGui3dEveRowDatePickerProController;
                     if (rowDatePickerController != null)
                     {
                         rowDatePickerController.baseItemRow.label = text;
@@ -1950,26 +1951,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Clima:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowClimaProController rowClimaController = _itemGfx as blrIGui3dEveRowClimaProController;
+                        syvelinIGui3dEveRowClimaProController rowClimaController = _itemGfx as syvelinIGui3dEveRowClimaProController;
                         if (rowClimaController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -1983,7 +1984,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -1999,9 +2000,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowClimaProController rowClimaController = _itemGfx as blrIGui3dEveRowClimaProController;
+                    syvelinIGui3dEveRowClimaProController rowClimaController = _itemGfx as syvelinIGui3dEveRowClimaProController;
                     if (rowClimaController != null)
                     {
                         rowClimaController.baseItemRow.label = text;
@@ -2013,26 +2014,26 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.CheckIn:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Change current presentation.
-                        blrIGui3dEveRowCheckInProController rowCheckInController = _itemGfx as blrIGui3dEveRowCheckInProController;
+                        syvelinIGui3dEveRowCheckInProController rowCheckInController = _itemGfx as syvelinIGui3dEveRowCheckInProController;
                         if (rowCheckInController != null)
                         {
                             IconModel iconModel = new IconModel();
@@ -2046,7 +2047,7 @@ public class editUIMVController : IBaseMVController
                                                 offsetRight = new UnityEngine.Vector3(node.icons[0].textureTransform.offset[0], node.icons[0].textureTransform.offset[1]);
 
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
-                                                colorRight = blr.Unity.Gui.System.skin.selectionColor;
+                                                colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
                             if (node.icons[0].enableColors)
                             {
                                 colorLeft = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
@@ -2062,9 +2063,9 @@ public class editUIMVController : IBaseMVController
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowCheckInProController rowCheckInController = _itemGfx as blrIGui3dEveRowCheckInProController;
+                    syvelinIGui3dEveRowCheckInProController rowCheckInController = _itemGfx as syvelinIGui3dEveRowCheckInProController;
                     if (rowCheckInController != null)
                     {
                         rowCheckInController.baseItemRow.label = text;
@@ -2076,31 +2077,31 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.BarGraph:
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     // Save node to description.
                     if (id <= node.icons.Count)
                     {
                         node.icons[id].srcId = newIcon.srcId;
-                        node.icons[id].size = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].size = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].size.w = newIcon.size.w;
                         node.icons[id].size.h = newIcon.size.h;
-                        node.icons[id].position = new blr.Eden.SceneGraph.PositionPx();
+                        node.icons[id].position = new syvelin.Eden.SceneGraph.PositionPx();
                         node.icons[id].position.x = newIcon.position.x;
                         node.icons[id].position.y = newIcon.position.y;
-                        node.icons[id].canvasSize = new blr.Eden.SceneGraph.SizePx();
+                        node.icons[id].canvasSize = new syvelin.Eden.SceneGraph.SizePx();
                         node.icons[id].canvasSize.w = newIcon.canvasSize.w;
                         node.icons[id].canvasSize.h = newIcon.canvasSize.h;
 
-                        blr.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
+                        syvelin.Eden.SceneGraph.Icon.ComputeTextureTransform(node.icons[id]);
 
                         // Update Edit UI
                         _node.SetEditUI(new EditUIModel { Name = _node.name });
                     }
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowBarGraphProController rowBarGraphController = _itemGfx as blrIGui3dEveRowBarGraphProController;
+                    syvelinIGui3dEveRowBarGraphProController rowBarGraphController = _itemGfx as syvelinIGui3dEveRowBarGraphProController;
                     if (rowBarGraphController != null)
                     {
                         rowBarGraphController.baseItemRow.label = text;
@@ -2113,14 +2114,14 @@ public class editUIMVController : IBaseMVController
                 break;
             case EType.Dynamic:
                 // Set callback actions.
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
                     
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
                     // Change name of the Icon depending on the presentation mode.
-                    blrIGui3dEveDynamicProController rowDynamicController = _itemGfx as blrIGui3dEveDynamicProController;
+                    syvelinIGui3dEveDynamicProController rowDynamicController = _itemGfx as syvelinIGui3dEveDynamicProController;
                     if (rowDynamicController != null)
                     {
                         rowDynamicController.baseItemRow.label = text;
@@ -2133,14 +2134,14 @@ public class editUIMVController : IBaseMVController
                 break;
             case EType.Seat:
                 // Set callback actions.
-                _editUIGfx.onChangeIcon = delegate (blrIGui3dEveEditUIProController sender, blr.Eden.SceneGraph.Icon newIcon, int id)
+                _editUIGfx.onChangeIcon = delegate (syvelinIGui3dEveEditUIProController sender, syvelin.Eden.SceneGraph.Icon newIcon, int id)
                 {
 
                 };
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
                     // Change name of the Icon depending on the presentation mode.
-                    blrIGui3dEveSeatProController rowSeatController = _itemGfx as blrIGui3dEveSeatProController;
+                    syvelinIGui3dEveSeatProController rowSeatController = _itemGfx as syvelinIGui3dEveSeatProController;
                     if (rowSeatController != null)
                     {
                         rowSeatController.baseItemRow.label = text;
@@ -2152,9 +2153,9 @@ public class editUIMVController : IBaseMVController
                 };
                 break;
             case EType.Dimmer:
-                _editUIGfx.onTextChange = delegate (blrIGui3dEveEditUIProController sender, string text)
+                _editUIGfx.onTextChange = delegate (syvelinIGui3dEveEditUIProController sender, string text)
                 {
-                    blrIGui3dEveRowWidgetDimmerProController rowWidgetDimmerController = _itemGfx as blrIGui3dEveRowWidgetDimmerProController;
+                    syvelinIGui3dEveRowWidgetDimmerProController rowWidgetDimmerController = _itemGfx as syvelinIGui3dEveRowWidgetDimmerProController;
                     if (rowWidgetDimmerController != null)
                     {
                         rowWidgetDimmerController.baseItemRow.label = text;

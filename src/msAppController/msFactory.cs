@@ -1,0 +1,41 @@
+using UnityEngine;
+
+// Makes the app's widgets: each on a GameObject of its own, with a collider for the selection.
+public static class msFactory
+{
+    public static syvelinIGui3dEveEditUIProController CreateEditUI()
+    {
+        return Create<syvelinGui3dEveEditUIProController>("_editUI");
+    }
+
+    public static syvelinIGui3dEveRowProController CreateRow(string name)
+    {
+        return Row<syvelinGui3dEveRowProController>(name);
+    }
+
+    // A row that tells that its node could not be shown.
+    public static syvelinIGui3dEveRowProController CreateErrorRow()
+    {
+        return Row<syvelinGui3dEveRowProController>("Error");
+    }
+
+    public static syvelinIGui3dEveImageProController CreateImage(string name)
+    {
+        return Row<syvelinGui3dEveImageProController>(name);
+    }
+
+    private static T Create<T>(string name) where T : MonoBehaviour
+    {
+        GameObject oObj = new GameObject(name);
+        oObj.AddComponent<BoxCollider>();
+        return oObj.AddComponent<T>();
+    }
+
+    // A row of that kind, named and labelled.
+    private static T Row<T>(string name) where T : baseItemRow
+    {
+        T row = Create<T>(name);
+        row.label = name;
+        return row;
+    }
+}

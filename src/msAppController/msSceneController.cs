@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using syvelin.Eden;
+using syvelin.Eden.SceneGraph;
+
+// Shows the children of one node (a page) as a column of rows, from the top of the app's area: each row is made
+// by msFactory and driven by the MV controller of the child's kind; a child whose row cannot be built shows an
+// error row, and a kind that has no controller is skipped.
+public class msSceneController
+{
+    #region Private Variables
+    private IEveClientController _eve;
+    private Base _currentNode;
+    private List<IBaseMVController> _controllers = new List<IBaseMVController>();
+    private List<GameObject> _rows = new List<GameObject>();
+    #endregion
+
+    #region Public Variables
+    // Raised before the rows are rebuilt.
+    public static event Action onReloadScene;
+
+    public Base currentNode { get { return _currentNode; } }
+    public List<IBaseMVController> controllers { get { return _controllers; } }
+
+    // The node shown while the mode is Favorites: the one that collects the favourites.
+    public Base currentFavoriteNode { get { return msUtility.editMode == EEditMode.Favorites ? _currentNode : null; } }
+    #endregion
+
+    public msSceneController(IEveClientController eve)
+    {
+        _eve = eve;
+    }
+
+    public void ShowNode(Base node)
+    {
+        if (onReloadScene != null)
+        {
+            onReloadScene();
+        }
+        foreach (IBaseMVController controller in _controllers)
+        {
+            controller.Destroy();
+        }
+        foreach (GameObject row in _rows)
+        {
+            UnityEngine.Object.Destroy(row);
+        }
+        _controllers.Clear();
+        _rows.Clear();
+        _currentNode = node;
+
+        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
+                    + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
+        float height = msUtility.CalculateHeightRow();
+        foreach (Base child in node.children)
+        {
+            syvelinIGui3dBaseController gfx = null;
+            try
+            {
+                IBaseMVController controller = Create(child, ref gfx);
+                if (controller == null)
+                {
+                    continue;
+                }
+                _controllers.Add(controller);
+            }
+            catch (Exception ex)
+            {
+                syvelin.Console.WriteLine("exception on ShowNode [" + child.eType + "]: " + ex.Message);
+                if (gfx != null)
+                {
+                    UnityEngine.Object.Destroy(gfx.item.gameObject);
+                }
+                gfx = msFactory.CreateErrorRow();
+            }
+            gfx.item.mesh.color = _rows.Count % 2 == 0 ? syvelin.Unity.Gui.System.skin.eveBackgroundColorA : syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
+            gfx.item.transform.position = top + new Vector3(0.0f, -height * _rows.Count, 0.0f);
+            gfx.item.size = new Vector3(msScreen.AppWidth, height);
+            gfx.Update();
+            _rows.Add(gfx.item.gameObject);
+        }
+    }
+
+    // Rebuilds the rows of the node shown.
+    public void RefreshCurrentNode()
+    {
+        ShowNode(_currentNode);
+    }
+
+    public void AddFavoriteToCurrentNode(Base node)
+    {
+        Base favorites = currentFavoriteNode;
+        if (favorites.favoriteList == null)
+        {
+            favorites.favoriteList = new List<Base>();
+        }
+        favorites.favoriteList.Add(node);
+    }
+
+    // The row of the node's kind and its controller; null for a kind that has none.
+    private IBaseMVController Create(Base node, ref syvelinIGui3dBaseController gfx)
+    {
+        switch (node.eType)
+        {
+            case EType.Image:
+                {
+                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
+                    gfx = image;
+                    return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            default:
+                return null;
+        }
+    }
+}
