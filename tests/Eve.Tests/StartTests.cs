@@ -1,29 +1,16 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class StartTests : IDisposable
+public class StartTests
 {
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-    }
-
     [Fact]
     public void StartConnectsLoadsTheSceneAndPingsTheLogic()
     {
-        using (EveServerProcess server = new EveServerProcess()) {
-            string settings = Path.GetTempFileName();
-            File.WriteAllText(settings, "{\"ip\":\"127.0.0.1\",\"port\":\"" + server.port + "\",\"user\":\"admin\",\"password\":\"admin\",\"displayOrientation\":\"Portrait\"}");
-            GameObject go = new GameObject("msAppController");
-            msAppController app = go.AddComponent<msAppController>();
-            app.settingsFile = settings;
-
-            EngineLoop.Frame();
+        using (RunningApp run = new RunningApp()) {
+            msAppController app = run.app;
             Assert.NotNull(app.eve.scene.GetComponentByReference("145"));
-            Assert.NotNull(go.GetComponent<msScreenUpdater>());
+            Assert.NotNull(app.GetComponent<msScreenUpdater>());
             IBaseMVController first = app.sceneController.controllers[0];
             Assert.Equal("image_logo", first.referenceID);
             syvelinGui3dEveImageProController image = (syvelinGui3dEveImageProController)first.baseGfx;
@@ -32,11 +19,8 @@ public class StartTests : IDisposable
             Assert.Equal(new Color32(255, 140, 0, 255), (Color32)image.imageColor);
             Assert.Equal(msScreen.AppWidth, image.item.size.x);
 
-            EveServerProcess.Until(() => app.logicPing.IsLogicActive, () => EngineLoop.Frame());
+            run.Until(() => app.logicPing.IsLogicActive);
             Assert.Equal("2018.6.1", app.logicPing.LogicVersion);
-            UnityEngine.Object.Destroy(go);
-            EngineLoop.Frame();
-            File.Delete(settings);
         }
     }
 
