@@ -1,0 +1,4 @@
+//! One forced value of a node over dates, as the logic stores it.
+public class ForceTimerModel
+{
+}

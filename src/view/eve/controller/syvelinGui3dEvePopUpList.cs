@@ -1,0 +1,4 @@
+//! The list of items that a pop-up shows.
+public class syvelinGui3dEvePopUpList
+{
+}

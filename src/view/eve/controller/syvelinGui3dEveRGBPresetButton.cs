@@ -1,0 +1,4 @@
+//! One preset colour button of the colour picker.
+public class syvelinGui3dEveRGBPresetButton
+{
+}

@@ -1,0 +1,4 @@
+//! A row showing a text value.
+public interface syvelinIGui3dEveRowInfoColorTextProController : syvelinIGui3dEveRowProController
+{
+}

@@ -1,0 +1,4 @@
+//! A row showing a value.
+public interface syvelinIGui3dEveRowInfoProController : syvelinIGui3dEveRowProController
+{
+}

@@ -1,0 +1,4 @@
+//! A row for a seat.
+public interface syvelinIGui3dEveSeatProController : syvelinIGui3dEveRowProController
+{
+}
