@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using syvelin.Eden.SceneGraph;
 
-//! The edit UI over a row: its name, its icons and a delete button.
+//! The edit pane of a node: its label and its icons, and the button that removes the node.
 public interface syvelinIGui3dEveEditUIProController : syvelinIGui3dBaseController
 {
-  void                                  SetText(string text);
   bool                                  disableRemoveButton { set; }
   Action<syvelinIGui3dEveEditUIProController> onDeleteClicked { get; set; }
-  void                                  SetIcons(List<Icon> icons);
-  Action<syvelinIGui3dEveEditUIProController, Icon, int> onChangeIcon { get; set; }
+  Action<syvelinIGui3dEveEditUIProController, syvelin.Eden.SceneGraph.Icon, int> onChangeIcon { get; set; }
   Action<syvelinIGui3dEveEditUIProController, string> onTextChange { get; set; }
+  void                                  SetText(string text);
+  void                                  SetIcons(List<syvelin.Eden.SceneGraph.Icon> icons);
 }
