@@ -6,6 +6,11 @@ namespace syvelin.Unity.Gui
 		public static syvelinGuiSkin		skin			{ get { return _skin ?? (_skin = new syvelinGuiSkin()); } }
 		public static syvelinGuiCamera		mainCamera		{ get { return _mainCamera ?? (_mainCamera = new syvelinGuiCamera()); } }
 
+		//! Shows a pop-up (made hidden by msFactory.CreatePopUp) over the page.
+		public static void					ShowLayerPopUp(syvelinIGui3dBaseController popUp) { popUp.item.gameObject.SetActive(true); }
+		//! The pop-up goes with its close; no layer of its own is left to hide.
+		public static void					HideLayerPopUp() { }
+
 		private static syvelinGuiSkin		_skin;
 		private static syvelinGuiCamera		_mainCamera;
 	}
