@@ -24,6 +24,16 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveListViewProController CreateListView(string name)
+    {
+        return Create<syvelinGui3dEveListViewProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowListViewProController CreateRowListView(string name)
+    {
+        return Row<syvelinGui3dEveRowListViewProController>(name);
+    }
+
     // Hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
