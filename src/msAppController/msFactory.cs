@@ -24,10 +24,11 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
-    // Hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
+    // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
         syvelinIGui3dEvePopUpProController popUp = Create<syvelinGui3dEvePopUpProController>("_popUp");
+        popUp.item.AlignToScreen(msScreen.AlignmentMode);
         popUp.item.gameObject.SetActive(false);
         return popUp;
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//! The list of items that a pop-up shows: each stays where its caller placed it, and goes with the pop-up.
+//! The list of items that a pop-up shows, under its title bar; they go with the pop-up.
 public class syvelinGui3dEvePopUpList
 {
   private Transform                             _transform;
@@ -14,6 +14,7 @@ public class syvelinGui3dEvePopUpList
   public void                           AddItem(syvelinIGui3dBaseController item, object userData = null)
   {
     item.item.transform.SetParent(_transform);
+    item.item.transform.localPosition = new Vector3(0.0f, -msUtility.CalculateHeightRow(), -0.005f);
   }
   #endregion
 }
