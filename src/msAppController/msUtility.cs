@@ -13,4 +13,10 @@ public static class msUtility
     {
         return msAppController.instance.logicDataTunnelManager;
     }
+
+    // The SHA-1 of the text's UTF-8 bytes, as lower-case hex.
+    public static string SHA1HashStringForUTF8String(string text)
+    {
+        return System.Convert.ToHexStringLower(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(text)));
+    }
 }

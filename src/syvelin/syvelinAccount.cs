@@ -1,6 +1,6 @@
 namespace syvelin
 {
-    public class syvelinAccount
+    public class syvelinAccount : syvelinIAccount
     {
         #region Private Variables
 
@@ -13,6 +13,7 @@ namespace syvelin
         private byte[] _image = null;
         private bool _isFavorite = false;
         private string _notification = "true";
+        private string _license = "";
         private string _isEditable = "true";
         private bool _autoResolveIP = false;
 
@@ -29,6 +30,7 @@ namespace syvelin
         public byte[] image { get { return _image; } set { _image = value; } }
         public bool isFavorite { get { return _isFavorite; } set { _isFavorite = value; } }
         public string notification { get { return _notification; } set { _notification = value; } }
+        public string license { get { return _license; } set { _license = value; } }
         public string isEditable { get { return _isEditable; } set { _isEditable = value; } }
         public bool autoResolveIP { get { return _autoResolveIP; } set { _autoResolveIP = value; } }
 
