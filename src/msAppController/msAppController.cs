@@ -16,6 +16,7 @@ public class msAppController : MonoBehaviour
     private LogicDataTunnelManager _logicDataTunnelManager = null;
     private msLogicPing _logicPing = null;
     private msSceneController _sceneController = null;
+    private msNotificationManager _notificationManager = null;
 
     #endregion
 
@@ -30,6 +31,7 @@ public class msAppController : MonoBehaviour
     public LogicDataTunnelManager logicDataTunnelManager { get { return _logicDataTunnelManager; } }
     public msLogicPing logicPing { get { return _logicPing; } }
     public msSceneController sceneController { get { return _sceneController; } }
+    public msNotificationManager notificationManager { get { return _notificationManager; } }
 
     #endregion
 
@@ -56,6 +58,10 @@ public class msAppController : MonoBehaviour
         Scene scene = _eve.scene;
         syvelin.Console.WriteLine("[msAppController] connected to " + _settings.ip + ":" + _settings.port + " (serial " + _eve.serverSerial + ", md5 " + _eve.serverDbMd5 + ")");
         syvelin.Console.WriteLine("[msAppController] scene " + scene.name + " loaded: " + scene.pages.Count + " pages, " + count(scene.pages) + " nodes");
+
+        _notificationManager = new msNotificationManager();
+        _notificationManager.Init(new eve_model(msUtility.Resources()));
+        _notificationManager.SendInfoToJalrovex(_eve);
 
         scene.logicDataTunnel.onValueChangeCallback += onLogicDataTunnelChange;
         _logicDataTunnelManager = new LogicDataTunnelManager(scene.logicDataTunnel, msUtility.InstanceID());

@@ -24,6 +24,11 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);
