@@ -24,6 +24,15 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
+    public static syvelinIGui3dEvePopUpProController CreatePopUp()
+    {
+        syvelinIGui3dEvePopUpProController popUp = Create<syvelinGui3dEvePopUpProController>("_popUp");
+        popUp.item.AlignToScreen(msScreen.AlignmentMode);
+        popUp.item.gameObject.SetActive(false);
+        return popUp;
+    }
+
     public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
     {
         return Create<syvelinGui3dNotificationViewerProController>(name);
