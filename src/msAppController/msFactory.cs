@@ -24,6 +24,16 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

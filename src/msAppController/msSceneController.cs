@@ -52,6 +52,8 @@ public class msSceneController
 
         Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
+        // The rows lie at z 0, behind what is shown over them (the edit UI, the message box) near the camera.
+        top.z = 0.0f;
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
         {
@@ -108,6 +110,24 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.Browser:
+                {
+                    syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
+                    gfx = browser;
+                    return new browserMVController(node as Browser, _eve, browser, this);
+                }
+            case EType.BarGraph:
+                {
+                    syvelinIGui3dEveRowBarGraphProController barGraph = msFactory.CreateBarGraph(node.name);
+                    gfx = barGraph;
+                    return new barGraphMVController(node as BarGraph, _eve, barGraph, this);
+                }
+            case EType.DynamicWebPage:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
                 }
             default:
                 return null;

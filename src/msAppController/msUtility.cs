@@ -15,6 +15,7 @@ public static class msUtility
     private static EEditMode _editMode = EEditMode.Normal;
     private static msUtilityEvent _onChangeEditMode;
     private static syvelin.Unity.ResourcesManager _resources = new syvelin.Unity.ResourcesManager();
+    private static WebPageManager _webPageManager = new WebPageManager();
 
     // What the rows are edited for; the app's menu sets it, and each change is told to onChangeEditMode.
     public static EEditMode editMode
@@ -79,5 +80,23 @@ public static class msUtility
     private static string hex(byte[] hash)
     {
         return System.Convert.ToHexString(hash).ToLowerInvariant();
+    }
+
+    // The app's web pages.
+    public static WebPageManager WebPageManager()
+    {
+        return _webPageManager;
+    }
+
+    // A value written as the text format says: the format's "%s" stands for the value.
+    public static string AsTextFormatString(string value, string format)
+    {
+        return string.Format(format, value);
+    }
+
+    // The server's text format as a format of string.Format.
+    public static string AsMSTextFormat(string textFormat)
+    {
+        return textFormat.Replace("%s", "{0}");
     }
 }

@@ -1,4 +1,5 @@
 using syvelin.Unity;
+using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using System;
 using System.Collections;
@@ -65,6 +66,7 @@ internal class dynamicWebPageMVController : IBaseMVController
 			this._baseGfx.boldText = this._node.boldText;
 			DynamicWebPage node2 = this._node;
 			node2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(node2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			this.onGuiBehaviourChangeCallback(this._node);
 		}
 	}

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class syvelinGui3dItem : syvelinIGui3dItem
 {
+  //! How the item is drawn: rounded on a map, square in a list.
+  public enum EVisualStyle { Map, List }
+
   private GameObject                            _gameObject;
   private BoxCollider                           _collider;
   private syvelinIGui3dBaseController           _controller;
@@ -27,6 +30,7 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   public syvelinGui3dSelectable         selectable { get { return _selectable; } }
   public syvelinGui3dSelectionCallbacks selectionCallbacks { get { return _selectionCallbacks; } }
   public syvelinGui3dAnimator           animator { get { return _animator; } }
+  public EVisualStyle                   eVisualStyle { set { _mesh.cornerRadius = value == EVisualStyle.Map ? syvelinGui3dSystem.cornerRadiusWidget : 0.0f; } }
   public bool                           isInteractive { get { return _isInteractive; } set { _isInteractive = value; } }
   //! A gesturable item keeps the selection while the pointer moves off it.
   public bool                           isGesturable { get { return _isGesturable; } set { _isGesturable = value; } }

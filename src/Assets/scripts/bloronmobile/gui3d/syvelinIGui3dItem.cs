@@ -11,6 +11,7 @@ public interface syvelinIGui3dItem
   Vector3                               size { get; set; }
   int                                   layer { get; set; }
   float                                 transparency { set; }
+  syvelinGui3dItem.EVisualStyle         eVisualStyle { set; }
   bool                                  isInteractive { set; }
   bool                                  isGesturable { set; }
   syvelinGui3dSelectable                selectable { get; }
