@@ -34,6 +34,15 @@ public static class msFactory
         return Row<syvelinGui3dEveRowBarGraphProController>(name);
     }
 
+    // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
+    public static syvelinIGui3dEvePopUpProController CreatePopUp()
+    {
+        syvelinIGui3dEvePopUpProController popUp = Create<syvelinGui3dEvePopUpProController>("_popUp");
+        popUp.item.AlignToScreen(msScreen.AlignmentMode);
+        popUp.item.gameObject.SetActive(false);
+        return popUp;
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);
