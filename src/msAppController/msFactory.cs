@@ -24,6 +24,16 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
