@@ -24,11 +24,13 @@ public sealed class RunningApp : IDisposable
         other.Connect("127.0.0.1", server.port, "admin", "admin");
     }
 
-    // Shows the page that holds the node, and returns the controller of its row.
+    // Shows the page that holds the node, and returns the controller of its row once the rows of the page
+    // before are gone (at the end of the frame).
     public IBaseMVController Show(string reference)
     {
         Base node = app.eve.scene.GetComponentByReference(reference);
         app.sceneController.ShowNode(node.parent);
+        EngineLoop.Frame();
         return app.sceneController.controllers.Find(c => c.referenceID == reference);
     }
 

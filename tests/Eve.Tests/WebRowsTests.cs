@@ -18,14 +18,6 @@ public class WebRowsTests
         TunerWeekTests.Tap(center + new Vector3(0.0f, side * msScreen.AppHeight * 7.0f / 16.0f, 0.0f));
     }
 
-    // The page of the node, once the rows of the page before are gone (at the end of the frame).
-    static IBaseMVController Show(RunningApp run, string reference)
-    {
-        IBaseMVController c = run.Show(reference);
-        EngineLoop.Frame();
-        return c;
-    }
-
     static void Type(string text) { Input.inputString = text; EngineLoop.Frame(); }
 
     static syvelinGui3dEveRowBarGraphProController BarGraph(bool map, string fields, out BarGraph node)
@@ -41,7 +33,7 @@ public class WebRowsTests
     public void BrowserRowOpensItsUrlAndSendsTheAppsValue()
     {
         using (RunningApp run = new RunningApp()) {
-            IBaseMVController c = Show(run, "browser_weather");
+            IBaseMVController c = run.Show("browser_weather");
             TunerWeekTests.Tap(TunerWeekTests.Center(Button((Component)c.baseGfx, "_open")));
             Assert.Equal("https://example.com/weather", Application.openedURL);
 
@@ -55,7 +47,7 @@ public class WebRowsTests
     public void BarGraphRowShowsTheServersValueInItsFormat()
     {
         using (RunningApp run = new RunningApp()) {
-            syvelinGui3dEveRowBarGraphProController row = (syvelinGui3dEveRowBarGraphProController)Show(run, "bargraph_power").baseGfx;
+            syvelinGui3dEveRowBarGraphProController row = (syvelinGui3dEveRowBarGraphProController)run.Show("bargraph_power").baseGfx;
             Assert.Equal("1250 W", row.valueText.text);
 
             run.FromServer("bargraph_power", 2400);
@@ -70,7 +62,7 @@ public class WebRowsTests
     public void EditUIRenamesTheBrowserRowAndDeletesItsNode()
     {
         using (RunningApp run = new RunningApp()) {
-            IBaseMVController c = Show(run, "browser_weather");
+            IBaseMVController c = run.Show("browser_weather");
             baseItemRow row = (baseItemRow)c.baseGfx;
             Base node = c.nodeBase, page = node.parent;
             try {
@@ -94,7 +86,7 @@ public class WebRowsTests
     public void DynamicWebPageRowOpensTheEditUIOnlyInEditUIMode()
     {
         using (RunningApp run = new RunningApp()) {
-            IBaseMVController c = Show(run, "webpage_status");
+            IBaseMVController c = run.Show("webpage_status");
             Base node = c.nodeBase, page = node.parent;
             Assert.Equal("Status page", ((baseItemRow)c.baseGfx).label);
             try {
@@ -117,7 +109,7 @@ public class WebRowsTests
     public void BrowserRowInFavoritesModeJoinsThePagesFavorites()
     {
         using (RunningApp run = new RunningApp()) {
-            IBaseMVController c = Show(run, "browser_weather");
+            IBaseMVController c = run.Show("browser_weather");
             baseItemRow row = (baseItemRow)c.baseGfx;
             try {
                 msUtility.editMode = EEditMode.Favorites;
