@@ -41,6 +41,7 @@ public class msAppController : MonoBehaviour
         _settings = System.Text.Json.JsonSerializer.Deserialize<customAppSettings>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, settingsFile)));
         msScreen.Init(msScreen.ToEMsScreenOrientation(_settings.displayOrientation), false);
         gameObject.AddComponent<msScreenUpdater>();
+        gameObject.AddComponent<MediaStreamManager>();
 
         _eve = new EveClientController();
         try {

@@ -40,6 +40,10 @@ namespace EveServer
             TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(args[1]));
             listener.Start();
             Log("listening on 127.0.0.1:" + args[1] + " scene " + args[0] + " md5 " + _md5 + " serial " + _serial);
+            string camera = Text(Find(_scene, "type", "IPCameraImage")?["url"]);
+            if (camera != null) {
+                Task.Run(() => Camera.Serve(camera));
+            }
             while (true) {
                 TcpClient client = listener.AcceptTcpClient();
                 int id = ++_lastId;

@@ -1,0 +1,5 @@
+//! How a camera gives its frames: Jpeg, one JPEG picture for each HTTP request to its url.
+public enum EIPCameraFormat
+{
+    Jpeg
+}
