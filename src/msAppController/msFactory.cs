@@ -24,6 +24,16 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveIPCameraProController CreateIPCamera(string name)
+    {
+        return Row<syvelinGui3dEveIPCameraProController>(name);
+    }
+
+    public static syvelinIGui3dEveZoomableButtonProController CreateZoomableButton()
+    {
+        return Create<syvelinGui3dEveZoomableButtonPro>("_zoomableButton").syvelinController;
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {

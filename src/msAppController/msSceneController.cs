@@ -109,6 +109,12 @@ public class msSceneController
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
                 }
+            case EType.IPCameraImage:
+                {
+                    syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
+                    gfx = camera;
+                    return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
+                }
             default:
                 return null;
         }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -9,11 +11,10 @@ public class CameraTests : IDisposable
 	readonly StringWriter log = new StringWriter();
 	readonly TextWriter output = Console.Out, errors = Console.Error;
 
-	// A fresh world hosting MediaStreamManager, with the app's log kept.
+	// A fresh world, with the app's log kept.
 	public CameraTests()
 	{
 		TunerWeekTests.NewWorld();
-		new GameObject("host").AddComponent<MediaStreamManager>();
 		Console.SetOut(log);
 		Console.SetError(log);
 	}
@@ -25,33 +26,84 @@ public class CameraTests : IDisposable
 		MediaStreamManager.Clean();
 	}
 
-	static syvelinGui3dEveIPCameraProController Camera()
+	// The number of the stand-in's frame that the camera shows, 0 before the first.
+	static int Frame(syvelinIGui3dBaseController camera)
 	{
-		return new GameObject("camera").AddComponent<syvelinGui3dEveIPCameraProController>();
+		Texture2D frame = camera.item.mesh.texture;
+		Match m = Regex.Match(frame == null ? "" : Encoding.ASCII.GetString(frame.EncodeToPNG()), "frame ([0-9]+)");
+		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+	}
+
+	// The live camera row of the sample scene's first page, as a scene controller shows it.
+	static syvelinIGui3dEveIPCameraProController Row(msSceneController scene)
+	{
+		return ((ipCameraImageMVController)scene.controllers.Find(c => c.referenceID == "camera_garden_live")).IpCameraGfx;
+	}
+
+	// Taps the row and returns the camera of the pop-up that opens, at the middle of the screen.
+	static syvelinGui3dEveIPCameraProController OpenPopUp(syvelinIGui3dEveIPCameraProController row)
+	{
+		TunerWeekTests.Tap(TunerWeekTests.Center(row.item));
+		RaycastHit hit;
+		Physics.Raycast(syvelin.Unity.Gui.System.mainCamera.camera.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f)), out hit);
+		return hit.collider.GetComponent<syvelinGui3dEveIPCameraProController>();
+	}
+
+	[Fact]
+	public void CameraRowShowsFramesAndASecondRowSharesItsStream()
+	{
+		using (RunningApp run = new RunningApp()) {
+			syvelinIGui3dEveIPCameraProController row = Row(run.app.sceneController);
+			run.Until(() => Frame(row) > 0);
+			int first = Frame(row);
+			run.Until(() => Frame(row) != first);
+			Assert.Equal(320, row.item.mesh.texture.width);
+
+			msSceneController second = new msSceneController(run.app.eve);
+			second.ShowNode(run.app.sceneController.currentNode);
+			syvelinIGui3dEveIPCameraProController other = Row(second);
+			run.Until(() => Frame(other) > 0);
+			Assert.Same(row.item.mesh.texture, other.item.mesh.texture);
+		}
+	}
+
+	[Fact]
+	public void ZoomablePopUpOpensAndShowsTheSameStream()
+	{
+		using (RunningApp run = new RunningApp()) {
+			syvelinIGui3dEveIPCameraProController row = Row(run.app.sceneController);
+			syvelinGui3dEveIPCameraProController shown = OpenPopUp(row);
+			Assert.NotSame(row, shown);
+			Assert.Equal("Garden camera live", shown.item.transform.parent.parent.GetComponent<syvelinGui3dEvePopUpProController>().title);
+			run.Until(() => Frame(shown) > 0);
+			Assert.Same(row.item.mesh.texture, shown.item.mesh.texture);
+		}
 	}
 
 	[Fact]
 	public void StreamWithNoItemsLeftIsDestroyed()
 	{
-		syvelinGui3dEveIPCameraProController a = Camera(), b = Camera();
-		MediaStreamManager.AddStreaming("http://127.0.0.1:1/left.jpg", "", a);
-		MediaStreamManager.AddStreaming("http://127.0.0.1:1/left.jpg", "", b);
-		UnityEngine.Object.Destroy(a.gameObject);
-		EngineLoop.Frame();
-		EngineLoop.Frame();
-		Assert.DoesNotContain("left.jpg stopped", log.ToString());
-		UnityEngine.Object.Destroy(b.gameObject);
-		EngineLoop.Frame();
-		EngineLoop.Frame();
-		Assert.Contains("left.jpg stopped", log.ToString());
+		using (RunningApp run = new RunningApp()) {
+			syvelinIGui3dEveIPCameraProController row = Row(run.app.sceneController);
+			syvelinGui3dEveIPCameraProController shown = OpenPopUp(row);
+			run.Until(() => Frame(shown) > 0);
+			shown.item.transform.parent.parent.GetComponent<syvelinGui3dEvePopUpProController>().ClosePopUp(true);
+			int seen = Frame(row);
+			run.Until(() => Frame(row) != seen);
+			Assert.DoesNotContain("garden.mjpg stopped", log.ToString());
+
+			run.app.sceneController.ShowNode(run.app.eve.scene.pages[1]);
+			run.Until(() => log.ToString().Contains("garden.mjpg stopped"));
+		}
 	}
 
 	[Fact]
 	public void UnreachableUrlIsReported()
 	{
-		syvelinGui3dEveIPCameraProController a = Camera();
-		MediaStreamManager.AddStreaming("http://127.0.0.1:1/garden.jpg", "", a);
-		EveServerProcess.Until(() => log.ToString().Contains("Error: [VideoStreaming] http://127.0.0.1:1/garden.jpg: Connection refused"), () => EngineLoop.Frame());
-		Assert.Null(a.item.mesh.texture);
+		new GameObject("host").AddComponent<MediaStreamManager>();
+		syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera("Camera");
+		MediaStreamManager.AddStreaming("http://127.0.0.1:1/garden.mjpg", "", camera);
+		EveServerProcess.Until(() => log.ToString().Contains("Error: [VideoStreaming] http://127.0.0.1:1/garden.mjpg: Connection refused"), () => EngineLoop.Frame());
+		Assert.Null(camera.item.mesh.texture);
 	}
 }

@@ -12,6 +12,7 @@ public interface syvelinIGui3dEveZoomableButtonProController : syvelinIGui3dBase
     Texture2D backgroundImage { get; set; }
     bool isZoomableAreaGesturable { get; set; }
     List<syvelinIGui3dBaseController> allItems { get; }
+    void addChildren(syvelinIGui3dBaseController children);
 }
 
 public class syvelinGui3dEveZoomableButtonProController : syvelinIGui3dEveZoomableButtonProController

@@ -2,7 +2,6 @@ using syvelin.Common;
 using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using syvelin.Unity;
-using syvelin.Unity.Gui.System;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,7 +68,7 @@ public class ipCameraImageMVController : IBaseMVController
                 Vector3 iconSize = new Vector3(_ipCameraImageNode.icons[0].textureTransform.size[0], _ipCameraImageNode.icons[0].textureTransform.size[1]);
                 Vector3 iconOffset = new Vector3(_ipCameraImageNode.icons[0].textureTransform.offset[0], _ipCameraImageNode.icons[0].textureTransform.offset[1]);
                 Color32 color = Color.white;
-                Color32 activeColor = Gui.System.skin.selectionColor;
+                Color32 activeColor = syvelin.Unity.Gui.System.skin.selectionColor;
                 if (_ipCameraImageNode.icons[0].enableColors) { color = new Color32(_ipCameraImageNode.icons[0].color.r, _ipCameraImageNode.icons[0].color.g, _ipCameraImageNode.icons[0].color.b, _ipCameraImageNode.icons[0].color.a); }
 
                 irm.Init(tex, iconSize, iconOffset, color, null, Vector2.zero, Vector2.zero, activeColor);
@@ -130,14 +129,14 @@ public class ipCameraImageMVController : IBaseMVController
                         msScreen.SetOrientation(EMsScreenOrientation.Eve);
                     }
 
-                    Gui.System.HideLayerPopUp();
+                    syvelin.Unity.Gui.System.HideLayerPopUp();
                     _ipCameraPopUp = null;
                     popUpisClose = true;
                     _popupGfx = null;
                     _zoomablePopUp = null;
                 };
 
-                Gui.System.ShowLayerPopUp(_popupGfx);
+                syvelin.Unity.Gui.System.ShowLayerPopUp(_popupGfx);
                 _popupGfx.Update();
             };
 
@@ -173,7 +172,7 @@ public class ipCameraImageMVController : IBaseMVController
             }
 
             _popupGfx.ClosePopUp(false);
-            Gui.System.HideLayerPopUp();
+            syvelin.Unity.Gui.System.HideLayerPopUp();
             _ipCameraPopUp = null;
             popUpisClose = true;
             _popupGfx = null;

@@ -69,7 +69,7 @@ public class VideoStreaming
                     item.item.mesh.texture = _texture;
                 }
                 if (Time.time >= _nextLogTime) {
-                    syvelin.Console.WriteLine("[VideoStreaming] " + _url + ": " + _frames + " frames, " + _texture.width + "x" + _texture.height + ", to " + _items.Count + " items");
+                    syvelin.Console.WriteLine("[VideoStreaming] " + _url + ": frame " + _frames + " (" + _texture.width + "x" + _texture.height + ") to " + _items.Count + " item(s)");
                     _nextLogTime = Time.time + 1.0f;
                 }
             }
