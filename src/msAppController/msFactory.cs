@@ -43,6 +43,11 @@ public static class msFactory
         return popUp;
     }
 
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

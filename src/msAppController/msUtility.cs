@@ -80,4 +80,10 @@ public static class msUtility
     {
         return System.Convert.ToHexString(hash).ToLowerInvariant();
     }
+
+    // The lowercase hex SHA-1 of the text's UTF-8 bytes.
+    public static string SHA1HashStringForUTF8String(string text)
+    {
+        return hex(SHA1.HashData(Encoding.UTF8.GetBytes(text)));
+    }
 }
