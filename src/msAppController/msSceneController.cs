@@ -129,6 +129,12 @@ public class msSceneController
                     gfx = row;
                     return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
                 }
+            case EType.IPCameraImage:
+                {
+                    syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
+                    gfx = camera;
+                    return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
+                }
             default:
                 return null;
         }
