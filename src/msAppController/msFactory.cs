@@ -24,6 +24,21 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveInputTextProController CreateInputText(string name)
+    {
+        return Row<syvelinGui3dEveInputTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDatePickerProController CreateDatePicker(string name)
+    {
+        return Row<syvelinGui3dEveRowDatePickerProController>(name);
+    }
+
+    public static syvelinIGui3dEveDynamicProController CreateDynamic(string name)
+    {
+        return Row<syvelinGui3dEveDynamicProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

@@ -52,6 +52,8 @@ public class msSceneController
 
         Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
+        // The rows lie at z 0, behind what is shown over them (the edit UI, the message box) near the camera.
+        top.z = 0.0f;
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
         {
@@ -108,6 +110,30 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.TextEntry:
+                {
+                    syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
+                    gfx = input;
+                    return new inputMVController(node as TextEntry, _eve, input, this);
+                }
+            case EType.DatePicker:
+                {
+                    syvelinIGui3dEveRowDatePickerProController datePicker = msFactory.CreateDatePicker(node.name);
+                    gfx = datePicker;
+                    return new datePickerMVController(node as DatePicker, _eve, datePicker, this);
+                }
+            case EType.CustomWidget:
+                {
+                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
+                    gfx = image;
+                    return new customWidgetMVController(node as CustomWidget, _eve, image, this);
+                }
+            case EType.Dynamic:
+                {
+                    syvelinIGui3dEveDynamicProController dynamicRow = msFactory.CreateDynamic(node.name);
+                    gfx = dynamicRow;
+                    return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
                 }
             default:
                 return null;

@@ -1,4 +1,5 @@
 using syvelin.Unity;
+using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using System;
 using System.Collections.Generic;
@@ -63,6 +64,7 @@ internal class customWidgetMVController : IBaseMVController
 			CustomWidget node3 = this._node;
 			node3.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(node3.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
 			this._node.ComputeGuiBehaviour();
+			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			byte[] data = Convert.FromBase64String(this._node.value);
 			Texture2D texture2D = new Texture2D(2, 2);
 			if (this._node.heigth > 0 && this._node.width > 0)

@@ -1,4 +1,5 @@
 using syvelin.Unity;
+using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using System;
 using System.Collections.Generic;
@@ -81,6 +82,7 @@ public class datePickerMVController : IBaseMVController
 				this._datePickerNode.SetValue(sender.Value);
 			}));
 			this._datePickerNode.ComputeGuiBehaviour();
+			this._datePickerGfx.onClickComponentCallback += this.onBuildOptions;
 			this._datePickerGfx.IsDisable = (this._datePickerNode.isWaitingResponse || this._datePickerNode.isDisable);
 			this._datePickerGfx.baseItemRow.isFeedbackBarVisible = this._datePickerNode.isWaitingResponse;
 			this._datePickerGfx.Update();

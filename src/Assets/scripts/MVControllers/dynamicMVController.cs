@@ -1,4 +1,5 @@
 using syvelin.Unity;
+using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using fastJSON;
 using System;
@@ -75,7 +76,7 @@ public class dynamicMVController : IBaseMVController
 			dynamicNode2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(dynamicNode2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 			syvelin.Eden.SceneGraph.Dynamic dynamicNode3 = this._dynamicNode;
 			dynamicNode3.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(dynamicNode3.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
-			this._dynamicNode.SetValue("{\"type\":\"formlist\",\"selectedValue\":\"1\",\"destinationComponentID\":\"144\",\"data\":[\"145\",\"Switch 145\",\"146\",\"Switch 146\",\"147\",\"Switch 147\",]}");
+			// this._dynamicNode.SetValue("{\"type\":\"formlist\",\"selectedValue\":\"1\",\"destinationComponentID\":\"144\",\"data\":[\"145\",\"Switch 145\",\"146\",\"Switch 146\",\"147\",\"Switch 147\",]}");
 			syvelinIGui3dEveDynamicProController dynamicGfx2 = this._dynamicGfx;
 			dynamicGfx2.onSelectionChangedCallback = (syvelinGui3dEveDynamicProEvent)Delegate.Combine(dynamicGfx2.onSelectionChangedCallback, new syvelinGui3dEveDynamicProEvent(delegate(syvelinIGui3dEveDynamicProController sender)
 			{
