@@ -39,6 +39,30 @@ public static class msFactory
         return Row<syvelinGui3dEveDynamicProController>(name);
     }
 
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
+    // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
+    public static syvelinIGui3dEvePopUpProController CreatePopUp()
+    {
+        syvelinIGui3dEvePopUpProController popUp = Create<syvelinGui3dEvePopUpProController>("_popUp");
+        popUp.item.AlignToScreen(msScreen.AlignmentMode);
+        popUp.item.gameObject.SetActive(false);
+        return popUp;
+    }
+
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

@@ -135,6 +135,24 @@ public class msSceneController
                     gfx = dynamicRow;
                     return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
                 }
+            case EType.Browser:
+                {
+                    syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
+                    gfx = browser;
+                    return new browserMVController(node as Browser, _eve, browser, this);
+                }
+            case EType.BarGraph:
+                {
+                    syvelinIGui3dEveRowBarGraphProController barGraph = msFactory.CreateBarGraph(node.name);
+                    gfx = barGraph;
+                    return new barGraphMVController(node as BarGraph, _eve, barGraph, this);
+                }
+            case EType.DynamicWebPage:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
+                }
             default:
                 return null;
         }
