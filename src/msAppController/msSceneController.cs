@@ -111,6 +111,30 @@ public class msSceneController
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
                 }
+            case EType.TextEntry:
+                {
+                    syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
+                    gfx = input;
+                    return new inputMVController(node as TextEntry, _eve, input, this);
+                }
+            case EType.DatePicker:
+                {
+                    syvelinIGui3dEveRowDatePickerProController datePicker = msFactory.CreateDatePicker(node.name);
+                    gfx = datePicker;
+                    return new datePickerMVController(node as DatePicker, _eve, datePicker, this);
+                }
+            case EType.CustomWidget:
+                {
+                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
+                    gfx = image;
+                    return new customWidgetMVController(node as CustomWidget, _eve, image, this);
+                }
+            case EType.Dynamic:
+                {
+                    syvelinIGui3dEveDynamicProController dynamicRow = msFactory.CreateDynamic(node.name);
+                    gfx = dynamicRow;
+                    return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
+                }
             case EType.Browser:
                 {
                     syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
