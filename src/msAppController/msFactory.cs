@@ -24,6 +24,21 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveRowDropDownProController CreateDropDown(string label)
+    {
+        return Row<syvelinGui3dEveRowDropDownProController>(label);
+    }
+
+    public static syvelinIGui3dEveTimerProController CreateTimer(string name)
+    {
+        return Create<syvelinGui3dEveTimerProController>(name);
+    }
+
+    public static syvelinIGui3dEveForceTimerProController CreateForceTimer(string name)
+    {
+        return Create<syvelinGui3dEveForceTimerProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

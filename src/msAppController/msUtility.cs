@@ -80,4 +80,10 @@ public static class msUtility
     {
         return System.Convert.ToHexString(hash).ToLowerInvariant();
     }
+
+    // Whether the server gives the times of sunrise and sunset, for timer events at those times: the scene names no place, so it does not.
+    public static bool isSunriseSunsetPresent
+    {
+        get { return false; }
+    }
 }

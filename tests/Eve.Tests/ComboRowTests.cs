@@ -1,10 +1,162 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
+using syvelin.Eden;
+using syvelin.Eden.SceneGraph;
+using static TunerWeekTests;
 
 [Collection("Engine")]
-public class ComboRowTests
+public class ComboRowTests : IDisposable
 {
+    public ComboRowTests() { NewWorld(); }
+    public void Dispose() { msUtility.editMode = EEditMode.Normal; }
+
+    // The pane that the controller keeps in that field.
+    static Transform Pane(comboMVController c, string field)
+    {
+        return ((syvelinIGui3dBaseController)typeof(comboMVController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c)).item.transform;
+    }
+
+    // The combo's page, once the rows it replaced are gone.
+    static comboMVController Show(RunningApp run)
+    {
+        var c = (comboMVController)run.Show("combo_mode");
+        EngineLoop.Frame();
+        return c;
+    }
+
+    static syvelinIGui3dItem Item(Transform parent, string name)
+    {
+        Transform t = Child(parent, name);
+        return t.GetComponent<syvelinGui3dButton>() != null ? t.GetComponent<syvelinGui3dButton>().syvelinController.item : t.GetComponent<baseItemRow>().item;
+    }
+
+    static void Tap(Transform parent, string name) { TunerWeekTests.Tap(Center(Item(parent, name))); }
+
+    static int Count(Transform pane, string prefix) { return pane.Cast<Transform>().Count(t => t.name.StartsWith(prefix) && t.name != prefix); }
+
+    [Fact]
+    public void PickedItemReachesTheServer()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            Tap(c.ComboGfx.item.transform, "_dropDown");
+            Tap(c.ComboGfx.item.transform, "_item2");
+            run.Until(() => ((Combo)run.Served("combo_mode")).value == 2 && !c.ComboNode.isWaitingResponse);
+            Assert.Equal(2, c.ComboGfx.selectedItem);
+        }
+    }
+
+    [Fact]
+    public void WeekTimerEditedInTimerModeIsSentAndReadBack()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.Timer;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Transform pane = Pane(c, "_timerGfx");
+            Tap(Child(pane, "_week"), "_monday");
+            Assert.Equal(2, Count(pane, "_event"));
+
+            Tap(pane, "_add");
+            Tap(Child(pane, "_event"), "_back");
+            run.Until(() => run.Served("combo_mode").GetTimers().GetTimerWeekByIndex(0).events.Count == 3 && pane.GetComponent<syvelinIGui3dEveTimerProController>().text.text == "Heating mode");
+            Assert.Equal(3, Count(pane, "_event"));
+
+            Tap(pane, "_calendar");
+            Tap(pane, "_back");
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            var timer = Pane(c, "_timerGfx").GetComponent<syvelinIGui3dEveTimerProController>();
+            run.Until(() => timer.selectedDateInCalendar.Length == 1);
+            Assert.Equal(DayOfWeek.Monday, timer.selectedDateInCalendar[0].DayOfWeek);
+        }
+    }
+
+    [Theory]
+    [InlineData(EEditMode.ForceTimer)]
+    [InlineData(EEditMode.TimerCalendar)]
+    public void ForcedValueIsSetAndReadBack(EEditMode mode)
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = mode;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Transform pane = Pane(c, "_forceTimerGfx");
+            Answered(run);
+            Tap(pane, "_add");
+            Transform value = Child(Child(pane, "_row0"), "Heating mode");
+            Tap(value, "_dropDown");
+            Tap(value, "_item2");
+            Tap(pane, "_back");
+
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            pane = Pane(c, "_forceTimerGfx");
+            run.Until(() => Child(pane, "_row0") != null);
+            Assert.Equal(2, Child(Child(pane, "_row0"), "Heating mode").GetComponent<syvelinGui3dEveRowDropDownProController>().selectedItem);
+        }
+    }
+
+    // Frames until the logic has answered the app's last request.
+    static void Answered(RunningApp run)
+    {
+        LogicDataTunnel tunnel = run.app.eve.scene.logicDataTunnel;
+        run.Until(() => tunnel.json != null && Equals(tunnel.json["receiver"], msUtility.InstanceID()) && !Equals(tunnel.json["plugin"], "logicping"));
+    }
+
+    [Fact]
+    public void FavoritesModeAddsTheComboToTheFavouriteNode()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.Favorites;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Assert.Equal(new Base[] { c.ComboNode }, run.app.sceneController.currentFavoriteNode.favoriteList);
+            msUtility.editMode = EEditMode.Normal;
+            Assert.False(c.ComboGfx.baseItemRow.isConfirmActionBarVisible);
+            msUtility.editMode = EEditMode.Favorites;
+            Assert.True(c.ComboGfx.baseItemRow.isConfirmActionBarVisible);
+        }
+    }
+
+    [Fact]
+    public void ServerValueThatIsNoItemLeavesTheFeedbackBar()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            run.FromServer("combo_mode", "x");
+            run.Until(() => c.ComboGfx.baseItemRow.isFeedbackBarVisible);
+        }
+    }
+
+    [Fact]
+    public void LogicAnswerForAnotherComponentIsLeftAlone()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.ForceTimer;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Transform pane = Pane(c, "_forceTimerGfx");
+            Answered(run);
+            foreach (var answer in new[] { ("combo_mode", 1), ("slider_blinds", 2) })
+            {
+                var list = Enumerable.Repeat(new ForceTimerModel { ComponentID = answer.Item1, Value = "2" }, answer.Item2).ToList();
+                run.FromServer("logic", new LogicDataTunnelProtocol(ELogicDataTunnelPluginType.ForceTimer, ELogicDataTunnelCommandType.Response, "EVE_Logic", msUtility.InstanceID(),
+                    answer.Item1, new Dictionary<string, string> { { "get", ForceTimerModel.ToJSON(list) } }).ToString());
+            }
+            run.Until(() => Equals(run.app.eve.scene.logicDataTunnel.json["componentreference"], "slider_blinds"));
+            Assert.Equal(1, Count(pane, "_row"));
+        }
+    }
+
     [Fact]
     public void ForceTimerModelRoundTrip()
     {

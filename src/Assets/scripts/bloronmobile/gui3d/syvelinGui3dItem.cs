@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class syvelinGui3dItem : syvelinIGui3dItem
 {
+  //! How the widget of the item draws: as a row of a list (the default), on a map, or as an icon alone.
+  public enum EVisualStyle { List, Map, IconStyle }
+
   private GameObject                            _gameObject;
   private BoxCollider                           _collider;
   private syvelinIGui3dBaseController           _controller;
@@ -13,6 +16,7 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   private Vector3                               _size = Vector3.zero;
   private bool                                  _isInteractive = true;
   private bool                                  _isGesturable;
+  private EVisualStyle                          _eVisualStyle;
   private Action<float, float>                  _onScreenChangedCallback;
   private Action<GameObject, int>               _onLayerChangedCallback;
   private Action<syvelinIGui3dItem, Vector3, Vector3> _onSizeChangedCallback;
@@ -30,6 +34,8 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   public bool                           isInteractive { get { return _isInteractive; } set { _isInteractive = value; } }
   //! A gesturable item keeps the selection while the pointer moves off it.
   public bool                           isGesturable { get { return _isGesturable; } set { _isGesturable = value; } }
+  public EVisualStyle                   eVisualStyle { get { return _eVisualStyle; } set { _eVisualStyle = value; } }
+  public bool                           isActive { set { _gameObject.SetActive(value); } }
 
   //! The collider and the mesh follow the size; the callback is raised on a change.
   public Vector3                        size {
@@ -107,6 +113,12 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   {
     Vector3 center = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f));
     transform.position = new Vector3(center.x - (_size.x * 0.5f), center.y + (_size.y * 0.5f), transform.position.z);
+  }
+
+  //! Shows or hides the item at once: no animation is played.
+  public void                           Show(bool show, bool animate, float delay, bool deactivate)
+  {
+    _gameObject.SetActive(show);
   }
 
   private void                          on_screen_changed()

@@ -21,4 +21,7 @@ public interface syvelinIGui3dItem
   Action<syvelinIGui3dItem, Vector3, Vector3> onSizeChangedCallback { get; set; }
   Action<float>                         onTransparencyCallback { get; set; }
   void                                  AlignToScreen(syvelinAlignUtility.EMode mode);
+  syvelinGui3dItem.EVisualStyle         eVisualStyle { get; set; }
+  bool                                  isActive { set; }
+  void                                  Show(bool show, bool animate, float delay, bool deactivate);
 }
