@@ -20,13 +20,7 @@ public class ComboRowTests : IDisposable
         return ((syvelinIGui3dBaseController)typeof(comboMVController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c)).item.transform;
     }
 
-    // The combo's page, once the rows it replaced are gone.
-    static comboMVController Show(RunningApp run)
-    {
-        var c = (comboMVController)run.Show("combo_mode");
-        EngineLoop.Frame();
-        return c;
-    }
+    static comboMVController Show(RunningApp run) { return (comboMVController)run.Show("combo_mode"); }
 
     static syvelinIGui3dItem Item(Transform parent, string name)
     {

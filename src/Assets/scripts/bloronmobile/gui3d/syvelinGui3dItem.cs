@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class syvelinGui3dItem : syvelinIGui3dItem
 {
-  //! How the widget of the item draws: as a row of a list (the default), on a map, or as an icon alone.
-  public enum EVisualStyle { List, Map, IconStyle }
+  //! How the item is drawn: rounded on a map, square in a list; as an icon alone, its widget leaves out its label.
+  public enum EVisualStyle { Map, List, IconStyle }
 
   private GameObject                            _gameObject;
   private BoxCollider                           _collider;
@@ -34,7 +34,10 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   public bool                           isInteractive { get { return _isInteractive; } set { _isInteractive = value; } }
   //! A gesturable item keeps the selection while the pointer moves off it.
   public bool                           isGesturable { get { return _isGesturable; } set { _isGesturable = value; } }
-  public EVisualStyle                   eVisualStyle { get { return _eVisualStyle; } set { _eVisualStyle = value; } }
+  public EVisualStyle                   eVisualStyle {
+    get { return _eVisualStyle; }
+    set { _eVisualStyle = value; _mesh.cornerRadius = value == EVisualStyle.Map ? syvelinGui3dSystem.cornerRadiusWidget : 0.0f; }
+  }
   public bool                           isActive { set { _gameObject.SetActive(value); } }
 
   //! The collider and the mesh follow the size; the callback is raised on a change.
