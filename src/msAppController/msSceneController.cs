@@ -159,6 +159,12 @@ public class msSceneController
                     gfx = camera;
                     return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
                 }
+            case EType.Combo:
+                {
+                    syvelinIGui3dEveRowDropDownProController combo = msFactory.CreateDropDown(node.name);
+                    gfx = combo;
+                    return new comboMVController(node as syvelin.Eden.SceneGraph.Combo, _eve, combo, msUtility.Resources(), this);
+                }
             default:
                 return null;
         }

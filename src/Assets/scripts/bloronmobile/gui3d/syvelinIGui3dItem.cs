@@ -11,7 +11,7 @@ public interface syvelinIGui3dItem
   Vector3                               size { get; set; }
   int                                   layer { get; set; }
   float                                 transparency { set; }
-  syvelinGui3dItem.EVisualStyle         eVisualStyle { set; }
+  syvelinGui3dItem.EVisualStyle         eVisualStyle { get; set; }
   bool                                  isInteractive { set; }
   bool                                  isGesturable { set; }
   syvelinGui3dSelectable                selectable { get; }
@@ -22,4 +22,6 @@ public interface syvelinIGui3dItem
   Action<syvelinIGui3dItem, Vector3, Vector3> onSizeChangedCallback { get; set; }
   Action<float>                         onTransparencyCallback { get; set; }
   void                                  AlignToScreen(syvelinAlignUtility.EMode mode);
+  bool                                  isActive { set; }
+  void                                  Show(bool show, bool animate, float delay, bool deactivate);
 }
