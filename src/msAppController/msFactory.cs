@@ -33,6 +33,46 @@ public static class msFactory
         return popUp;
     }
 
+    public static syvelinIGui3dEveRowInfoProController CreateInfo(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorProController CreateInfoColor(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorTextProController CreateInfoColorText(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowLockProController CreateLock(string name)
+    {
+        return Row<syvelinGui3dEveRowLockProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowPulseProController CreatePulse(string name)
+    {
+        return Row<syvelinGui3dEveRowPulseProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowScenarioProController CreateScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowRemoteScenarioProController CreateRemoteScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowRemoteScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowSeekerProController CreateSeeker(string name)
+    {
+        return Row<syvelinGui3dEveRowSeekerProController>(name);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

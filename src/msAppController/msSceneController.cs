@@ -50,7 +50,8 @@ public class msSceneController
         _rows.Clear();
         _currentNode = node;
 
-        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
+        // Ten units in front of the camera, so that a row's controls (in front of the row) and the edit UI can be hit.
+        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 10.0f))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
@@ -108,6 +109,60 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.Info:
+                {
+                    syvelinIGui3dEveRowInfoProController info = msFactory.CreateInfo(node.name);
+                    gfx = info;
+                    return new infoMVController(node as Info, _eve, info);
+                }
+            case EType.InfoColor:
+                {
+                    syvelinIGui3dEveRowInfoColorProController infoColor = msFactory.CreateInfoColor(node.name);
+                    gfx = infoColor;
+                    return new infoColorMVController(node as InfoColor, _eve, infoColor);
+                }
+            case EType.InfoText:
+                {
+                    syvelinIGui3dEveRowInfoColorTextProController infoText = msFactory.CreateInfoColorText(node.name);
+                    gfx = infoText;
+                    return new infoTextMVController(node as InfoText, _eve, infoText);
+                }
+            case EType.Lock:
+                {
+                    syvelinIGui3dEveRowLockProController lockRow = msFactory.CreateLock(node.name);
+                    gfx = lockRow;
+                    return new lockMVController(node as Lock, _eve, lockRow);
+                }
+            case EType.Pulse:
+                {
+                    syvelinIGui3dEveRowPulseProController pulse = msFactory.CreatePulse(node.name);
+                    gfx = pulse;
+                    return new pulseMVController(node as Pulse, _eve, pulse);
+                }
+            case EType.Scenario:
+                {
+                    syvelinIGui3dEveRowScenarioProController scenario = msFactory.CreateScenario(node.name);
+                    gfx = scenario;
+                    return new scenarioMVController(node as Scenario, _eve, scenario);
+                }
+            case EType.RemoteScenario:
+                {
+                    syvelinIGui3dEveRowRemoteScenarioProController remoteScenario = msFactory.CreateRemoteScenario(node.name);
+                    gfx = remoteScenario;
+                    return new remoteScenarioMVController(node as RemoteScenario, _eve, remoteScenario, msUtility.Resources());
+                }
+            case EType.Seeker:
+                {
+                    syvelinIGui3dEveRowSeekerProController seeker = msFactory.CreateSeeker(node.name);
+                    gfx = seeker;
+                    return new seekerMVController(node as Seeker, _eve, seeker);
+                }
+            case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new unknownMVController(node, _eve, row);
                 }
             default:
                 return null;

@@ -1,5 +1,5 @@
 namespace syvelin.Eden.SceneGraph
 {
     // An information row shown as text.
-    public class InfoText : Base { }
+    public class InfoText : Info { }
 }
