@@ -33,6 +33,17 @@ public static class msFactory
         return popUp;
     }
 
+    public static syvelinIGui3dEveRowHUEProController CreateHUE(string name)
+    {
+        return Row<syvelinGui3dEveRowHUEProController>(name);
+    }
+
+    // The colour picker that a pop-up shows.
+    public static syvelinIGui3dEveRGBProController CreateColor(string title)
+    {
+        return Create<syvelinGui3dEveRGBProController>(title);
+    }
+
     private static T Create<T>(string name) where T : MonoBehaviour
     {
         GameObject oObj = new GameObject(name);

@@ -50,7 +50,9 @@ public class msSceneController
         _rows.Clear();
         _currentNode = node;
 
-        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
+        // The rows lie on the plane z = 0: in front of the camera, behind the panes that open over them.
+        Camera camera = syvelin.Unity.Gui.System.mainCamera.camera;
+        Vector3 top = camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -camera.transform.position.z))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
@@ -108,6 +110,12 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.HUELight:
+                {
+                    syvelinIGui3dEveRowHUEProController hue = msFactory.CreateHUE(node.name);
+                    gfx = hue;
+                    return new hueLightMVController(node as HUELight, _eve, hue, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this);
                 }
             default:
                 return null;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using syvelin.Eden.SceneGraph;
+using syvelin.Eden;
 using syvelin.Unity;
 using syvelin.Unity.Gui.Screens;
 

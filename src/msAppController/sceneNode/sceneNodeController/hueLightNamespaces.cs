@@ -1,0 +1,2 @@
+// A namespace that hueLightMVController.cs imports; nothing of it is used.
+namespace syvelin.Unity.Gui.Screens { }
