@@ -24,6 +24,26 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
+    public static syvelinIGui3dEveIPCameraProController CreateIPCamera(string name)
+    {
+        return Row<syvelinGui3dEveIPCameraProController>(name);
+    }
+
+    public static syvelinIGui3dEveZoomableButtonProController CreateZoomableButton()
+    {
+        return Create<syvelinGui3dEveZoomableButtonPro>("_zoomableButton").syvelinController;
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
@@ -31,6 +51,11 @@ public static class msFactory
         popUp.item.AlignToScreen(msScreen.AlignmentMode);
         popUp.item.gameObject.SetActive(false);
         return popUp;
+    }
+
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
     }
 
     public static syvelinIGui3dEveRowHUEProController CreateHUE(string name)

@@ -32,13 +32,7 @@ public class HueLightRowTests
         return t;
     }
 
-    // The light's row, once the rows shown before are gone.
-    static syvelinGui3dEveRowHUEProController Row(RunningApp run, string reference)
-    {
-        IBaseMVController controller = run.Show(reference);
-        EngineLoop.Frame();
-        return (syvelinGui3dEveRowHUEProController)controller.baseGfx;
-    }
+    static syvelinGui3dEveRowHUEProController Row(RunningApp run, string reference) { return (syvelinGui3dEveRowHUEProController)run.Show(reference).baseGfx; }
 
     [Fact]
     public void PowerIntensityAndColourReachTheServer()
