@@ -24,6 +24,21 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveInputTextProController CreateInputText(string name)
+    {
+        return Row<syvelinGui3dEveInputTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDatePickerProController CreateDatePicker(string name)
+    {
+        return Row<syvelinGui3dEveRowDatePickerProController>(name);
+    }
+
+    public static syvelinIGui3dEveDynamicProController CreateDynamic(string name)
+    {
+        return Row<syvelinGui3dEveDynamicProController>(name);
+    }
+
     public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
     {
         return Row<syvelinGui3dEveRowBrowserProController>(name);
@@ -56,6 +71,21 @@ public static class msFactory
     public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
     {
         return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDropDownProController CreateDropDown(string label)
+    {
+        return Row<syvelinGui3dEveRowDropDownProController>(label);
+    }
+
+    public static syvelinIGui3dEveTimerProController CreateTimer(string name)
+    {
+        return Create<syvelinGui3dEveTimerProController>(name);
+    }
+
+    public static syvelinIGui3dEveForceTimerProController CreateForceTimer(string name)
+    {
+        return Create<syvelinGui3dEveForceTimerProController>(name);
     }
 
     public static syvelinIGui3dEveRowHUEProController CreateHUE(string name)

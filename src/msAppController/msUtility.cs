@@ -105,4 +105,10 @@ public static class msUtility
     {
         return textFormat.Replace("%s", "{0}");
     }
+
+    // Whether the server gives the times of sunrise and sunset, for timer events at those times: the scene names no place, so it does not.
+    public static bool isSunriseSunsetPresent
+    {
+        get { return false; }
+    }
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class syvelinGui3dItem : syvelinIGui3dItem
 {
-  //! How the item is drawn: rounded on a map, square in a list.
-  public enum EVisualStyle { Map, List }
+  //! How the item is drawn: rounded on a map, square in a list; as an icon alone, its widget leaves out its label.
+  public enum EVisualStyle { Map, List, IconStyle }
 
   private GameObject                            _gameObject;
   private BoxCollider                           _collider;
@@ -16,6 +16,7 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   private Vector3                               _size = Vector3.zero;
   private bool                                  _isInteractive = true;
   private bool                                  _isGesturable;
+  private EVisualStyle                          _eVisualStyle;
   private Action<float, float>                  _onScreenChangedCallback;
   private Action<GameObject, int>               _onLayerChangedCallback;
   private Action<syvelinIGui3dItem, Vector3, Vector3> _onSizeChangedCallback;
@@ -30,10 +31,14 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   public syvelinGui3dSelectable         selectable { get { return _selectable; } }
   public syvelinGui3dSelectionCallbacks selectionCallbacks { get { return _selectionCallbacks; } }
   public syvelinGui3dAnimator           animator { get { return _animator; } }
-  public EVisualStyle                   eVisualStyle { set { _mesh.cornerRadius = value == EVisualStyle.Map ? syvelinGui3dSystem.cornerRadiusWidget : 0.0f; } }
   public bool                           isInteractive { get { return _isInteractive; } set { _isInteractive = value; } }
   //! A gesturable item keeps the selection while the pointer moves off it.
   public bool                           isGesturable { get { return _isGesturable; } set { _isGesturable = value; } }
+  public EVisualStyle                   eVisualStyle {
+    get { return _eVisualStyle; }
+    set { _eVisualStyle = value; _mesh.cornerRadius = value == EVisualStyle.Map ? syvelinGui3dSystem.cornerRadiusWidget : 0.0f; }
+  }
+  public bool                           isActive { set { _gameObject.SetActive(value); } }
 
   //! The collider and the mesh follow the size; the callback is raised on a change.
   public Vector3                        size {
@@ -111,6 +116,12 @@ public class syvelinGui3dItem : syvelinIGui3dItem
   {
     Vector3 center = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f));
     transform.position = new Vector3(center.x - (_size.x * 0.5f), center.y + (_size.y * 0.5f), transform.position.z);
+  }
+
+  //! Shows or hides the item at once: no animation is played.
+  public void                           Show(bool show, bool animate, float delay, bool deactivate)
+  {
+    _gameObject.SetActive(show);
   }
 
   private void                          on_screen_changed()
