@@ -219,6 +219,12 @@ public class msSceneController
                     gfx = row;
                     return new unknownMVController(node, _eve, row);
                 }
+            case EType.HUELight:
+                {
+                    syvelinIGui3dEveRowHUEProController hue = msFactory.CreateHUE(node.name);
+                    gfx = hue;
+                    return new hueLightMVController(node as HUELight, _eve, hue, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this);
+                }
             default:
                 return null;
         }
