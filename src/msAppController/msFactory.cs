@@ -34,6 +34,41 @@ public static class msFactory
         return Row<syvelinGui3dEveRowListViewProController>(name);
     }
 
+    public static syvelinIGui3dEveInputTextProController CreateInputText(string name)
+    {
+        return Row<syvelinGui3dEveInputTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDatePickerProController CreateDatePicker(string name)
+    {
+        return Row<syvelinGui3dEveRowDatePickerProController>(name);
+    }
+
+    public static syvelinIGui3dEveDynamicProController CreateDynamic(string name)
+    {
+        return Row<syvelinGui3dEveDynamicProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
+    public static syvelinIGui3dEveIPCameraProController CreateIPCamera(string name)
+    {
+        return Row<syvelinGui3dEveIPCameraProController>(name);
+    }
+
+    public static syvelinIGui3dEveZoomableButtonProController CreateZoomableButton()
+    {
+        return Create<syvelinGui3dEveZoomableButtonPro>("_zoomableButton").syvelinController;
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
@@ -41,6 +76,77 @@ public static class msFactory
         popUp.item.AlignToScreen(msScreen.AlignmentMode);
         popUp.item.gameObject.SetActive(false);
         return popUp;
+    }
+
+    public static syvelinIGui3dEveRowInfoProController CreateInfo(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorProController CreateInfoColor(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorTextProController CreateInfoColorText(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowLockProController CreateLock(string name)
+    {
+        return Row<syvelinGui3dEveRowLockProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowPulseProController CreatePulse(string name)
+    {
+        return Row<syvelinGui3dEveRowPulseProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowScenarioProController CreateScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowRemoteScenarioProController CreateRemoteScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowRemoteScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowSeekerProController CreateSeeker(string name)
+    {
+        return Row<syvelinGui3dEveRowSeekerProController>(name);
+    }
+
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDropDownProController CreateDropDown(string label)
+    {
+        return Row<syvelinGui3dEveRowDropDownProController>(label);
+    }
+
+    public static syvelinIGui3dEveTimerProController CreateTimer(string name)
+    {
+        return Create<syvelinGui3dEveTimerProController>(name);
+    }
+
+    public static syvelinIGui3dEveForceTimerProController CreateForceTimer(string name)
+    {
+        return Create<syvelinGui3dEveForceTimerProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowHUEProController CreateHUE(string name)
+    {
+        return Row<syvelinGui3dEveRowHUEProController>(name);
+    }
+
+    // The colour picker that a pop-up shows.
+    public static syvelinIGui3dEveRGBProController CreateColor(string title)
+    {
+        return Create<syvelinGui3dEveRGBProController>(title);
     }
 
     private static T Create<T>(string name) where T : MonoBehaviour

@@ -52,6 +52,8 @@ public class msSceneController
 
         Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
+        // The rows lie at z 0, behind what is shown over them (the edit UI, the message box) near the camera.
+        top.z = 0.0f;
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
         {
@@ -108,6 +110,120 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.TextEntry:
+                {
+                    syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
+                    gfx = input;
+                    return new inputMVController(node as TextEntry, _eve, input, this);
+                }
+            case EType.DatePicker:
+                {
+                    syvelinIGui3dEveRowDatePickerProController datePicker = msFactory.CreateDatePicker(node.name);
+                    gfx = datePicker;
+                    return new datePickerMVController(node as DatePicker, _eve, datePicker, this);
+                }
+            case EType.CustomWidget:
+                {
+                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
+                    gfx = image;
+                    return new customWidgetMVController(node as CustomWidget, _eve, image, this);
+                }
+            case EType.Dynamic:
+                {
+                    syvelinIGui3dEveDynamicProController dynamicRow = msFactory.CreateDynamic(node.name);
+                    gfx = dynamicRow;
+                    return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
+                }
+            case EType.Browser:
+                {
+                    syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
+                    gfx = browser;
+                    return new browserMVController(node as Browser, _eve, browser, this);
+                }
+            case EType.BarGraph:
+                {
+                    syvelinIGui3dEveRowBarGraphProController barGraph = msFactory.CreateBarGraph(node.name);
+                    gfx = barGraph;
+                    return new barGraphMVController(node as BarGraph, _eve, barGraph, this);
+                }
+            case EType.DynamicWebPage:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
+                }
+            case EType.IPCameraImage:
+                {
+                    syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
+                    gfx = camera;
+                    return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
+                }
+            case EType.Combo:
+                {
+                    syvelinIGui3dEveRowDropDownProController combo = msFactory.CreateDropDown(node.name);
+                    gfx = combo;
+                    return new comboMVController(node as syvelin.Eden.SceneGraph.Combo, _eve, combo, msUtility.Resources(), this);
+                }
+            case EType.Info:
+                {
+                    syvelinIGui3dEveRowInfoProController info = msFactory.CreateInfo(node.name);
+                    gfx = info;
+                    return new infoMVController(node as Info, _eve, info);
+                }
+            case EType.InfoColor:
+                {
+                    syvelinIGui3dEveRowInfoColorProController infoColor = msFactory.CreateInfoColor(node.name);
+                    gfx = infoColor;
+                    return new infoColorMVController(node as InfoColor, _eve, infoColor);
+                }
+            case EType.InfoText:
+                {
+                    syvelinIGui3dEveRowInfoColorTextProController infoText = msFactory.CreateInfoColorText(node.name);
+                    gfx = infoText;
+                    return new infoTextMVController(node as InfoText, _eve, infoText);
+                }
+            case EType.Lock:
+                {
+                    syvelinIGui3dEveRowLockProController lockRow = msFactory.CreateLock(node.name);
+                    gfx = lockRow;
+                    return new lockMVController(node as Lock, _eve, lockRow);
+                }
+            case EType.Pulse:
+                {
+                    syvelinIGui3dEveRowPulseProController pulse = msFactory.CreatePulse(node.name);
+                    gfx = pulse;
+                    return new pulseMVController(node as Pulse, _eve, pulse);
+                }
+            case EType.Scenario:
+                {
+                    syvelinIGui3dEveRowScenarioProController scenario = msFactory.CreateScenario(node.name);
+                    gfx = scenario;
+                    return new scenarioMVController(node as Scenario, _eve, scenario);
+                }
+            case EType.RemoteScenario:
+                {
+                    syvelinIGui3dEveRowRemoteScenarioProController remoteScenario = msFactory.CreateRemoteScenario(node.name);
+                    gfx = remoteScenario;
+                    return new remoteScenarioMVController(node as RemoteScenario, _eve, remoteScenario, msUtility.Resources());
+                }
+            case EType.Seeker:
+                {
+                    syvelinIGui3dEveRowSeekerProController seeker = msFactory.CreateSeeker(node.name);
+                    gfx = seeker;
+                    return new seekerMVController(node as Seeker, _eve, seeker);
+                }
+            case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new unknownMVController(node, _eve, row);
+                }
+            case EType.HUELight:
+                {
+                    syvelinIGui3dEveRowHUEProController hue = msFactory.CreateHUE(node.name);
+                    gfx = hue;
+                    return new hueLightMVController(node as HUELight, _eve, hue, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this);
                 }
             default:
                 return null;
