@@ -225,6 +225,12 @@ public class msSceneController
                     gfx = hue;
                     return new hueLightMVController(node as HUELight, _eve, hue, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this);
                 }
+            case EType.ListView:
+                {
+                    syvelinIGui3dEveRowListViewProController listView = msFactory.CreateRowListView(node.name);
+                    gfx = listView;
+                    return new listViewMVController(node as ListView, _eve, listView, msUtility.Resources(), node.icons[0], this);
+                }
             default:
                 return null;
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using syvelin.Unity.Gui;
 using syvelin.Eden.SceneGraph;
+using syvelin.Eden;
 
 public class listViewMVController : IBaseMVController
 {
@@ -1905,7 +1906,7 @@ public class listViewMVController : IBaseMVController
         this.mvcList = new List<IBaseMVController>();
     }
 
-    private void onChangeEditMode(syvelin.Unity.Gui.EEditMode mode)
+    private void onChangeEditMode(syvelin.Eden.EEditMode mode)
     {
         switch (mode)
         {
@@ -1970,7 +1971,7 @@ public class listViewMVController : IBaseMVController
     {
         switch (msUtility.editMode)
         {
-            case syvelin.Unity.Gui.EEditMode.EditUI:
+            case syvelin.Eden.EEditMode.EditUI:
                 editUIMVController editControl = new editUIMVController(_listViewNode, _listViewGfx, true);
                 editControl.onRemoveClicked = delegate(editUIMVController sender)
                 {
