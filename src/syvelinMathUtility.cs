@@ -27,5 +27,16 @@ public static class syvelinMathUtility
         return colors[ranges.Length - 1];
     }
 
+    // A light's colour value: 0xRRGGBB
+    public static Color ColorFromUint32(uint value)
+    {
+        return new Color32((byte)(value >> 16), (byte)(value >> 8), (byte)value, 255);
+    }
+
+    public static uint ColorUint32FromColor(Color32 color)
+    {
+        return ((uint)color.r << 16) | ((uint)color.g << 8) | color.b;
+    }
+
     #endregion
 }

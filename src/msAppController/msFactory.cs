@@ -24,6 +24,39 @@ public static class msFactory
         return Row<syvelinGui3dEveImageProController>(name);
     }
 
+    public static syvelinIGui3dEveRowShutterProController CreateShutter(string name)
+    {
+        return Row<syvelinGui3dEveRowShutterProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowSliderProController CreateSlider(string name)
+    {
+        return Row<syvelinGui3dEveRowSliderProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowSwitchProController CreateSwitch(string name)
+    {
+        return Row<syvelinGui3dEveRowSwitchProController>(name);
+    }
+
+    // The value steps by step within min and max, shown with digits decimals and the suffix.
+    public static syvelinIGui3dEveRowTunerProController CreateTuner(string name, float min, float max, float step, int digits, string suffix)
+    {
+        syvelinGui3dEveRowTunerProController tuner = Row<syvelinGui3dEveRowTunerProController>(name);
+        tuner.SetParameters(min, max, step, digits, suffix);
+        return tuner;
+    }
+
+    public static syvelinIGui3dEveRowRGBProController CreateRGBRow(string name)
+    {
+        return Row<syvelinGui3dEveRowRGBProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowWidgetDimmerProController CreateRowWidgetDimmer(string name)
+    {
+        return Row<syvelinGui3dEveRowWidgetDimmerProController>(name);
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {

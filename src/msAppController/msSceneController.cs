@@ -50,7 +50,9 @@ public class msSceneController
         _rows.Clear();
         _currentNode = node;
 
-        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
+        // The rows lie on the plane z = 0, in front of the camera, and their controls just in front of them.
+        Camera camera = syvelin.Unity.Gui.System.mainCamera.camera;
+        Vector3 top = camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -camera.transform.position.z))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
@@ -108,6 +110,50 @@ public class msSceneController
                     syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
+                }
+            case EType.Shutter:
+                {
+                    syvelinIGui3dEveRowShutterProController shutter = msFactory.CreateShutter(node.name);
+                    gfx = shutter;
+                    return new shutterMVController(node as Shutter, _eve, shutter);
+                }
+            case EType.Slider:
+                {
+                    syvelinIGui3dEveRowSliderProController slider = msFactory.CreateSlider(node.name);
+                    gfx = slider;
+                    return new sliderMVController(node as Slider, _eve, slider, msUtility.Resources());
+                }
+            case EType.Switch:
+                {
+                    syvelinIGui3dEveRowSwitchProController switchRow = msFactory.CreateSwitch(node.name);
+                    gfx = switchRow;
+                    return new switchMVController(node as Switch, _eve, switchRow);
+                }
+            case EType.Thermostat:
+                {
+                    Thermostat th = node as Thermostat;
+                    syvelinIGui3dEveRowTunerProController thermostat = msFactory.CreateTuner(node.name, th.min, th.max, th.step, 1, "°C");
+                    gfx = thermostat;
+                    return new thermostatMVController(th, _eve, thermostat);
+                }
+            case EType.Tuner:
+                {
+                    Tuner th = node as Tuner;
+                    syvelinIGui3dEveRowTunerProController tuner = msFactory.CreateTuner(node.name, th.min, th.max, th.step, th.digits, th.suffix);
+                    gfx = tuner;
+                    return new tunerMVController(th, _eve, tuner);
+                }
+            case EType.RGBLight:
+                {
+                    syvelinIGui3dEveRowRGBProController rgb = msFactory.CreateRGBRow(node.name);
+                    gfx = rgb;
+                    return new rgbLightMVController(node as RGBLight, _eve, rgb, msUtility.Resources(), null);
+                }
+            case EType.Dimmer:
+                {
+                    syvelinIGui3dEveRowWidgetDimmerProController dimmer = msFactory.CreateRowWidgetDimmer(node.name);
+                    gfx = dimmer;
+                    return new widgetDimmerMVController(node as Dimmer, _eve, dimmer);
                 }
             default:
                 return null;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace syvelin.Eden.SceneGraph
 {
@@ -9,6 +11,7 @@ namespace syvelin.Eden.SceneGraph
         private int _digits;
         private string _suffix;
 
+        public float value { get { return Convert.ToSingle(_value, CultureInfo.InvariantCulture); } }
         public float min { get { return _min; } }
         public float max { get { return _max; } }
         public float step { get { return _step; } }

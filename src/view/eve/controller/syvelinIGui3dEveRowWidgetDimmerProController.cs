@@ -1,5 +1,8 @@
+using System;
+
 //! A row for a dimmer: a switch and a level.
-public interface syvelinIGui3dEveRowWidgetDimmerProController : syvelinIGui3dEveRowProController
+public interface syvelinIGui3dEveRowWidgetDimmerProController : syvelinIGui3dEveRowSwitchProController
 {
-  void                                  SetIcon(IconModel iconOff, IconModel iconOn);
+  float                                 Value { get; set; }
+  Action<syvelinIGui3dEveRowWidgetDimmerProController> onValueChange { get; set; }
 }

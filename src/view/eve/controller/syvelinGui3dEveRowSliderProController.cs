@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+//! The slider row: the slider ("_slider", 0 to 1 by hundredths, shown in percent) over the right half of the row.
+//! A tap or a drag on it sets the value and calls onValueChange.
+public class syvelinGui3dEveRowSliderProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowSliderProController
+{
+  private syvelinIGui3dSliderController         _slider;
+  private float                                 _zHeigthNumericPad;
+  private Action<syvelinIGui3dEveRowSliderProController> _onValueChange;
+
+  #region Properties
+  public float                          Value { get { return _slider.value; } set { _slider.value = value; } }
+  //! The depth of the numeric pad that would type the value in.
+  public float                          zHeigthNumericPad { set { _zHeigthNumericPad = value; } }
+  public bool                           isTimerMode { set { _slider.item.isInteractive = !value; } }
+  public Action<syvelinIGui3dEveRowSliderProController> onValueChange { get { return _onValueChange; } set { _onValueChange = value; } }
+  #endregion
+
+  #region Methods
+  protected override void               Awake()
+  {
+    base.Awake();
+    syvelinGui3dSlider oSlider = syvelinGui3dSystem.Create3dSlider();
+    oSlider.transform.parent = transform;
+    _slider = oSlider.syvelinController;
+    _slider.step = 0.01f;
+    _slider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
+    _slider.onChangedCallback = (float value) => {
+      if (_onValueChange != null) {
+        _onValueChange(this);
+      }
+    };
+  }
+
+  public void                           SetIcon(IconModel icon)
+  {
+    this.icon = icon;
+    Update();
+  }
+
+  public override void                  Update()
+  {
+    base.Update();
+    Vector3 size = item.size;
+    _slider.item.transform.localPosition = new Vector3(size.x * 0.5f, 0.0f, -0.01f);
+    _slider.item.size = new Vector3(size.x * 0.5f, size.y);
+  }
+  #endregion
+}

@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+//! The switch row: the switch ("_switch") at the right shows ON or OFF, and the row's icon is the on or the off one.
+//! A tap on the switch turns it and calls onSwitchChangeValue.
+public class syvelinGui3dEveRowSwitchProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowSwitchProController
+{
+  private syvelinIGui3dButtonController         _switch;
+  private IconModel                             _iconOff;
+  private IconModel                             _iconOn;
+  private bool                                  _switchValue;
+  private Action<syvelinIGui3dEveRowSwitchProController> _onSwitchChangeValue;
+
+  #region Properties
+  public bool                           SwitchValue { get { return _switchValue; } }
+  public virtual bool                   isTimerMode { set { _switch.item.isInteractive = !value; } }
+  public Action<syvelinIGui3dEveRowSwitchProController> onSwitchChangeValue { get { return _onSwitchChangeValue; } set { _onSwitchChangeValue = value; } }
+  #endregion
+
+  #region Methods
+  protected override void               Awake()
+  {
+    base.Awake();
+    syvelinGui3dButton oButton = syvelinGui3dSystem.Create3dButton();
+    oButton.name = "_switch";
+    oButton.transform.parent = transform;
+    _switch = oButton.syvelinController;
+    _switch.item.selectionCallbacks.onClickedCallback += (syvelinSelectionManager.SelectionData oData) => {
+      SetSwitchState(!_switchValue);
+      if (_onSwitchChangeValue != null) {
+        _onSwitchChangeValue(this);
+      }
+    };
+    SetSwitchState(false);
+  }
+
+  public void                           SetIcon(IconModel iconOff, IconModel iconOn)
+  {
+    _iconOff = iconOff;
+    _iconOn = iconOn;
+    SetSwitchState(_switchValue);
+  }
+
+  public void                           SetSwitchState(bool on)
+  {
+    _switchValue = on;
+    icon = on ? _iconOn : _iconOff;
+    _switch.text.text = on ? "ON" : "OFF";
+    _switch.item.mesh.color = on ? syvelinGui3dSystem.skin.selectionColor : syvelinGui3dSystem.backgroundColor;
+    _switch.Update();
+  }
+
+  //! The switch takes two squares at the right end.
+  public override void                  Update()
+  {
+    base.Update();
+    Vector3 size = item.size;
+    _switch.item.transform.localPosition = new Vector3(size.x - (size.y * 2.0f), 0.0f, -0.01f);
+    _switch.item.size = new Vector3(size.y * 2.0f, size.y);
+  }
+  #endregion
+}

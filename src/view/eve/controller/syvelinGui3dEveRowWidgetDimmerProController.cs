@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+//! The dimmer row: the switch row with the level slider ("_slider", 0 to 1 by hundredths, shown in percent)
+//! before the switch. A tap or a drag on the slider sets the level and calls onValueChange.
+public class syvelinGui3dEveRowWidgetDimmerProController : syvelinGui3dEveRowSwitchProController, syvelinIGui3dEveRowWidgetDimmerProController
+{
+  private syvelinIGui3dSliderController         _slider;
+  private Action<syvelinIGui3dEveRowWidgetDimmerProController> _onValueChange;
+
+  #region Properties
+  public float                          Value { get { return _slider.value; } set { _slider.value = value; } }
+  public override bool                  isTimerMode { set { base.isTimerMode = value; _slider.item.isInteractive = !value; } }
+  public Action<syvelinIGui3dEveRowWidgetDimmerProController> onValueChange { get { return _onValueChange; } set { _onValueChange = value; } }
+  #endregion
+
+  #region Methods
+  protected override void               Awake()
+  {
+    base.Awake();
+    syvelinGui3dSlider oSlider = syvelinGui3dSystem.Create3dSlider();
+    oSlider.transform.parent = transform;
+    _slider = oSlider.syvelinController;
+    _slider.step = 0.01f;
+    _slider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
+    _slider.onChangedCallback = (float value) => {
+      if (_onValueChange != null) {
+        _onValueChange(this);
+      }
+    };
+  }
+
+  //! The slider takes the right half of the row, up to the switch.
+  public override void                  Update()
+  {
+    base.Update();
+    Vector3 size = item.size;
+    _slider.item.transform.localPosition = new Vector3(size.x * 0.5f, 0.0f, -0.01f);
+    _slider.item.size = new Vector3((size.x * 0.5f) - (size.y * 2.0f), size.y);
+  }
+  #endregion
+}
