@@ -57,6 +57,41 @@ public static class msFactory
         return Row<syvelinGui3dEveRowWidgetDimmerProController>(name);
     }
 
+    public static syvelinIGui3dEveInputTextProController CreateInputText(string name)
+    {
+        return Row<syvelinGui3dEveInputTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDatePickerProController CreateDatePicker(string name)
+    {
+        return Row<syvelinGui3dEveRowDatePickerProController>(name);
+    }
+
+    public static syvelinIGui3dEveDynamicProController CreateDynamic(string name)
+    {
+        return Row<syvelinGui3dEveDynamicProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return Row<syvelinGui3dEveRowBrowserProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowBarGraphProController CreateBarGraph(string name)
+    {
+        return Row<syvelinGui3dEveRowBarGraphProController>(name);
+    }
+
+    public static syvelinIGui3dEveIPCameraProController CreateIPCamera(string name)
+    {
+        return Row<syvelinGui3dEveIPCameraProController>(name);
+    }
+
+    public static syvelinIGui3dEveZoomableButtonProController CreateZoomableButton()
+    {
+        return Create<syvelinGui3dEveZoomableButtonPro>("_zoomableButton").syvelinController;
+    }
+
     // Over the app's area, hidden until syvelin.Unity.Gui.System.ShowLayerPopUp shows it.
     public static syvelinIGui3dEvePopUpProController CreatePopUp()
     {
@@ -64,6 +99,11 @@ public static class msFactory
         popUp.item.AlignToScreen(msScreen.AlignmentMode);
         popUp.item.gameObject.SetActive(false);
         return popUp;
+    }
+
+    public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
+    {
+        return Create<syvelinGui3dNotificationViewerProController>(name);
     }
 
     private static T Create<T>(string name) where T : MonoBehaviour

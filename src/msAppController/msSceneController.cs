@@ -50,10 +50,10 @@ public class msSceneController
         _rows.Clear();
         _currentNode = node;
 
-        // The rows lie on the plane z = 0, in front of the camera, and their controls just in front of them.
-        Camera camera = syvelin.Unity.Gui.System.mainCamera.camera;
-        Vector3 top = camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -camera.transform.position.z))
+        Vector3 top = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f))
                     + new Vector3(-msScreen.AppWidth * 0.5f, msScreen.AppHeight * 0.5f);
+        // The rows lie at z 0, behind what is shown over them (the edit UI, the message box) near the camera.
+        top.z = 0.0f;
         float height = msUtility.CalculateHeightRow();
         foreach (Base child in node.children)
         {
@@ -154,6 +154,60 @@ public class msSceneController
                     syvelinIGui3dEveRowWidgetDimmerProController dimmer = msFactory.CreateRowWidgetDimmer(node.name);
                     gfx = dimmer;
                     return new widgetDimmerMVController(node as Dimmer, _eve, dimmer);
+                }
+            case EType.TextEntry:
+                {
+                    syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
+                    gfx = input;
+                    return new inputMVController(node as TextEntry, _eve, input, this);
+                }
+            case EType.DatePicker:
+                {
+                    syvelinIGui3dEveRowDatePickerProController datePicker = msFactory.CreateDatePicker(node.name);
+                    gfx = datePicker;
+                    return new datePickerMVController(node as DatePicker, _eve, datePicker, this);
+                }
+            case EType.CustomWidget:
+                {
+                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
+                    gfx = image;
+                    return new customWidgetMVController(node as CustomWidget, _eve, image, this);
+                }
+            case EType.Dynamic:
+                {
+                    syvelinIGui3dEveDynamicProController dynamicRow = msFactory.CreateDynamic(node.name);
+                    gfx = dynamicRow;
+                    return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
+                }
+            case EType.Browser:
+                {
+                    syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
+                    gfx = browser;
+                    return new browserMVController(node as Browser, _eve, browser, this);
+                }
+            case EType.BarGraph:
+                {
+                    syvelinIGui3dEveRowBarGraphProController barGraph = msFactory.CreateBarGraph(node.name);
+                    gfx = barGraph;
+                    return new barGraphMVController(node as BarGraph, _eve, barGraph, this);
+                }
+            case EType.DynamicWebPage:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
+                }
+            case EType.IPCameraImage:
+                {
+                    syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
+                    gfx = camera;
+                    return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
+                }
+            case EType.Web:
+                {
+                    syvelinIGui3dEveRowBrowserProController web = msFactory.CreateBrowser(node.name);
+                    gfx = web;
+                    return new webMVController(node as Web, _eve, web, this, false);
                 }
             default:
                 return null;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using syvelin.Eden.SceneGraph;
 
-// Switch, slider, dimmer, shutter, thermostat, tuner and RGB light rows: taps reach the server, its values show.
+// Switch, slider, dimmer, shutter, thermostat, tuner, RGB light and web rows: taps reach the server, its values show.
 [Collection("Engine")]
 public class ListRowsBTests
 {
@@ -10,19 +10,20 @@ public class ListRowsBTests
 
     static syvelinIGui3dItem Button(syvelinIGui3dBaseController row, string name) { return TunerWeekTests.Child(row.item.transform, name).GetComponent<syvelinGui3dButton>().syvelinController.item; }
 
-    static syvelinIGui3dItem Slider(syvelinIGui3dBaseController row, string name) { return TunerWeekTests.Child(row.item.transform, name).GetComponent<syvelinGui3dSlider>().syvelinController.item; }
+    static syvelinIGui3dSliderController Slider(syvelinIGui3dBaseController row, string name) { return TunerWeekTests.Child(row.item.transform, name).GetComponent<syvelinGui3dSlider>().syvelinController; }
 
     static void TapAlong(syvelinIGui3dItem item, float along) { TunerWeekTests.Tap(item.transform.position + new Vector3(along * item.size.x, -0.5f * item.size.y)); }
 
-    // The row of the node, once the rows shown before are gone.
-    static T Row<T>(RunningApp run, string reference)
-    {
-        T row = (T)run.Show(reference).baseGfx;
-        EngineLoop.Frame();
-        return row;
-    }
+    static T Row<T>(RunningApp run, string reference) { return (T)run.Show(reference).baseGfx; }
 
     static string Text(syvelinIGui3dBaseController row, string name) { return TunerWeekTests.Child(row.item.transform, name).GetComponent<syvelinGui3dButton>().syvelinController.text.text; }
+
+    // The edit UI covers the app's area, its delete button the bottom eighth.
+    static void TapEditUIDelete()
+    {
+        Vector3 center = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f));
+        TunerWeekTests.Tap(center - new Vector3(0.0f, msScreen.AppHeight * 7.0f / 16.0f, 0.0f));
+    }
 
     // A row alone, across the middle of the view.
     static T Alone<T>(T row) where T : syvelinIGui3dBaseController
@@ -58,7 +59,7 @@ public class ListRowsBTests
         using (RunningApp run = new RunningApp()) {
             var row = Row<syvelinIGui3dEveRowSliderProController>(run, "slider_blinds");
             Assert.Equal(0.4f, row.Value);
-            TapAlong(Slider(row, "_slider"), 0.75f);
+            TapAlong(Slider(row, "_slider").item, 0.75f);
             run.Until(() => ((Slider)run.Served("slider_blinds")).value == 0.75f);
             run.FromServer("slider_blinds", 0.2);
             run.Until(() => row.Value == 0.2f);
@@ -72,7 +73,7 @@ public class ListRowsBTests
             var row = Row<syvelinIGui3dEveRowWidgetDimmerProController>(run, "dimmer_hall");
             Assert.True(row.SwitchValue);
             TunerWeekTests.Tap(TunerWeekTests.Center(Button(row, "_switch")));
-            TapAlong(Slider(row, "_slider"), 0.25f);
+            TapAlong(Slider(row, "_slider").item, 0.25f);
             run.Until(() => ((Switch)run.Served("dimmer_hall_power")).value == 0 && ((Slider)run.Served("dimmer_hall_intensity")).value == 0.25f);
             run.FromServer("dimmer_hall_intensity", 0.9);
             run.Until(() => row.Value == 0.9f);
@@ -125,10 +126,39 @@ public class ListRowsBTests
         using (RunningApp run = new RunningApp()) {
             var row = Row<syvelinIGui3dEveRowRGBProController>(run, "rgb_strip");
             Assert.Equal(Color.green, row.color);
-            TapAlong(Slider(row, "_hue"), 0.5f);
+            TapAlong(Slider(row, "_hue").item, 0.5f);
             run.Until(() => ((RGBLight)run.Served("rgb_strip")).value == 0x00FFFF);
             run.FromServer("rgb_strip", 0xFF0000);
             run.Until(() => row.color == Color.red);
+        }
+    }
+
+    [Fact]
+    public void WebRowOpensItsUrl()
+    {
+        using (RunningApp run = new RunningApp()) {
+            var row = Row<syvelinIGui3dEveRowBrowserProController>(run, "web_manual");
+            TunerWeekTests.Tap(TunerWeekTests.Center(Button(row, "_open")));
+            Assert.Equal("https://example.com/manual", Application.openedURL);
+        }
+    }
+
+    [Fact]
+    public void InEditModeTheSwitchHidesAndTheRowOpensTheEditUIWhoseDeleteRemovesIt()
+    {
+        using (RunningApp run = new RunningApp()) {
+            var row = Row<syvelinIGui3dEveRowSwitchProController>(run, "145");
+            Base node = run.app.eve.scene.GetComponentByReference("145"), page = node.parent;
+            msUtility.editMode = syvelin.Eden.EEditMode.EditUI;
+            try {
+                TunerWeekTests.Tap(TunerWeekTests.Center(Button(row, "_switch")));
+                Assert.Equal(0, ((Switch)node).value);
+                TapEditUIDelete();
+                Assert.DoesNotContain(node, page.children);
+                Assert.False(row.item.gameObject.activeSelf);
+            } finally {
+                msUtility.editMode = syvelin.Eden.EEditMode.Normal;
+            }
         }
     }
 
@@ -154,7 +184,7 @@ public class ListRowsBTests
     public void SliderGoesFromZeroToOneByHundredthsShownInPercent()
     {
         var row = Alone(msFactory.CreateSlider("Slider"));
-        syvelinIGui3dSliderController slider = TunerWeekTests.Child(row.item.transform, "_slider").GetComponent<syvelinGui3dSlider>().syvelinController;
+        syvelinIGui3dSliderController slider = Slider(row, "_slider");
         TapAlong(slider.item, 0.334f);
         Assert.Equal(0.33f, row.Value, 4);
         Assert.Equal("33%", slider.text.text);

@@ -3,6 +3,7 @@ using UnityEngine;
 
 //! The RGB light row: its colour ("_color") and the hue slider ("_hue") over the right half of the row.
 //! A tap or a drag on the slider takes the full colour of that hue and calls onColorChange.
+//! In the timer and edit modes the slider is hidden, and a tap on the row goes to its options.
 public class syvelinGui3dEveRowRGBProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowRGBProController
 {
   private syvelinGui3dMeshBorder                _colorMesh = new syvelinGui3dMeshBorder();
@@ -13,7 +14,7 @@ public class syvelinGui3dEveRowRGBProController : syvelinGui3dEveRowProControlle
   #region Properties
   //! Set by code, the slider shows its hue.
   public Color                          color { get { return _color; } set { _color = value; _hue.value = hue(value); Update(); } }
-  public bool                           isTimerMode { set { _hue.item.isInteractive = !value; } }
+  public bool                           isTimerMode { set { _hue.item.gameObject.SetActive(!value); } }
   public Action<syvelinIGui3dEveRowRGBProController> onColorChange { get { return _onColorChange; } set { _onColorChange = value; } }
   #endregion
 

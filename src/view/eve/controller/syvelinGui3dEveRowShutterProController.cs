@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 //! The shutter row: "_close", "_stop" and "_open" at the right, the one of the state shown selected.
-//! A tap on one makes it the state and calls onStateChange.
+//! A tap on one makes it the state and calls onStateChange. In the timer and edit modes the buttons are hidden,
+//! and a tap on the row goes to its options.
 public class syvelinGui3dEveRowShutterProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowShutterProController
 {
   //! By EShutterState: center, left, right.
@@ -15,7 +16,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinGui3dEveRowProContr
 
   #region Properties
   public EShutterState                  state { get { return _state; } set { _state = value; Update(); } }
-  public bool                           isTimerMode { set { foreach (syvelinIGui3dButtonController oButton in _buttons) oButton.item.isInteractive = !value; } }
+  public bool                           isTimerMode { set { foreach (syvelinIGui3dButtonController oButton in _buttons) oButton.item.gameObject.SetActive(!value); } }
   public Action<syvelinIGui3dEveRowShutterProController> onStateChange { get { return _onStateChange; } set { _onStateChange = value; } }
   #endregion
 

@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 //! The switch row: the switch ("_switch") at the right shows ON or OFF, and the row's icon is the on or the off one.
-//! A tap on the switch turns it and calls onSwitchChangeValue.
+//! A tap on the switch turns it and calls onSwitchChangeValue. In the timer and edit modes the switch is hidden,
+//! and a tap on the row goes to its options.
 public class syvelinGui3dEveRowSwitchProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowSwitchProController
 {
   private syvelinIGui3dButtonController         _switch;
@@ -13,7 +14,7 @@ public class syvelinGui3dEveRowSwitchProController : syvelinGui3dEveRowProContro
 
   #region Properties
   public bool                           SwitchValue { get { return _switchValue; } }
-  public virtual bool                   isTimerMode { set { _switch.item.isInteractive = !value; } }
+  public virtual bool                   isTimerMode { set { _switch.item.gameObject.SetActive(!value); } }
   public Action<syvelinIGui3dEveRowSwitchProController> onSwitchChangeValue { get { return _onSwitchChangeValue; } set { _onSwitchChangeValue = value; } }
   #endregion
 

@@ -4,6 +4,7 @@ using UnityEngine;
 
 //! The tuner row: at the right "_minus", the value ("_value", with its digits and suffix) and "_plus".
 //! A tap on "_minus" or "_plus" steps the value down or up, within min and max, and calls onValueChange.
+//! In the timer and edit modes "_minus" and "_plus" are hidden.
 public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProController, syvelinIGui3dEveRowTunerProController
 {
   private syvelinIGui3dButtonController         _minus;
@@ -23,7 +24,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProControl
   public float                          Value { get { return _value; } set { _value = Mathf.Clamp(value, _min, _max); Update(); } }
   //! The depth of the numeric pad that would type the value in.
   public float                          zHeigthNumericPad { set { _zHeigthNumericPad = value; } }
-  public bool                           isTimerMode { set { _minus.item.isInteractive = _plus.item.isInteractive = !value; } }
+  public bool                           isTimerMode { set { _minus.item.gameObject.SetActive(!value); _plus.item.gameObject.SetActive(!value); } }
   public Action<syvelinIGui3dEveRowTunerProController> onValueChange { get { return _onValueChange; } set { _onValueChange = value; } }
   #endregion
 

@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 //! The dimmer row: the switch row with the level slider ("_slider", 0 to 1 by hundredths, shown in percent)
-//! before the switch. A tap or a drag on the slider sets the level and calls onValueChange.
+//! before the switch. A tap or a drag on the slider sets the level and calls onValueChange. In the timer and edit
+//! modes the slider is hidden with the switch.
 public class syvelinGui3dEveRowWidgetDimmerProController : syvelinGui3dEveRowSwitchProController, syvelinIGui3dEveRowWidgetDimmerProController
 {
   private syvelinIGui3dSliderController         _slider;
@@ -10,7 +11,7 @@ public class syvelinGui3dEveRowWidgetDimmerProController : syvelinGui3dEveRowSwi
 
   #region Properties
   public float                          Value { get { return _slider.value; } set { _slider.value = value; } }
-  public override bool                  isTimerMode { set { base.isTimerMode = value; _slider.item.isInteractive = !value; } }
+  public override bool                  isTimerMode { set { base.isTimerMode = value; _slider.item.gameObject.SetActive(!value); } }
   public Action<syvelinIGui3dEveRowWidgetDimmerProController> onValueChange { get { return _onValueChange; } set { _onValueChange = value; } }
   #endregion
 
