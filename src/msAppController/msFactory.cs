@@ -101,9 +101,64 @@ public static class msFactory
         return popUp;
     }
 
+    public static syvelinIGui3dEveRowInfoProController CreateInfo(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorProController CreateInfoColor(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowInfoColorTextProController CreateInfoColorText(string name)
+    {
+        return Row<syvelinGui3dEveRowInfoColorTextProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowLockProController CreateLock(string name)
+    {
+        return Row<syvelinGui3dEveRowLockProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowPulseProController CreatePulse(string name)
+    {
+        return Row<syvelinGui3dEveRowPulseProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowScenarioProController CreateScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowRemoteScenarioProController CreateRemoteScenario(string name)
+    {
+        return Row<syvelinGui3dEveRowRemoteScenarioProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowSeekerProController CreateSeeker(string name)
+    {
+        return Row<syvelinGui3dEveRowSeekerProController>(name);
+    }
+
     public static syvelinIGui3dNotificationViewerProController CreateNotificationViewer(string name)
     {
         return Create<syvelinGui3dNotificationViewerProController>(name);
+    }
+
+    public static syvelinIGui3dEveRowDropDownProController CreateDropDown(string label)
+    {
+        return Row<syvelinGui3dEveRowDropDownProController>(label);
+    }
+
+    public static syvelinIGui3dEveTimerProController CreateTimer(string name)
+    {
+        return Create<syvelinGui3dEveTimerProController>(name);
+    }
+
+    public static syvelinIGui3dEveForceTimerProController CreateForceTimer(string name)
+    {
+        return Create<syvelinGui3dEveForceTimerProController>(name);
     }
 
     private static T Create<T>(string name) where T : MonoBehaviour

@@ -11,6 +11,12 @@ namespace syvelin.Unity.Gui
 		//! The pop-up goes with its close; no layer of its own is left to hide.
 		public static void					HideLayerPopUp() { }
 
+		//! A new editor of a timer event.
+		public static syvelinIGui3dEventProController CreateEvent()
+		{
+			return syvelinGui3dEveControls.Widget<syvelinGui3dEventProController>(null, "_event");
+		}
+
 		private static syvelinGuiSkin		_skin;
 		private static syvelinGuiCamera		_mainCamera;
 	}
