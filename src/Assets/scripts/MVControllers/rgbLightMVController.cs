@@ -36,10 +36,11 @@ public class rgbLightMVController : IBaseMVController
         if (_rgbLightNode != null && _rgbLightGfx != null)
         {
             _rgbLightGfx.baseItemRow.boldText = _rgbLightNode.boldText;
-            _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value);
+            // The row shows the colour opaque; the server holds it with no alpha.
+            _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value | 0xFF000000);
             _rgbLightGfx.onColorChange += delegate (syvelinIGui3dEveRowRGBProController sender)
             {
-                _rgbLightNode.SetValue(syvelinMathUtility.ColorUint32FromColor(sender.color));
+                _rgbLightNode.SetValue(syvelinMathUtility.ColorUint32FromColor(sender.color) & 0x00FFFFFF);
             };
             _rgbLightGfx.onClickComponentCallback += onBuildOptions;
 
@@ -87,7 +88,7 @@ public class rgbLightMVController : IBaseMVController
         {
             case EChanger.Input:
                 _rgbLightGfx.baseItemRow.isFeedbackBarVisible = sender.isWaitingResponse;
-                _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value);
+                _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value | 0xFF000000);
                 break;
             case EChanger.Model:
                 _eve.DispatchNodeValue(sender);
