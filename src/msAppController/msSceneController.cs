@@ -147,7 +147,7 @@ public class msSceneController
                 {
                     syvelinIGui3dEveRowRGBProController rgb = msFactory.CreateRGBRow(node.name);
                     gfx = rgb;
-                    return new rgbLightMVController(node as RGBLight, _eve, rgb, msUtility.Resources(), null);
+                    return new rgbLightMVController(node as RGBLight, _eve, rgb, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null);
                 }
             case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
                 {

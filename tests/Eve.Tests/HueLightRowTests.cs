@@ -21,7 +21,7 @@ public class HueLightRowTests
     }
 
     // What a ray through the middle of the screen hits, up to its top object: the pop-up, while one is shown.
-    static Transform Shown()
+    internal static Transform Shown()
     {
         RaycastHit hit;
         Assert.True(Physics.Raycast(syvelin.Unity.Gui.System.mainCamera.camera.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f)), out hit));

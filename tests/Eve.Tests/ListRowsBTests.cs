@@ -121,15 +121,17 @@ public class ListRowsBTests
     }
 
     [Fact]
-    public void RGBLightSendsTheTappedHueAndShowsTheServersColour()
+    public void RGBLightSendsThePickedPresetAndShowsTheServersColour()
     {
         using (RunningApp run = new RunningApp()) {
             var row = Row<syvelinIGui3dEveRowRGBProController>(run, "rgb_strip");
             Assert.Equal(Color.green, row.color);
-            TapAlong(Slider(row, "_hue").item, 0.5f);
-            run.Until(() => ((RGBLight)run.Served("rgb_strip")).value == 0x00FFFF);
-            run.FromServer("rgb_strip", 0xFF0000);
-            run.Until(() => row.color == Color.red);
+            TunerWeekTests.Tap(TunerWeekTests.Center(Button(row, "_color")));
+            Transform picker = TunerWeekTests.Child(HueLightRowTests.Shown(), "LED strip");
+            TunerWeekTests.Tap(TunerWeekTests.Center(picker.GetComponent<syvelinGui3dEveRGBProController>().GetPresetButton(0).button.item));
+            run.Until(() => ((RGBLight)run.Served("rgb_strip")).value == 0xFF0000);
+            run.FromServer("rgb_strip", 0x0000FF);
+            run.Until(() => row.color == Color.blue);
         }
     }
 

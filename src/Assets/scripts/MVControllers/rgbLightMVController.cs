@@ -1,5 +1,7 @@
+using UnityEngine;
 using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
+using syvelin.Unity;
 
 public class rgbLightMVController : IBaseMVController
 {
@@ -10,6 +12,11 @@ public class rgbLightMVController : IBaseMVController
 
     #region member component
     private syvelinIGui3dEveRowRGBProController _rgbLightGfx;
+    private syvelinIGui3dEveRGBProController rgbPopUp;
+    private syvelinIGui3dEvePopUpProController _popupGfx;
+    private ResourcesManager _m_resources;
+    private Icon _iconPopUp;
+    private bool _isListViewCmp;
     #endregion;
 
     #region property
@@ -24,24 +31,23 @@ public class rgbLightMVController : IBaseMVController
 
     #region initialisation
     public rgbLightMVController(RGBLight rgbLightNode, IEveClientController eve, syvelinIGui3dEveRowRGBProController rgbLightGfx,
-                                syvelin.Unity.ResourcesManager m_resources, Icon iconPopUp, bool isListViewCmp = false)
+                                ResourcesManager m_resources, Icon iconPopUp, bool isListViewCmp = false)
     {
         _rgbLightNode = rgbLightNode;
         _eve = eve;
         _rgbLightGfx = rgbLightGfx;
+        _m_resources = m_resources;
+        _iconPopUp = iconPopUp;
+        _isListViewCmp = isListViewCmp;
 
         onChangeEditMode(msUtility.editMode);
         msUtility.onChangeEditMode += onChangeEditMode;
 
-        if (_rgbLightNode != null && _rgbLightGfx != null)
+        if (_rgbLightNode != null && _rgbLightGfx != null && m_resources != null)
         {
             _rgbLightGfx.baseItemRow.boldText = _rgbLightNode.boldText;
-            // The row shows the colour opaque; the server holds it with no alpha.
-            _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value | 0xFF000000);
-            _rgbLightGfx.onColorChange += delegate (syvelinIGui3dEveRowRGBProController sender)
-            {
-                _rgbLightNode.SetValue(syvelinMathUtility.ColorUint32FromColor(sender.color) & 0x00FFFFFF);
-            };
+            _rgbLightGfx.color = color(_rgbLightNode.value);
+            _rgbLightGfx.onColorPopUpClick += onColorPopUpClick;
             _rgbLightGfx.onClickComponentCallback += onBuildOptions;
 
             _rgbLightNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
@@ -60,7 +66,14 @@ public class rgbLightMVController : IBaseMVController
             _rgbLightNode.onValueChangeCallback -= onValueChangeCallback;
             _rgbLightNode.onGuiBehaviourChangeCallback -= onGuiBehaviourChangeCallback;
         }
+        if (_popupGfx != null)
+        {
+            _popupGfx.onClosePopUp = null;
+            _popupGfx.ClosePopUp(false);
+        }
 
+        rgbPopUp = null;
+        _popupGfx = null;
         _eve = null;
         _rgbLightNode = null;
         _rgbLightGfx = null;
@@ -71,6 +84,57 @@ public class rgbLightMVController : IBaseMVController
     {
         if (_rgbLightGfx != null)
             _rgbLightGfx.Update();
+        if (rgbPopUp != null)
+            rgbPopUp.Update();
+        if (_popupGfx != null)
+            _popupGfx.Update();
+    }
+
+    // The colour picker in a pop-up: a colour picked or a preset tapped goes to the light.
+    private void onColorPopUpClick(syvelinIGui3dEveRowRGBProController sender)
+    {
+        _popupGfx = msFactory.CreatePopUp();
+        if (_iconPopUp != null)
+        {
+            _popupGfx.iconTexture = _m_resources.GetTexture2D(_iconPopUp.srcId);
+            _popupGfx.iconColor = _iconPopUp.enableColors ? new Color32(_iconPopUp.color.r, _iconPopUp.color.g, _iconPopUp.color.b, _iconPopUp.color.a) : (Color32)Color.white;
+            _popupGfx.iconTextureOffset = new Vector2(_iconPopUp.textureTransform.offset[0], _iconPopUp.textureTransform.offset[1]);
+            _popupGfx.iconTextureSize = new Vector2(_iconPopUp.textureTransform.size[0], _iconPopUp.textureTransform.size[1]);
+        }
+        _popupGfx.title = _rgbLightNode.name;
+        _popupGfx.item.transform.localPosition = new Vector3(_popupGfx.item.transform.localPosition.x, _popupGfx.item.transform.localPosition.y, (_isListViewCmp) ? -2 : -1);
+
+        rgbPopUp = msFactory.CreateColor(_popupGfx.title);
+        rgbPopUp.item.size = new Vector3(_popupGfx.item.size.x, _popupGfx.item.size.y - msUtility.CalculateHeightRow());
+        _popupGfx.list.AddItem(rgbPopUp, null);
+        rgbPopUp.withBrightness = false;
+        rgbPopUp.SetColor(_rgbLightGfx.color);
+        for (int i = 0; i < _rgbLightNode.scene.colorPresets.Count; i++)
+        {
+            rgbPopUp.SetPresetColor(i, syvelinMathUtility.ColorFromUint32(_rgbLightNode.scene.colorPresets[i].value));
+        }
+        rgbPopUp.onMouseUpCallback += (s, color) => setColor(color);
+        rgbPopUp.onColorPresetClickCallback += (s, id, color) => setColor(color);
+        _popupGfx.onClosePopUp = (s) =>
+        {
+            rgbPopUp = null;
+            _popupGfx = null;
+        };
+
+        rgbPopUp.Update();
+        syvelin.Unity.Gui.System.ShowLayerPopUp(_popupGfx);
+    }
+
+    // The server holds a colour with no alpha.
+    private void setColor(Color color)
+    {
+        _rgbLightNode.SetValue(syvelinMathUtility.ColorUint32FromColor(msUtility.colorToColor32(new Color(color.r, color.g, color.b, 0f))));
+    }
+
+    // The row shows the colour opaque.
+    private static Color color(uint value)
+    {
+        return syvelinMathUtility.ColorFromUint32(value | 0xFF000000);
     }
 
     private void onGuiBehaviourChangeCallback(Base sender)
@@ -88,7 +152,9 @@ public class rgbLightMVController : IBaseMVController
         {
             case EChanger.Input:
                 _rgbLightGfx.baseItemRow.isFeedbackBarVisible = sender.isWaitingResponse;
-                _rgbLightGfx.color = syvelinMathUtility.ColorFromUint32(_rgbLightNode.value | 0xFF000000);
+                _rgbLightGfx.color = color(_rgbLightNode.value);
+                if (rgbPopUp != null)
+                    rgbPopUp.SetColor(_rgbLightGfx.color);
                 break;
             case EChanger.Model:
                 _eve.DispatchNodeValue(sender);

@@ -26,16 +26,12 @@ public class syvelinGui3dEveRowShutterProController : syvelinGui3dEveRowProContr
     base.Awake();
     for (int i = 0; i < _buttons.Length; i++) {
       EShutterState buttonState = (EShutterState) i;
-      syvelinGui3dButton oButton = syvelinGui3dSystem.Create3dButton();
-      oButton.name = kNames[i];
-      oButton.transform.parent = transform;
-      oButton.syvelinController.item.selectionCallbacks.onClickedCallback += (syvelinSelectionManager.SelectionData oData) => {
+      _buttons[i] = syvelinGui3dEveControls.Button(transform, kNames[i], delegate {
         state = buttonState;
         if (_onStateChange != null) {
           _onStateChange(this);
         }
-      };
-      _buttons[i] = oButton.syvelinController;
+      });
     }
   }
 
@@ -54,13 +50,11 @@ public class syvelinGui3dEveRowShutterProController : syvelinGui3dEveRowProContr
     Vector3 size = item.size;
     for (int i = 0; i < _buttons.Length; i++) {
       bool selected = i == (int) _state;
-      _buttons[i].item.transform.localPosition = new Vector3(size.x - (size.y * (3 - kSlots[i])), 0.0f, -0.01f);
-      _buttons[i].item.size = new Vector3(size.y, size.y);
       _buttons[i].item.mesh.color = selected ? syvelinGui3dSystem.skin.selectionColor : syvelinGui3dSystem.backgroundColor;
       if (_icons[i] != null) {
         _buttons[i].item.mesh.texture = selected ? _icons[i].IconSelected : _icons[i].Icon;
       }
-      _buttons[i].Update();
+      syvelinGui3dEveControls.Place(_buttons[i], new Vector3(size.x - (size.y * (3 - kSlots[i])), 0.0f, -0.01f), new Vector3(size.y, size.y));
     }
   }
   #endregion

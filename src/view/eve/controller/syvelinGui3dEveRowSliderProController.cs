@@ -22,9 +22,7 @@ public class syvelinGui3dEveRowSliderProController : syvelinGui3dEveRowProContro
   protected override void               Awake()
   {
     base.Awake();
-    syvelinGui3dSlider oSlider = syvelinGui3dSystem.Create3dSlider();
-    oSlider.transform.parent = transform;
-    _slider = oSlider.syvelinController;
+    _slider = syvelinGui3dEveControls.Widget<syvelinGui3dSlider>(transform, "_slider").syvelinController;
     _slider.step = 0.01f;
     _slider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
     _slider.onChangedCallback = (float value) => {
@@ -44,8 +42,7 @@ public class syvelinGui3dEveRowSliderProController : syvelinGui3dEveRowProContro
   {
     base.Update();
     Vector3 size = item.size;
-    _slider.item.transform.localPosition = new Vector3(size.x * 0.5f, 0.0f, -0.01f);
-    _slider.item.size = new Vector3(size.x * 0.5f, size.y);
+    syvelinGui3dEveControls.Place(_slider, new Vector3(size.x * 0.5f, 0.0f, -0.01f), new Vector3(size.x * 0.5f, size.y));
   }
   #endregion
 }

@@ -22,16 +22,12 @@ public class syvelinGui3dEveRowSwitchProController : syvelinGui3dEveRowProContro
   protected override void               Awake()
   {
     base.Awake();
-    syvelinGui3dButton oButton = syvelinGui3dSystem.Create3dButton();
-    oButton.name = "_switch";
-    oButton.transform.parent = transform;
-    _switch = oButton.syvelinController;
-    _switch.item.selectionCallbacks.onClickedCallback += (syvelinSelectionManager.SelectionData oData) => {
+    _switch = syvelinGui3dEveControls.Button(transform, "_switch", delegate {
       SetSwitchState(!_switchValue);
       if (_onSwitchChangeValue != null) {
         _onSwitchChangeValue(this);
       }
-    };
+    });
     SetSwitchState(false);
   }
 
@@ -56,8 +52,7 @@ public class syvelinGui3dEveRowSwitchProController : syvelinGui3dEveRowProContro
   {
     base.Update();
     Vector3 size = item.size;
-    _switch.item.transform.localPosition = new Vector3(size.x - (size.y * 2.0f), 0.0f, -0.01f);
-    _switch.item.size = new Vector3(size.y * 2.0f, size.y);
+    syvelinGui3dEveControls.Place(_switch, new Vector3(size.x - (size.y * 2.0f), 0.0f, -0.01f), new Vector3(size.y * 2.0f, size.y));
   }
   #endregion
 }

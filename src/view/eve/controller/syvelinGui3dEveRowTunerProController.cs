@@ -58,11 +58,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProControl
 
   private syvelinIGui3dButtonController button(string name, string text, float direction)
   {
-    syvelinGui3dButton oButton = syvelinGui3dSystem.Create3dButton();
-    oButton.name = name;
-    oButton.transform.parent = transform;
-    oButton.syvelinController.text.text = text;
-    oButton.syvelinController.item.selectionCallbacks.onClickedCallback += (syvelinSelectionManager.SelectionData oData) => {
+    syvelinIGui3dButtonController oButton = syvelinGui3dEveControls.Button(transform, name, delegate {
       float value = Mathf.Clamp(_value + (direction * _step), _min, _max);
       if (value != _value) {
         Value = value;
@@ -70,8 +66,9 @@ public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProControl
           _onValueChange(this);
         }
       }
-    };
-    return oButton.syvelinController;
+    });
+    oButton.text.text = text;
+    return oButton;
   }
 
   //! A square for each button, the value between them over two.
@@ -80,16 +77,9 @@ public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProControl
     base.Update();
     Vector3 size = item.size;
     _valueButton.text.text = _value.ToString("F" + _digits, CultureInfo.InvariantCulture) + _suffix;
-    place(_minus, size.x - (size.y * 4.0f), size.y, size.y);
-    place(_valueButton, size.x - (size.y * 3.0f), size.y * 2.0f, size.y);
-    place(_plus, size.x - size.y, size.y, size.y);
-  }
-
-  private static void                   place(syvelinIGui3dButtonController oButton, float x, float width, float height)
-  {
-    oButton.item.transform.localPosition = new Vector3(x, 0.0f, -0.01f);
-    oButton.item.size = new Vector3(width, height);
-    oButton.Update();
+    syvelinGui3dEveControls.Place(_minus, new Vector3(size.x - (size.y * 4.0f), 0.0f, -0.01f), new Vector3(size.y, size.y));
+    syvelinGui3dEveControls.Place(_valueButton, new Vector3(size.x - (size.y * 3.0f), 0.0f, -0.01f), new Vector3(size.y * 2.0f, size.y));
+    syvelinGui3dEveControls.Place(_plus, new Vector3(size.x - size.y, 0.0f, -0.01f), new Vector3(size.y, size.y));
   }
   #endregion
 }

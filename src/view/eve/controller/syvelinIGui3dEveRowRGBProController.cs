@@ -6,6 +6,7 @@ public interface syvelinIGui3dEveRowRGBProController : syvelinIGui3dEveRowProCon
 {
   Color                                 color { get; set; }
   bool                                  isTimerMode { set; }
-  Action<syvelinIGui3dEveRowRGBProController> onColorChange { get; set; }
+  //! Raised when the user taps the colour.
+  Action<syvelinIGui3dEveRowRGBProController> onColorPopUpClick { get; set; }
   void                                  SetIcon(IconModel icon);
 }
