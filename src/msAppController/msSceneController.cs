@@ -111,6 +111,56 @@ public class msSceneController
                     gfx = image;
                     return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
                 }
+            case EType.Shutter:
+                {
+                    syvelinIGui3dEveRowShutterProController shutter = msFactory.CreateShutter(node.name);
+                    gfx = shutter;
+                    return new shutterMVController(node as Shutter, _eve, shutter);
+                }
+            case EType.Slider:
+                {
+                    syvelinIGui3dEveRowSliderProController slider = msFactory.CreateSlider(node.name);
+                    gfx = slider;
+                    return new sliderMVController(node as Slider, _eve, slider, msUtility.Resources());
+                }
+            case EType.Switch:
+                {
+                    syvelinIGui3dEveRowSwitchProController switchRow = msFactory.CreateSwitch(node.name);
+                    gfx = switchRow;
+                    return new switchMVController(node as Switch, _eve, switchRow);
+                }
+            case EType.Thermostat:
+                {
+                    Thermostat th = node as Thermostat;
+                    syvelinIGui3dEveRowTunerProController thermostat = msFactory.CreateTuner(node.name, th.min, th.max, th.step, 1, "°C");
+                    gfx = thermostat;
+                    return new thermostatMVController(th, _eve, thermostat);
+                }
+            case EType.Tuner:
+                {
+                    Tuner th = node as Tuner;
+                    syvelinIGui3dEveRowTunerProController tuner = msFactory.CreateTuner(node.name, th.min, th.max, th.step, th.digits, th.suffix);
+                    gfx = tuner;
+                    return new tunerMVController(th, _eve, tuner);
+                }
+            case EType.RGBLight:
+                {
+                    syvelinIGui3dEveRowRGBProController rgb = msFactory.CreateRGBRow(node.name);
+                    gfx = rgb;
+                    return new rgbLightMVController(node as RGBLight, _eve, rgb, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null);
+                }
+            case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
+                {
+                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                    gfx = row;
+                    return new unknownMVController(node, _eve, row);
+                }
+            case EType.Dimmer:
+                {
+                    syvelinIGui3dEveRowWidgetDimmerProController dimmer = msFactory.CreateRowWidgetDimmer(node.name);
+                    gfx = dimmer;
+                    return new widgetDimmerMVController(node as Dimmer, _eve, dimmer);
+                }
             case EType.TextEntry:
                 {
                     syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
@@ -158,6 +208,12 @@ public class msSceneController
                     syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
                     gfx = camera;
                     return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
+                }
+            case EType.Web:
+                {
+                    syvelinIGui3dEveRowBrowserProController web = msFactory.CreateBrowser(node.name);
+                    gfx = web;
+                    return new webMVController(node as Web, _eve, web, this, false);
                 }
             case EType.Combo:
                 {
@@ -212,12 +268,6 @@ public class msSceneController
                     syvelinIGui3dEveRowSeekerProController seeker = msFactory.CreateSeeker(node.name);
                     gfx = seeker;
                     return new seekerMVController(node as Seeker, _eve, seeker);
-                }
-            case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
-                {
-                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
-                    gfx = row;
-                    return new unknownMVController(node, _eve, row);
                 }
             case EType.HUELight:
                 {

@@ -6,6 +6,8 @@ public interface syvelinIGui3dEveRowProController : syvelinIGui3dBaseController
 {
   baseItemRow                           baseItemRow { get; }
   bool                                  boldText { set; }
+  bool                                  isMapStyle { set; }
+  bool                                  withoutBackground { set; }
   bool                                  IsHide { set; }
   bool                                  IsDisable { set; }
   syvelinGui3dEveRowChildComponentProEvent onClickComponentCallback { get; set; }
