@@ -33,9 +33,9 @@ public class syvelinGui3dEveEditUIProController : MonoBehaviour, syvelinIGui3dEv
   {
     _panel.onAwake(gameObject);
     _panel.item.onSizeChangedCallback += (syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize) => layout();
-    _name = button("_name", delegate { _isTyping = _nameText.editable = true; });
+    _name = syvelinGui3dEveControls.Button(transform, "_name", delegate { _isTyping = _nameText.editable = true; });
     _nameText = (syvelinGui3dMeshText) _name.text;
-    _delete = button("_delete", delegate { if (_onDeleteClicked != null) _onDeleteClicked(this); });
+    _delete = syvelinGui3dEveControls.Button(transform, "_delete", delegate { if (_onDeleteClicked != null) _onDeleteClicked(this); });
     _delete.text.text = "Delete";
   }
 
@@ -74,19 +74,10 @@ public class syvelinGui3dEveEditUIProController : MonoBehaviour, syvelinIGui3dEv
     _icons.Clear();
     for (int i = 0; i < icons.Count; i++) {
       int id = i;
-      _icons.Add(button("_icon" + i, delegate { if (_onChangeIcon != null) _onChangeIcon(this, icons[id], id); }));
+      _icons.Add(syvelinGui3dEveControls.Button(transform, "_icon" + i, delegate { if (_onChangeIcon != null) _onChangeIcon(this, icons[id], id); }));
       _icons[i].text.text = icons[i].srcId;
     }
     layout();
-  }
-
-  private syvelinIGui3dButtonController button(string name, Action<syvelinSelectionManager.SelectionData> onClicked)
-  {
-    syvelinGui3dButton oButton = syvelinGui3dSystem.Create3dButton();
-    oButton.name = name;
-    oButton.transform.parent = transform;
-    oButton.syvelinController.item.selectionCallbacks.onClickedCallback += onClicked;
-    return oButton.syvelinController;
   }
 
   //! The name on the first row, the icons side by side on the second, the delete button on the last.
@@ -94,19 +85,12 @@ public class syvelinGui3dEveEditUIProController : MonoBehaviour, syvelinIGui3dEv
   {
     Vector3 size = _panel.item.size;
     float row = size.y / 8.0f;
-    place(_name, new Vector3(0.0f, 0.0f), new Vector3(size.x, row));
+    syvelinGui3dEveControls.Place(_name, new Vector3(0.0f, 0.0f, -0.01f), new Vector3(size.x, row));
     for (int i = 0; i < _icons.Count; i++) {
-      place(_icons[i], new Vector3(i * row, -row), new Vector3(row, row));
+      syvelinGui3dEveControls.Place(_icons[i], new Vector3(i * row, -row, -0.01f), new Vector3(row, row));
     }
-    place(_delete, new Vector3(0.0f, row - size.y), new Vector3(size.x, row));
+    syvelinGui3dEveControls.Place(_delete, new Vector3(0.0f, row - size.y, -0.01f), new Vector3(size.x, row));
     _panel.Update();
-  }
-
-  private static void                   place(syvelinIGui3dButtonController oButton, Vector3 position, Vector3 size)
-  {
-    oButton.item.transform.localPosition = new Vector3(position.x, position.y, -0.01f);
-    oButton.item.size = size;
-    oButton.Update();
   }
   #endregion
 }

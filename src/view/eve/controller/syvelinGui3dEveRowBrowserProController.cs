@@ -29,12 +29,6 @@ public class syvelinGui3dEveRowBrowserProController : syvelinGui3dEveRowProContr
     _open = oButton.syvelinController;
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    this.icon = icon;
-    Update();
-  }
-
   public override void                  Update()
   {
     base.Update();

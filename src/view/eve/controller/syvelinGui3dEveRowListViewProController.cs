@@ -21,10 +21,5 @@ public class syvelinGui3dEveRowListViewProController : syvelinGui3dEveRowProCont
       }
     };
   }
-
-  public void                           SetIcon(IconModel icon)
-  {
-    baseItemRow.icon = icon;
-  }
   #endregion
 }

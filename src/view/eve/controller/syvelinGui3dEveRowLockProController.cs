@@ -26,11 +26,6 @@ public class syvelinGui3dEveRowLockProController : syvelinGui3dEveRowProControll
     _lock.item.selectionCallbacks.onClickedCallback += delegate { if (_onLockClick != null) _onLockClick(); };
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    baseItemRow.icon = icon;
-  }
-
   public override void                  Update()
   {
     base.Update();

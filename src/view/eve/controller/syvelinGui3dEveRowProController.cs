@@ -2,4 +2,10 @@
 public class syvelinGui3dEveRowProController : baseItemRow, syvelinIGui3dEveRowProController
 {
   public baseItemRow                    baseItemRow { get { return this; } }
+
+  public void                           SetIcon(IconModel icon)
+  {
+    this.icon = icon;
+    Update();
+  }
 }

@@ -27,11 +27,6 @@ public class syvelinGui3dEveRowPulseProController : syvelinGui3dEveRowProControl
     _pulse.item.selectionCallbacks.onUpCallback += delegate { if (_onPulse != null) _onPulse(false); };
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    baseItemRow.icon = icon;
-  }
-
   public override void                  Update()
   {
     base.Update();

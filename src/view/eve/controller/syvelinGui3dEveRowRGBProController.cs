@@ -26,12 +26,6 @@ public class syvelinGui3dEveRowRGBProController : syvelinGui3dEveRowProControlle
     });
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    this.icon = icon;
-    Update();
-  }
-
   public override void                  Update()
   {
     base.Update();

@@ -26,11 +26,6 @@ public class syvelinGui3dEveRowScenarioProController : syvelinGui3dEveRowProCont
     _run.item.selectionCallbacks.onClickedCallback += delegate { if (_onRunClick != null) _onRunClick(); };
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    baseItemRow.icon = icon;
-  }
-
   public override void                  Update()
   {
     base.Update();

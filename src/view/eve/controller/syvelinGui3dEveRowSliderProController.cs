@@ -32,12 +32,6 @@ public class syvelinGui3dEveRowSliderProController : syvelinGui3dEveRowProContro
     };
   }
 
-  public void                           SetIcon(IconModel icon)
-  {
-    this.icon = icon;
-    Update();
-  }
-
   public override void                  Update()
   {
     base.Update();
