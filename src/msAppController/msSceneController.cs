@@ -106,183 +106,74 @@ public class msSceneController
         switch (node.eType)
         {
             case EType.Image:
-                {
-                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
-                    gfx = image;
-                    return new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, image, msUtility.Resources(), this);
-                }
+                return Row(ref gfx, msFactory.CreateImage(node.name), row => new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, row, msUtility.Resources(), this));
             case EType.Shutter:
-                {
-                    syvelinIGui3dEveRowShutterProController shutter = msFactory.CreateShutter(node.name);
-                    gfx = shutter;
-                    return new shutterMVController(node as Shutter, _eve, shutter);
-                }
+                return Row(ref gfx, msFactory.CreateShutter(node.name), row => new shutterMVController(node as Shutter, _eve, row));
             case EType.Slider:
-                {
-                    syvelinIGui3dEveRowSliderProController slider = msFactory.CreateSlider(node.name);
-                    gfx = slider;
-                    return new sliderMVController(node as Slider, _eve, slider, msUtility.Resources());
-                }
+                return Row(ref gfx, msFactory.CreateSlider(node.name), row => new sliderMVController(node as Slider, _eve, row, msUtility.Resources()));
             case EType.Switch:
-                {
-                    syvelinIGui3dEveRowSwitchProController switchRow = msFactory.CreateSwitch(node.name);
-                    gfx = switchRow;
-                    return new switchMVController(node as Switch, _eve, switchRow);
-                }
+                return Row(ref gfx, msFactory.CreateSwitch(node.name), row => new switchMVController(node as Switch, _eve, row));
             case EType.Thermostat:
-                {
-                    Thermostat th = node as Thermostat;
-                    syvelinIGui3dEveRowTunerProController thermostat = msFactory.CreateTuner(node.name, th.min, th.max, th.step, 1, "°C");
-                    gfx = thermostat;
-                    return new thermostatMVController(th, _eve, thermostat);
-                }
+                Thermostat thermostat = node as Thermostat;
+                return Row(ref gfx, msFactory.CreateTuner(node.name, thermostat.min, thermostat.max, thermostat.step, 1, "°C"), row => new thermostatMVController(thermostat, _eve, row));
             case EType.Tuner:
-                {
-                    Tuner th = node as Tuner;
-                    syvelinIGui3dEveRowTunerProController tuner = msFactory.CreateTuner(node.name, th.min, th.max, th.step, th.digits, th.suffix);
-                    gfx = tuner;
-                    return new tunerMVController(th, _eve, tuner);
-                }
+                Tuner tuner = node as Tuner;
+                return Row(ref gfx, msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix), row => new tunerMVController(tuner, _eve, row));
             case EType.RGBLight:
-                {
-                    syvelinIGui3dEveRowRGBProController rgb = msFactory.CreateRGBRow(node.name);
-                    gfx = rgb;
-                    return new rgbLightMVController(node as RGBLight, _eve, rgb, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null);
-                }
+                return Row(ref gfx, msFactory.CreateRGBRow(node.name), row => new rgbLightMVController(node as RGBLight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null));
             case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
-                {
-                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
-                    gfx = row;
-                    return new unknownMVController(node, _eve, row);
-                }
+                return Row(ref gfx, msFactory.CreateRow(node.name), row => new unknownMVController(node, _eve, row));
             case EType.Dimmer:
-                {
-                    syvelinIGui3dEveRowWidgetDimmerProController dimmer = msFactory.CreateRowWidgetDimmer(node.name);
-                    gfx = dimmer;
-                    return new widgetDimmerMVController(node as Dimmer, _eve, dimmer);
-                }
+                return Row(ref gfx, msFactory.CreateRowWidgetDimmer(node.name), row => new widgetDimmerMVController(node as Dimmer, _eve, row));
             case EType.TextEntry:
-                {
-                    syvelinIGui3dEveInputTextProController input = msFactory.CreateInputText(node.name);
-                    gfx = input;
-                    return new inputMVController(node as TextEntry, _eve, input, this);
-                }
+                return Row(ref gfx, msFactory.CreateInputText(node.name), row => new inputMVController(node as TextEntry, _eve, row, this));
             case EType.DatePicker:
-                {
-                    syvelinIGui3dEveRowDatePickerProController datePicker = msFactory.CreateDatePicker(node.name);
-                    gfx = datePicker;
-                    return new datePickerMVController(node as DatePicker, _eve, datePicker, this);
-                }
+                return Row(ref gfx, msFactory.CreateDatePicker(node.name), row => new datePickerMVController(node as DatePicker, _eve, row, this));
             case EType.CustomWidget:
-                {
-                    syvelinIGui3dEveImageProController image = msFactory.CreateImage(node.name);
-                    gfx = image;
-                    return new customWidgetMVController(node as CustomWidget, _eve, image, this);
-                }
+                return Row(ref gfx, msFactory.CreateImage(node.name), row => new customWidgetMVController(node as CustomWidget, _eve, row, this));
             case EType.Dynamic:
-                {
-                    syvelinIGui3dEveDynamicProController dynamicRow = msFactory.CreateDynamic(node.name);
-                    gfx = dynamicRow;
-                    return new dynamicMVController(node as Dynamic, _eve, dynamicRow, msUtility.Resources(), this);
-                }
+                return Row(ref gfx, msFactory.CreateDynamic(node.name), row => new dynamicMVController(node as Dynamic, _eve, row, msUtility.Resources(), this));
             case EType.Browser:
-                {
-                    syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser(node.name);
-                    gfx = browser;
-                    return new browserMVController(node as Browser, _eve, browser, this);
-                }
+                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new browserMVController(node as Browser, _eve, row, this));
             case EType.BarGraph:
-                {
-                    syvelinIGui3dEveRowBarGraphProController barGraph = msFactory.CreateBarGraph(node.name);
-                    gfx = barGraph;
-                    return new barGraphMVController(node as BarGraph, _eve, barGraph, this);
-                }
+                return Row(ref gfx, msFactory.CreateBarGraph(node.name), row => new barGraphMVController(node as BarGraph, _eve, row, this));
             case EType.DynamicWebPage:
-                {
-                    syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
-                    gfx = row;
-                    return new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this);
-                }
+                return Row(ref gfx, msFactory.CreateRow(node.name), row => new dynamicWebPageMVController(node as DynamicWebPage, _eve, row, this));
             case EType.IPCameraImage:
-                {
-                    syvelinIGui3dEveIPCameraProController camera = msFactory.CreateIPCamera(node.name);
-                    gfx = camera;
-                    return new ipCameraImageMVController(node as IPCameraImage, _eve, camera, msUtility.Resources(), this);
-                }
+                return Row(ref gfx, msFactory.CreateIPCamera(node.name), row => new ipCameraImageMVController(node as IPCameraImage, _eve, row, msUtility.Resources(), this));
             case EType.Web:
-                {
-                    syvelinIGui3dEveRowBrowserProController web = msFactory.CreateBrowser(node.name);
-                    gfx = web;
-                    return new webMVController(node as Web, _eve, web, this, false);
-                }
+                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new webMVController(node as Web, _eve, row, this, false));
             case EType.Combo:
-                {
-                    syvelinIGui3dEveRowDropDownProController combo = msFactory.CreateDropDown(node.name);
-                    gfx = combo;
-                    return new comboMVController(node as syvelin.Eden.SceneGraph.Combo, _eve, combo, msUtility.Resources(), this);
-                }
+                return Row(ref gfx, msFactory.CreateDropDown(node.name), row => new comboMVController(node as syvelin.Eden.SceneGraph.Combo, _eve, row, msUtility.Resources(), this));
             case EType.Info:
-                {
-                    syvelinIGui3dEveRowInfoProController info = msFactory.CreateInfo(node.name);
-                    gfx = info;
-                    return new infoMVController(node as Info, _eve, info);
-                }
+                return Row(ref gfx, msFactory.CreateInfo(node.name), row => new infoMVController(node as Info, _eve, row));
             case EType.InfoColor:
-                {
-                    syvelinIGui3dEveRowInfoColorProController infoColor = msFactory.CreateInfoColor(node.name);
-                    gfx = infoColor;
-                    return new infoColorMVController(node as InfoColor, _eve, infoColor);
-                }
+                return Row(ref gfx, msFactory.CreateInfoColor(node.name), row => new infoColorMVController(node as InfoColor, _eve, row));
             case EType.InfoText:
-                {
-                    syvelinIGui3dEveRowInfoColorTextProController infoText = msFactory.CreateInfoColorText(node.name);
-                    gfx = infoText;
-                    return new infoTextMVController(node as InfoText, _eve, infoText);
-                }
+                return Row(ref gfx, msFactory.CreateInfoColorText(node.name), row => new infoTextMVController(node as InfoText, _eve, row));
             case EType.Lock:
-                {
-                    syvelinIGui3dEveRowLockProController lockRow = msFactory.CreateLock(node.name);
-                    gfx = lockRow;
-                    return new lockMVController(node as Lock, _eve, lockRow);
-                }
+                return Row(ref gfx, msFactory.CreateLock(node.name), row => new lockMVController(node as Lock, _eve, row));
             case EType.Pulse:
-                {
-                    syvelinIGui3dEveRowPulseProController pulse = msFactory.CreatePulse(node.name);
-                    gfx = pulse;
-                    return new pulseMVController(node as Pulse, _eve, pulse);
-                }
+                return Row(ref gfx, msFactory.CreatePulse(node.name), row => new pulseMVController(node as Pulse, _eve, row));
             case EType.Scenario:
-                {
-                    syvelinIGui3dEveRowScenarioProController scenario = msFactory.CreateScenario(node.name);
-                    gfx = scenario;
-                    return new scenarioMVController(node as Scenario, _eve, scenario);
-                }
+                return Row(ref gfx, msFactory.CreateScenario(node.name), row => new scenarioMVController(node as Scenario, _eve, row));
             case EType.RemoteScenario:
-                {
-                    syvelinIGui3dEveRowRemoteScenarioProController remoteScenario = msFactory.CreateRemoteScenario(node.name);
-                    gfx = remoteScenario;
-                    return new remoteScenarioMVController(node as RemoteScenario, _eve, remoteScenario, msUtility.Resources());
-                }
+                return Row(ref gfx, msFactory.CreateRemoteScenario(node.name), row => new remoteScenarioMVController(node as RemoteScenario, _eve, row, msUtility.Resources()));
             case EType.Seeker:
-                {
-                    syvelinIGui3dEveRowSeekerProController seeker = msFactory.CreateSeeker(node.name);
-                    gfx = seeker;
-                    return new seekerMVController(node as Seeker, _eve, seeker);
-                }
+                return Row(ref gfx, msFactory.CreateSeeker(node.name), row => new seekerMVController(node as Seeker, _eve, row));
             case EType.HUELight:
-                {
-                    syvelinIGui3dEveRowHUEProController hue = msFactory.CreateHUE(node.name);
-                    gfx = hue;
-                    return new hueLightMVController(node as HUELight, _eve, hue, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this);
-                }
+                return Row(ref gfx, msFactory.CreateHUE(node.name), row => new hueLightMVController(node as HUELight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this));
             case EType.ListView:
-                {
-                    syvelinIGui3dEveRowListViewProController listView = msFactory.CreateRowListView(node.name);
-                    gfx = listView;
-                    return new listViewMVController(node as ListView, _eve, listView, msUtility.Resources(), node.icons[0], this);
-                }
+                return Row(ref gfx, msFactory.CreateRowListView(node.name), row => new listViewMVController(node as ListView, _eve, row, msUtility.Resources(), node.icons[0], this));
             default:
                 return null;
         }
+    }
+
+    // The row is gfx, so that it is destroyed if its controller cannot be built.
+    private static IBaseMVController Row<T>(ref syvelinIGui3dBaseController gfx, T row, Func<T, IBaseMVController> controller) where T : syvelinIGui3dBaseController
+    {
+        gfx = row;
+        return controller(row);
     }
 }
