@@ -23,6 +23,16 @@ public static class syvelinGui3dEveControls
     return oButton.syvelinController;
   }
 
+  //! A slider ("_slider") from 0 to 1 by hundredths, shown in percent, whose change calls onChanged.
+  public static syvelinIGui3dSliderController PercentSlider(Transform parent, Action onChanged)
+  {
+    syvelinIGui3dSliderController oSlider = Widget<syvelinGui3dSlider>(parent, "_slider").syvelinController;
+    oSlider.step = 0.01f;
+    oSlider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
+    oSlider.onChangedCallback = (float value) => onChanged();
+    return oSlider;
+  }
+
   public static void                    Place(syvelinIGui3dBaseController child, Vector3 position, Vector3 size)
   {
     child.item.transform.localPosition = position;

@@ -22,14 +22,11 @@ public class syvelinGui3dEveRowSliderProController : syvelinGui3dEveRowProContro
   protected override void               Awake()
   {
     base.Awake();
-    _slider = syvelinGui3dEveControls.Widget<syvelinGui3dSlider>(transform, "_slider").syvelinController;
-    _slider.step = 0.01f;
-    _slider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
-    _slider.onChangedCallback = (float value) => {
+    _slider = syvelinGui3dEveControls.PercentSlider(transform, delegate {
       if (_onValueChange != null) {
         _onValueChange(this);
       }
-    };
+    });
   }
 
   public override void                  Update()

@@ -19,14 +19,11 @@ public class syvelinGui3dEveRowWidgetDimmerProController : syvelinGui3dEveRowSwi
   protected override void               Awake()
   {
     base.Awake();
-    _slider = syvelinGui3dEveControls.Widget<syvelinGui3dSlider>(transform, "_slider").syvelinController;
-    _slider.step = 0.01f;
-    _slider.onFormatInfoCallback = (float value) => Mathf.RoundToInt(value * 100.0f) + "%";
-    _slider.onChangedCallback = (float value) => {
+    _slider = syvelinGui3dEveControls.PercentSlider(transform, delegate {
       if (_onValueChange != null) {
         _onValueChange(this);
       }
-    };
+    });
   }
 
   //! The slider takes the right half of the row, up to the switch.
