@@ -106,9 +106,9 @@ public static class msUtility
         return textFormat.Replace("%s", "{0}");
     }
 
-    // Whether the server gives the times of sunrise and sunset, for timer events at those times: the scene names no place, so it does not.
+    // Whether the server gives the times of sunrise and sunset, for timer events at those times, as the loaded scene says.
     public static bool isSunriseSunsetPresent
     {
-        get { return false; }
+        get { return msAppController.instance.eve.scene.isSunriseSunsetPresent; }
     }
 }

@@ -8,13 +8,13 @@ using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using Xunit;
 
-// The server stand-in as a process on a free local port, serving the sample scene.
+// The server stand-in as a process on a free local port, serving the sample scene (without the text given, if any).
 public sealed class EveServerProcess : IDisposable
 {
     public readonly int port;
     private readonly Process _process;
 
-    public EveServerProcess()
+    public EveServerProcess(string without = "")
     {
         DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd('/', '\\'));
         string root = bin.FullName;
@@ -23,10 +23,12 @@ public sealed class EveServerProcess : IDisposable
         free.Start();
         port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
+        string scene = Path.Combine(root, "stubs", "EveServer", "scene.json");
+        if (without != "") { string text = File.ReadAllText(scene).Replace(without, ""); File.WriteAllText(scene = Path.GetTempFileName(), text); }
 
         ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardOutput = true };
         start.ArgumentList.Add(Path.Combine(root, "stubs", "EveServer", "bin", bin.Parent.Name, bin.Name, "EveServer.dll"));
-        start.ArgumentList.Add(Path.Combine(root, "stubs", "EveServer", "scene.json"));
+        start.ArgumentList.Add(scene);
         start.ArgumentList.Add(port.ToString());
         start.ArgumentList.Add("SN-1");
         ManualResetEventSlim listening = new ManualResetEventSlim();
@@ -35,6 +37,7 @@ public sealed class EveServerProcess : IDisposable
         _process.Start();
         _process.BeginOutputReadLine();
         Assert.True(listening.Wait(30000), "the server stand-in did not start");
+        if (without != "") File.Delete(scene);
     }
 
     public void Dispose()

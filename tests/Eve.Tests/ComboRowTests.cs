@@ -71,6 +71,35 @@ public class ComboRowTests : IDisposable
         }
     }
 
+    [Fact]
+    public void EventModeTappedInTimerModeReachesTheServer()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.Timer;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Transform pane = Pane(c, "_timerGfx");
+            Tap(Child(pane, "_week"), "_monday");
+            Tap(Child(pane, "_event0"), "_mode");
+            run.Until(() => run.Served("combo_mode").GetTimers().GetTimerWeekByIndex(0).events.Exists(e => e.hour == 7 && e.mode == 1));
+        }
+    }
+
+    [Fact]
+    public void SceneWithoutSunriseSunsetOffersNoEventMode()
+    {
+        using (RunningApp run = new RunningApp("\"isSunriseSunsetPresent\": true,"))
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.Timer;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Transform pane = Pane(c, "_timerGfx");
+            Tap(Child(pane, "_week"), "_monday");
+            Assert.Null(Child(Child(pane, "_event0"), "_mode"));
+        }
+    }
+
     [Theory]
     [InlineData(EEditMode.ForceTimer)]
     [InlineData(EEditMode.TimerCalendar)]

@@ -9,13 +9,14 @@ using syvelin.Eden.SceneGraph;
 // that sees what the server stores and sends values as the server's other users do.
 public sealed class RunningApp : IDisposable
 {
-    public readonly EveServerProcess server = new EveServerProcess();
+    public readonly EveServerProcess server;
     public readonly msAppController app;
     public readonly EveClientController other = new EveClientController();
     private readonly string _settings = Path.GetTempFileName();
 
-    public RunningApp()
+    public RunningApp(string without = "")
     {
+        server = new EveServerProcess(without);
         File.WriteAllText(_settings, "{\"ip\":\"127.0.0.1\",\"port\":\"" + server.port + "\",\"user\":\"admin\",\"password\":\"admin\",\"displayOrientation\":\"Portrait\"}");
         GameObject go = new GameObject("msAppController");
         app = go.AddComponent<msAppController>();

@@ -4,13 +4,14 @@ using System.Collections.Generic;
 namespace syvelin.Eden.SceneGraph
 {
     // The scene the server sends: pages of rows, the colour presets and the logic tunnel.
-    // Its JSON: {"name","isGuiMapStyle","colorPresets":[nodes],"logicDataTunnel":node,"children":[pages]};
+    // Its JSON: {"name","isGuiMapStyle","isSunriseSunsetPresent","colorPresets":[nodes],"logicDataTunnel":node,"children":[pages]};
     // a node is {"type":EType name,"reference","name","value","icons":[…],"timers":[…],"children":[…], per-type fields}.
     public class Scene
     {
         #region member
         private string _name;
         private bool _isGuiMapStyle;
+        private bool _isSunriseSunsetPresent;
         private List<Base> _pages = new List<Base>();
         private List<ColorPreset> _colorPresets = new List<ColorPreset>();
         private LogicDataTunnel _logicDataTunnel;
@@ -20,6 +21,7 @@ namespace syvelin.Eden.SceneGraph
         #region property
         public string name { get { return _name; } }
         public bool isGuiMapStyle { get { return _isGuiMapStyle; } }
+        public bool isSunriseSunsetPresent { get { return _isSunriseSunsetPresent; } }
         public List<Base> pages { get { return _pages; } }
         public List<ColorPreset> colorPresets { get { return _colorPresets; } }
         public LogicDataTunnel logicDataTunnel { get { return _logicDataTunnel; } }
@@ -40,6 +42,7 @@ namespace syvelin.Eden.SceneGraph
             Scene scene = new Scene();
             scene._name = Base.Text(json, "name");
             scene._isGuiMapStyle = Base.Flag(json, "isGuiMapStyle");
+            scene._isSunriseSunsetPresent = Base.Flag(json, "isSunriseSunsetPresent");
             foreach (object o in Base.Items(json, "colorPresets")) scene._colorPresets.Add(scene.LoadNode(o as Dictionary<string, object>, null) as ColorPreset);
             scene._logicDataTunnel = scene.LoadNode(Base.Field(json, "logicDataTunnel") as Dictionary<string, object>, null) as LogicDataTunnel;
             foreach (object o in Base.Items(json, "children")) scene._pages.Add(scene.LoadNode(o as Dictionary<string, object>, null));

@@ -2,10 +2,13 @@ using UnityEngine;
 
 //! One event of the timer pane, as a row: its time and days as the label, "_state" (a tap turns the event on or off)
 //! and the control that sets its value; a tap on the row edits it. The pane that made it hears its changes.
+//! When the pane offers modes, "_mode" before "_state" shows the event's mode.
 public class syvelinGui3dEveEventSummaryProController : syvelinGui3dEveRowProController, syvelinIGui3dEveEventSummaryProController
 {
   private static readonly string[]              kDays = { "Mo", "Tu", "We", "Th", "Fr", "Sa", "Su" };
+  private static readonly string[]              kModes = { "Time", "Sunrise", "Sunset" };
   private syvelinIGui3dButtonController         _state;
+  private syvelinIGui3dButtonController         _modeButton;
   private syvelinIGui3dEveRowDropDownProController _component;
   private int                                   _maskDays;
   private bool                                  _disable;
@@ -31,6 +34,16 @@ public class syvelinGui3dEveEventSummaryProController : syvelinGui3dEveRowProCon
       _disable = !_disable;
       Update();
       pane.Raise(pane.onEventStateCallback, this);
+    });
+  }
+
+  //! The event's mode (at its time, at sunrise, at sunset) as "_mode": a tap moves it to the next one.
+  internal void                         ShowMode()
+  {
+    _modeButton = syvelinGui3dEveControls.Button(transform, "_mode", delegate {
+      _mode = (byte) ((_mode + 1) % kModes.Length);
+      Update();
+      pane.Raise(pane.onEventModeCallback, this);
     });
   }
 
@@ -68,6 +81,10 @@ public class syvelinGui3dEveEventSummaryProController : syvelinGui3dEveRowProCon
     Vector3 size = item.size;
     _state.text.text = _disable ? "Off" : "On";
     syvelinGui3dEveControls.Place(_state, new Vector3(size.x * 0.5f, 0.0f, -0.01f), new Vector3(size.y * 2.0f, size.y));
+    if (_modeButton != null) {
+      _modeButton.text.text = kModes[_mode];
+      syvelinGui3dEveControls.Place(_modeButton, new Vector3(size.x * 0.5f - size.y * 2.0f, 0.0f, -0.01f), new Vector3(size.y * 2.0f, size.y));
+    }
     if (_component != null) {
       syvelinGui3dEveControls.Place(_component, new Vector3(size.x * 0.5f + size.y * 2.0f, 0.0f, -0.01f), new Vector3(size.x * 0.5f - size.y * 2.0f, size.y));
     }

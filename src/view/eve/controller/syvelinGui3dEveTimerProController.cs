@@ -37,7 +37,7 @@ public class syvelinGui3dEveTimerProController : MonoBehaviour, syvelinIGui3dEve
   public syvelinIGui3dMeshText          text { get { return _panel.text; } }
   public float                          zHeight { get { return 0.0f; } }
   public string                         label { set { _label = value; layout(); } }
-  //! Events at sunrise or sunset: the events keep the mode they are given, none is offered here.
+  //! Events at sunrise or sunset: each event offers its mode.
   public bool                           useModeInEvents { set { _useModeInEvents = value; } }
   public bool                           isFeedbackBarVisible { set { _isFeedbackBarVisible = value; layout(); } }
   public int                            currentTimer { get { return _currentTimer; } set { _currentTimer = value; layout(); } }
@@ -113,6 +113,9 @@ public class syvelinGui3dEveTimerProController : MonoBehaviour, syvelinIGui3dEve
     syvelinGui3dEveEventSummaryProController summary = syvelinGui3dEveControls.Widget<syvelinGui3dEveEventSummaryProController>(transform, "_event" + _events.Count);
     summary.pane = this;
     summary.Set(daysMask, hour, minutes, mode, disable);
+    if (_useModeInEvents) {
+      summary.ShowMode();
+    }
     summary.onClickComponentCallback = delegate {
       _editing = summary;
       _event.Edit(summary.maskDays, summary.hours, summary.minutes);
