@@ -40,9 +40,14 @@ namespace EveServer
             TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(args[1]));
             listener.Start();
             Log("listening on 127.0.0.1:" + args[1] + " scene " + args[0] + " md5 " + _md5 + " serial " + _serial);
-            string camera = Text(Find(_scene, "type", "IPCameraImage")?["url"]);
-            if (camera != null) {
-                Task.Run(() => Camera.Serve(camera));
+            List<JsonObject> cameras = new List<JsonObject>();
+            Find(_scene, "type", "IPCameraImage", cameras);
+            HashSet<int> ports = new HashSet<int>();
+            foreach (JsonObject node in cameras) {
+                string camera = Text(node["url"]);
+                if (camera != null && ports.Add(new Uri(camera).Port)) {
+                    Task.Run(() => Camera.Serve(camera));
+                }
             }
             while (true) {
                 TcpClient client = listener.AcceptTcpClient();
@@ -163,15 +168,18 @@ namespace EveServer
             }
         }
 
-        // The first object in the tree whose member key has the given text.
-        private static JsonObject Find(JsonNode tree, string key, string value)
+        // The first object in the tree whose member key has the given text; given all, every such object goes into all.
+        private static JsonObject Find(JsonNode tree, string key, string value, List<JsonObject> all = null)
         {
             if (tree is JsonObject obj) {
                 if (Text(obj[key]) == value) {
-                    return obj;
+                    if (all == null) {
+                        return obj;
+                    }
+                    all.Add(obj);
                 }
                 foreach (KeyValuePair<string, JsonNode> member in obj) {
-                    JsonObject found = Find(member.Value, key, value);
+                    JsonObject found = Find(member.Value, key, value, all);
                     if (found != null) {
                         return found;
                     }
@@ -179,7 +187,7 @@ namespace EveServer
             }
             else if (tree is JsonArray array) {
                 foreach (JsonNode item in array) {
-                    JsonObject found = Find(item, key, value);
+                    JsonObject found = Find(item, key, value, all);
                     if (found != null) {
                         return found;
                     }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -105,5 +107,29 @@ public class CameraTests : IDisposable
 		MediaStreamManager.AddStreaming("http://127.0.0.1:1/garden.mjpg", "", camera);
 		EveServerProcess.Until(() => log.ToString().Contains("Error: [VideoStreaming] http://127.0.0.1:1/garden.mjpg: Connection refused"), () => EngineLoop.Frame());
 		Assert.Null(camera.item.mesh.texture);
+	}
+
+	[Fact]
+	public void TwoCamerasOnTwoPortsOfOneSceneBothGetFrames()
+	{
+		TcpListener[] free = { new TcpListener(IPAddress.Loopback, 0), new TcpListener(IPAddress.Loopback, 0) };
+		string[] urls = new string[2];
+		for (int i = 0; i < 2; i++) {
+			free[i].Start();
+			urls[i] = "http://127.0.0.1:" + ((IPEndPoint)free[i].LocalEndpoint).Port + "/camera" + i + ".mjpg";
+		}
+		free[0].Stop();
+		free[1].Stop();
+		string scene = Path.GetTempFileName();
+		File.WriteAllText(scene, "{\"pages\":[{\"type\":\"Page\",\"reference\":\"page\",\"children\":[{\"type\":\"IPCameraImage\",\"reference\":\"a\",\"url\":\"" + urls[0]
+			+ "\"},{\"type\":\"IPCameraImage\",\"reference\":\"b\",\"url\":\"" + urls[1] + "\"}]}]}");
+		using (new EveServerProcess(scene)) {
+			new GameObject("host").AddComponent<MediaStreamManager>();
+			syvelinIGui3dEveIPCameraProController a = msFactory.CreateIPCamera("A"), b = msFactory.CreateIPCamera("B");
+			MediaStreamManager.AddStreaming(urls[0], "", a);
+			MediaStreamManager.AddStreaming(urls[1], "", b);
+			EveServerProcess.Until(() => Frame(a) > 0 && Frame(b) > 0, () => EngineLoop.Frame());
+		}
+		File.Delete(scene);
 	}
 }

@@ -8,13 +8,13 @@ using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using Xunit;
 
-// The server stand-in as a process on a free local port, serving the sample scene.
+// The server stand-in as a process on a free local port, serving the sample scene or the scene file given.
 public sealed class EveServerProcess : IDisposable
 {
     public readonly int port;
     private readonly Process _process;
 
-    public EveServerProcess()
+    public EveServerProcess(string scene = null)
     {
         DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd('/', '\\'));
         string root = bin.FullName;
@@ -26,7 +26,7 @@ public sealed class EveServerProcess : IDisposable
 
         ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardOutput = true };
         start.ArgumentList.Add(Path.Combine(root, "stubs", "EveServer", "bin", bin.Parent.Name, bin.Name, "EveServer.dll"));
-        start.ArgumentList.Add(Path.Combine(root, "stubs", "EveServer", "scene.json"));
+        start.ArgumentList.Add(scene ?? Path.Combine(root, "stubs", "EveServer", "scene.json"));
         start.ArgumentList.Add(port.ToString());
         start.ArgumentList.Add("SN-1");
         ManualResetEventSlim listening = new ManualResetEventSlim();

@@ -7,6 +7,9 @@ using Xunit;
 [Collection("Engine")]
 public class NotificationTests
 {
+    // A fresh world with a new selection manager.
+    public NotificationTests() { TunerWeekTests.NewWorld(); }
+
     // A notification from the push service about the node, for the users (a JSON list).
     static void Deliver(string title, string body, string reference, string users)
     {
@@ -48,6 +51,23 @@ public class NotificationTests
             Assert.Equal(new[] { "Heating", "Mode changed to Eco", "Alarm", "Armed" }, rows.ConvertAll(r => r.label));
             Assert.Null(rows[0].icon.Icon);
             Assert.Null(rows[2].icon.Icon);
+        }
+    }
+
+    [Fact]
+    public void TappedNotificationIsReadAndTheClearButtonReadsTheRest()
+    {
+        using (RunningApp run = new RunningApp()) {
+            Deliver("Heating", "Mode changed to Eco", "combo_mode", "[\"admin\"]");
+            Deliver("Alarm", "Armed", null, "[\"admin\"]");
+            Transform viewer = Listed(run.app)[0].transform.parent;
+            TunerWeekTests.Tap(TunerWeekTests.Center(Listed(run.app)[1].item));
+            Assert.Equal(new[] { "Alarm", "Armed" }, Listed(run.app).ConvertAll(r => r.label));
+            TunerWeekTests.Tap(TunerWeekTests.Center(TunerWeekTests.Child(viewer, "_clear").GetComponent<syvelinGui3dButton>().syvelinController.item));
+            Assert.Empty(Listed(run.app));
+            Assert.False(viewer.gameObject.activeSelf);
+            Deliver("Alarm", "Disarmed", null, "[\"admin\"]");
+            Assert.True(viewer.gameObject.activeSelf);
         }
     }
 

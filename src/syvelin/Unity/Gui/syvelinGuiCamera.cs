@@ -2,7 +2,8 @@ using UnityEngine;
 
 namespace syvelin.Unity.Gui
 {
-	//! The Gui's orthographic camera, at z = -10 looking along +z.
+	//! The Gui's orthographic camera, at z = -110 looking along +z: behind everything that the code places
+	//! (the notification viewer at z -99, the message box 1 in front of the camera).
 	public class syvelinGuiCamera
 	{
 		public Camera					camera						{ get { return _camera; } }
@@ -16,7 +17,7 @@ namespace syvelin.Unity.Gui
 		public syvelinGuiCamera()
 		{
 			GameObject					obj = new GameObject("syvelinGuiCamera");
-			obj.transform.position		= new Vector3(0, 0, -10);
+			obj.transform.position		= new Vector3(0, 0, -110);
 			_camera						= obj.AddComponent<Camera>();
 			_camera.orthographic		= true;
 		}

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 //! The notification viewer: a panel listing the notifications received from the top down, each as two rows:
-//! its title, bold beside its icon, and its body.
+//! its title, bold beside its icon, and its body. A tap on a notification reads it and the "_clear" button at the
+//! bottom reads them all: they go and onReadNotification is told. It hides while it holds none.
 public class syvelinGui3dNotificationViewerProController : MonoBehaviour, syvelinIGui3dNotificationViewerProController
 {
   private syvelinGui3dItem                      _baseItem;
   private syvelinGui3dMeshText                  _textItem;
   private List<syvelinIGui3dEveRowProController> _rows = new List<syvelinIGui3dEveRowProController>();
+  private syvelinIGui3dButtonController         _clear;
   private Action<syvelinIGui3dNotificationViewerProController, bool> _onReadNotification;
 
   #region Properties
@@ -25,6 +27,8 @@ public class syvelinGui3dNotificationViewerProController : MonoBehaviour, syveli
     _baseItem.Init(gameObject, GetComponent<BoxCollider>(), this);
     _baseItem.mesh.color = syvelinGui3dSystem.backgroundColor;
     _textItem = syvelinGui3dMeshText.Create(gameObject, "_text");
+    _clear = syvelinGui3dEveControls.Button(transform, "_clear", () => read(0, _rows.Count, true));
+    _clear.text.text = "Clear all";
   }
 
   void                                  OnDestroy()
@@ -39,6 +43,7 @@ public class syvelinGui3dNotificationViewerProController : MonoBehaviour, syveli
     titleRow.boldText = true;
     add(titleRow);
     add(msFactory.CreateRow(body));
+    gameObject.SetActive(true);
   }
 
   public void                           Update()
@@ -50,12 +55,27 @@ public class syvelinGui3dNotificationViewerProController : MonoBehaviour, syveli
       _rows[i].item.size = new Vector3(_baseItem.size.x, height);
       _rows[i].Update();
     }
+    syvelinGui3dEveControls.Place(_clear, new Vector3(0.0f, height - _baseItem.size.y, -0.01f), new Vector3(_baseItem.size.x, height));
   }
 
   private void                          add(syvelinIGui3dEveRowProController row)
   {
     row.item.transform.parent = transform;
+    row.baseItemRow.onClickComponentCallback = () => read(_rows.IndexOf(row) / 2 * 2, 2, false);
     _rows.Add(row);
+  }
+
+  //! Removes count rows from index on, tells onReadNotification, and hides when none is left.
+  private void                          read(int index, int count, bool cancelAll)
+  {
+    for (int i = index; i < index + count; i++) {
+      Destroy(_rows[i].item.gameObject);
+    }
+    _rows.RemoveRange(index, count);
+    gameObject.SetActive(_rows.Count > 0);
+    if (_onReadNotification != null) {
+      _onReadNotification(this, cancelAll);
+    }
   }
   #endregion
 }
