@@ -8,13 +8,14 @@ using syvelin.Eden;
 using syvelin.Eden.SceneGraph;
 using Xunit;
 
-// The server stand-in as a process on a free local port, serving the sample scene (without the text given, if any).
+// The server stand-in as a process on a free local port, serving the sample scene or the scene file given
+// (without the text given, if any).
 public sealed class EveServerProcess : IDisposable
 {
     public readonly int port;
     private readonly Process _process;
 
-    public EveServerProcess(string without = "")
+    public EveServerProcess(string scene = null, string without = "")
     {
         DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd('/', '\\'));
         string root = bin.FullName;
@@ -23,7 +24,7 @@ public sealed class EveServerProcess : IDisposable
         free.Start();
         port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
-        string scene = Path.Combine(root, "stubs", "EveServer", "scene.json");
+        scene = scene ?? Path.Combine(root, "stubs", "EveServer", "scene.json");
         if (without != "") { string text = File.ReadAllText(scene).Replace(without, ""); File.WriteAllText(scene = Path.GetTempFileName(), text); }
 
         ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardOutput = true };

@@ -16,7 +16,7 @@ public sealed class RunningApp : IDisposable
 
     public RunningApp(string without = "")
     {
-        server = new EveServerProcess(without);
+        server = new EveServerProcess(null, without);
         File.WriteAllText(_settings, "{\"ip\":\"127.0.0.1\",\"port\":\"" + server.port + "\",\"user\":\"admin\",\"password\":\"admin\",\"displayOrientation\":\"Portrait\"}");
         GameObject go = new GameObject("msAppController");
         app = go.AddComponent<msAppController>();
