@@ -46,6 +46,20 @@ public class ComboRowTests : IDisposable
     }
 
     [Fact]
+    public void ValueAfterADisabledItemShowsThatItem()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            Combo node = (Combo)run.app.eve.scene.GetComponentByReference("combo_mode");
+            node.descriptionsEnabled[1] = false;
+            run.FromServer("combo_mode", 2);
+            run.Until(() => node.value == 2);
+            var c = Show(run);
+            Assert.Equal("Eco v", Child(c.ComboGfx.item.transform, "_dropDown").GetComponent<syvelinGui3dButton>().syvelinController.text.text);
+        }
+    }
+
+    [Fact]
     public void WeekTimerEditedInTimerModeIsSentAndReadBack()
     {
         using (RunningApp run = new RunningApp())

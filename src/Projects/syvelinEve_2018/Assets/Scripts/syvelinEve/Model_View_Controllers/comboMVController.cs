@@ -134,7 +134,7 @@ public class comboMVController : IBaseMVController
                 }
                 c++;
             }
-            this._comboGfx.selectedItem = comboNode.value;
+            this._comboGfx.selectedItem = this.dropDownItemsIndexes.FirstOrDefault(x => x.Value == comboNode.value).Key;
 
 
             if (_comboNode.viewMode == EComponentGuiViewMode.TextOnly)
