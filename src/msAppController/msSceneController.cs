@@ -97,7 +97,8 @@ public class msSceneController
         {
             favorites.favoriteList = new List<Base>();
         }
-        favorites.favoriteList.Add(node);
+        if (!favorites.favoriteList.Contains(node))
+            favorites.favoriteList.Add(node);
     }
 
     // The row of the node's kind and its controller; null for a kind that has none.

@@ -134,6 +134,19 @@ public class ComboRowTests : IDisposable
     }
 
     [Fact]
+    public void SecondTapInFavoritesModeLeavesTheComboOnceInTheFavouriteNode()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = Show(run);
+            msUtility.editMode = EEditMode.Favorites;
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            TunerWeekTests.Tap(Center(c.ComboGfx.item));
+            Assert.Equal(new Base[] { c.ComboNode }, run.app.sceneController.currentFavoriteNode.favoriteList);
+        }
+    }
+
+    [Fact]
     public void ServerValueThatIsNoItemLeavesTheFeedbackBar()
     {
         using (RunningApp run = new RunningApp())
