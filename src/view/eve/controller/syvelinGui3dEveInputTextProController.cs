@@ -9,6 +9,7 @@ public class syvelinGui3dEveInputTextProController : syvelinGui3dEveRowProContro
   private syvelinIGui3dButtonController         _field;
   private syvelinGui3dMeshText                  _fieldText;
   private string                                _value = "";
+  private string                                _typed = "";
   private bool                                  _isTyping;
   private int                                   _typedFrame = -1;
   private bool                                  _isAlwaysOpen;
@@ -52,8 +53,11 @@ public class syvelinGui3dEveInputTextProController : syvelinGui3dEveRowProContro
     base.Update();
     if (_isTyping && _typedFrame != Time.frameCount) {
       _typedFrame = Time.frameCount;
-      if (_fieldText.Type(Input.inputString)) {
-        _value = _fieldText.text;
+      _fieldText.text = _typed;
+      bool confirmed = _fieldText.Type(Input.inputString);
+      _typed = _fieldText.text;
+      if (confirmed) {
+        _value = _typed;
         _isTyping = _fieldText.editable = false;
         if (_onValueChange != null) {
           _onValueChange(this);
@@ -63,9 +67,8 @@ public class syvelinGui3dEveInputTextProController : syvelinGui3dEveRowProContro
         }
       }
     }
-    if (!_isTyping) {
-      _fieldText.text = _isPassword ? new string('*', _value.Length) : _value;
-    }
+    string shown = _isTyping ? _typed : _value;
+    _fieldText.text = _isPassword ? new string('*', shown.Length) : shown;
     Vector3 size = item.size;
     _field.item.transform.localPosition = new Vector3(size.x * 0.5f, 0.0f, -0.01f);
     _field.item.size = new Vector3(size.x * 0.5f, size.y);
@@ -76,7 +79,7 @@ public class syvelinGui3dEveInputTextProController : syvelinGui3dEveRowProContro
   {
     if (!IsDisable && !_isTimerMode) {
       _isTyping = _fieldText.editable = true;
-      _fieldText.text = _isPassword ? "" : _value;
+      _typed = _isPassword ? "" : _value;
     }
   }
   #endregion
