@@ -176,4 +176,25 @@ public class ListRowsATests
             Assert.Equal("Error", HitAt(TunerWeekTests.Center(next) + new Vector3(0.0f, next.size.y)).name);
         }
     }
+
+    [Fact]
+    public void ARowThatCouldNotBeBuiltLeavesNothingSubscribedSoItsRebuiltRowSendsOneValuePerTap()
+    {
+        using (RunningApp run = new RunningApp()) {
+            Base node = run.app.eve.scene.GetComponentByReference("lock_door");
+            node.ApplyServerValue("jammed");
+            Assert.Null(run.Show("lock_door"));
+            run.FromServer("lock_door", 0);
+            run.Until(() => Equals(node.GetValueForDispatch(), 0L) && !run.Served("lock_door").isWaitingResponse);
+            IBaseMVController c = run.Show("lock_door");
+            syvelinGui3dEveRowLockProController row = (syvelinGui3dEveRowLockProController)c.baseGfx;
+            Assert.False(row.isOpen);
+            int sent = 0;
+            run.Served("lock_door").onValueChangeCallback += (n, e) => sent++;
+            Tap(c, "_lock");
+            Tap(run.app.sceneController.controllers.Find(s => s.referenceID == "scenario_away"), "_run");
+            run.Until(() => Served(run, "scenario_away") == 1 && row.isOpen);
+            Assert.Equal(1, sent);
+        }
+    }
 }

@@ -24,12 +24,12 @@ public class infoColorMVController : IBaseMVController
         if (_infoColorNode != null && _infoColorGfx != null)
         {
             _infoColorGfx.baseItemRow.boldText = _infoColorNode.boldText;
+            onValueChangeCallback(_infoColorNode, EChanger.Unknown);
             _infoColorNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _infoColorNode.onValueChangeCallback += onValueChangeCallback;
             _infoColorGfx.onClickComponentCallback += onBuildOptions;
 
             _infoColorNode.ComputeGuiBehaviour();
-            onValueChangeCallback(_infoColorNode, EChanger.Unknown);
         }
     }
 

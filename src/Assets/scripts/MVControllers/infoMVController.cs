@@ -23,12 +23,12 @@ public class infoMVController : IBaseMVController
         if (_infoNode != null && _infoGfx != null)
         {
             _infoGfx.baseItemRow.boldText = _infoNode.boldText;
+            onValueChangeCallback(_infoNode, EChanger.Unknown);
             _infoNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _infoNode.onValueChangeCallback += onValueChangeCallback;
             _infoGfx.onClickComponentCallback += onBuildOptions;
 
             _infoNode.ComputeGuiBehaviour();
-            onValueChangeCallback(_infoNode, EChanger.Unknown);
         }
     }
 

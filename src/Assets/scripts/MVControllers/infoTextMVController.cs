@@ -23,12 +23,12 @@ public class infoTextMVController : IBaseMVController
         if (_infoTextNode != null && _infoTextGfx != null)
         {
             _infoTextGfx.baseItemRow.boldText = _infoTextNode.boldText;
+            onValueChangeCallback(_infoTextNode, EChanger.Unknown);
             _infoTextNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _infoTextNode.onValueChangeCallback += onValueChangeCallback;
             _infoTextGfx.onClickComponentCallback += onBuildOptions;
 
             _infoTextNode.ComputeGuiBehaviour();
-            onValueChangeCallback(_infoTextNode, EChanger.Unknown);
         }
     }
 

@@ -23,19 +23,19 @@ public class lockMVController : IBaseMVController
         _lockGfx = lockGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_lockNode != null && _lockGfx != null)
         {
             _lockGfx.baseItemRow.boldText = _lockNode.boldText;
+            showValue();
             _lockNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _lockNode.onValueChangeCallback += onValueChangeCallback;
             _lockGfx.onClickComponentCallback += onBuildOptions;
             _lockGfx.onLockClick = delegate { _lockNode.SetValue(_lockNode.value == 0 ? 1 : 0); };
 
             _lockNode.ComputeGuiBehaviour();
-            showValue();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
 
     #region IBaseMVController implementation

@@ -23,19 +23,19 @@ public class pulseMVController : IBaseMVController
         _pulseGfx = pulseGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_pulseNode != null && _pulseGfx != null)
         {
             _pulseGfx.baseItemRow.boldText = _pulseNode.boldText;
+            showValue();
             _pulseNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _pulseNode.onValueChangeCallback += onValueChangeCallback;
             _pulseGfx.onClickComponentCallback += onBuildOptions;
             _pulseGfx.onPulse = delegate(bool pressed) { _pulseNode.SetValue(pressed ? 1 : 0); };
 
             _pulseNode.ComputeGuiBehaviour();
-            showValue();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
 
     #region IBaseMVController implementation

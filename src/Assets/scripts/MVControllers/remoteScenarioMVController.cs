@@ -23,19 +23,19 @@ public class remoteScenarioMVController : IBaseMVController
         _remoteScenarioGfx = remoteScenarioGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_remoteScenarioNode != null && _remoteScenarioGfx != null)
         {
             _remoteScenarioGfx.baseItemRow.boldText = _remoteScenarioNode.boldText;
+            showValue();
             _remoteScenarioNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _remoteScenarioNode.onValueChangeCallback += onValueChangeCallback;
             _remoteScenarioGfx.onClickComponentCallback += onBuildOptions;
             _remoteScenarioGfx.onRunClick = delegate { _remoteScenarioNode.SetValue(1); };
 
             _remoteScenarioNode.ComputeGuiBehaviour();
-            showValue();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
 
     #region IBaseMVController implementation

@@ -41,7 +41,6 @@ public class rgbLightMVController : IBaseMVController
         _isListViewCmp = isListViewCmp;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_rgbLightNode != null && _rgbLightGfx != null && m_resources != null)
         {
@@ -54,6 +53,7 @@ public class rgbLightMVController : IBaseMVController
             _rgbLightNode.onValueChangeCallback += onValueChangeCallback;
             _rgbLightNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

@@ -23,19 +23,19 @@ public class scenarioMVController : IBaseMVController
         _scenarioGfx = scenarioGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_scenarioNode != null && _scenarioGfx != null)
         {
             _scenarioGfx.baseItemRow.boldText = _scenarioNode.boldText;
+            showValue();
             _scenarioNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _scenarioNode.onValueChangeCallback += onValueChangeCallback;
             _scenarioGfx.onClickComponentCallback += onBuildOptions;
             _scenarioGfx.onRunClick = delegate { _scenarioNode.SetValue(1); };
 
             _scenarioNode.ComputeGuiBehaviour();
-            showValue();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
 
     #region IBaseMVController implementation

@@ -23,19 +23,19 @@ public class seekerMVController : IBaseMVController
         _seekerGfx = seekerGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_seekerNode != null && _seekerGfx != null)
         {
             _seekerGfx.baseItemRow.boldText = _seekerNode.boldText;
+            showValue();
             _seekerNode.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _seekerNode.onValueChangeCallback += onValueChangeCallback;
             _seekerGfx.onClickComponentCallback += onBuildOptions;
             _seekerGfx.onSeek = delegate(int step) { _seekerNode.SetValue(step); };
 
             _seekerNode.ComputeGuiBehaviour();
-            showValue();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
 
     #region IBaseMVController implementation

@@ -30,7 +30,6 @@ public class shutterMVController : IBaseMVController
         _shutterGfx = shutterGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_shutterNode != null && _shutterGfx != null)
         {
@@ -46,6 +45,7 @@ public class shutterMVController : IBaseMVController
             _shutterNode.onValueChangeCallback += onValueChangeCallback;
             _shutterNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

@@ -31,7 +31,6 @@ public class sliderMVController : IBaseMVController
         _sliderGfx = sliderGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_sliderNode != null && _sliderGfx != null && m_resources != null)
         {
@@ -58,6 +57,7 @@ public class sliderMVController : IBaseMVController
             _sliderNode.onValueChangeCallback += onValueChangeCallback;
             _sliderNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

@@ -30,7 +30,6 @@ public class switchMVController : IBaseMVController
         _switchGfx = switchGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_switchNode != null && _switchGfx != null)
         {
@@ -46,6 +45,7 @@ public class switchMVController : IBaseMVController
             _switchNode.onValueChangeCallback += onValueChangeCallback;
             _switchNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

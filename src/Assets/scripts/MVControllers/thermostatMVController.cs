@@ -30,7 +30,6 @@ public class thermostatMVController : IBaseMVController
         _thermostatGfx = thermostatGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_thermostatNode != null && _thermostatGfx != null)
         {
@@ -46,6 +45,7 @@ public class thermostatMVController : IBaseMVController
             _thermostatNode.onValueChangeCallback += onValueChangeCallback;
             _thermostatNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

@@ -30,7 +30,6 @@ public class tunerMVController : IBaseMVController
         _tunerGfx = tunerGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_tunerNode != null && _tunerGfx != null)
         {
@@ -46,6 +45,7 @@ public class tunerMVController : IBaseMVController
             _tunerNode.onValueChangeCallback += onValueChangeCallback;
             _tunerNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 

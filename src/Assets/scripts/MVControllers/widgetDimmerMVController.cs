@@ -30,7 +30,6 @@ public class widgetDimmerMVController : IBaseMVController
         _dimmerGfx = dimmerGfx;
 
         onChangeEditMode(msUtility.editMode);
-        msUtility.onChangeEditMode += onChangeEditMode;
 
         if (_dimmerNode != null && _dimmerGfx != null)
         {
@@ -52,6 +51,7 @@ public class widgetDimmerMVController : IBaseMVController
             _dimmerNode.intensity.onValueChangeCallback += onValueChangeCallback;
             _dimmerNode.ComputeGuiBehaviour();
         }
+        msUtility.onChangeEditMode += onChangeEditMode;
     }
     #endregion;
 
