@@ -53,6 +53,20 @@ public class MeshTests
 	}
 
 	[Fact]
+	public void ScaledCircleBarGraphIsCentredInItsSize()
+	{
+		var graph = new syvelinGui3dMeshBarGraph();
+		graph.Init();
+		graph.size = new Vector3(2f, 1f);
+		graph.scale = new Vector3(0.8f, 1f);
+		graph.Rebuild(10, EBarGraphVisual.Circle);
+		graph.Update();
+		float[] x = graph.mesh.vertices.Select(v => v.x).ToArray();
+		Assert.Equal(1f, (x.Min() + x.Max()) * 0.5f, 3);
+		Assert.InRange(x.Max(), 1.5f, 1.8f);
+	}
+
+	[Fact]
 	public void BorderVerticesFollowSizeAndThickness()
 	{
 		var border = new syvelinGui3dMeshBorder();

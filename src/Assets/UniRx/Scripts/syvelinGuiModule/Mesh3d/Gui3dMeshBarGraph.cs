@@ -448,6 +448,7 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 					v[i + 3].y				-= s.y;
                     n++;
                 }
+				s										*= 2f;
 			}
 			break;
 		}
