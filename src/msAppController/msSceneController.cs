@@ -103,16 +103,19 @@ public class msSceneController
     // The row of the node's kind and its controller; null for a kind that has none.
     private IBaseMVController Create(Base node, ref syvelinIGui3dBaseController gfx)
     {
+        Color32 selection = syvelin.Unity.Gui.System.skin.selectionColor;
         switch (node.eType)
         {
             case EType.Image:
                 return Row(ref gfx, msFactory.CreateImage(node.name), row => new imageMVController(node as syvelin.Eden.SceneGraph.Image, _eve, row, msUtility.Resources(), this));
             case EType.Shutter:
-                return Row(ref gfx, msFactory.CreateShutter(node.name), row => new shutterMVController(node as Shutter, _eve, row));
+                return Row(ref gfx, msFactory.CreateShutter(node.name), row => new shutterMVController(node as Shutter, _eve, row),
+                    row => row.SetIcons(ShutterIcon(node, 0), ShutterIcon(node, 1), ShutterIcon(node, 2), row.state));
             case EType.Slider:
                 return Row(ref gfx, msFactory.CreateSlider(node.name), row => new sliderMVController(node as Slider, _eve, row, msUtility.Resources()));
             case EType.Switch:
-                return Row(ref gfx, msFactory.CreateSwitch(node.name), row => new switchMVController(node as Switch, _eve, row));
+                return Row(ref gfx, msFactory.CreateSwitch(node.name), row => new switchMVController(node as Switch, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white), msUtility.CreateIconModel(node.icons[1], selection)));
             case EType.Thermostat:
                 Thermostat thermostat = node as Thermostat;
                 return Row(ref gfx, msFactory.CreateTuner(node.name, thermostat.min, thermostat.max, thermostat.step, 1, "°C"), row => new thermostatMVController(thermostat, _eve, row));
@@ -120,11 +123,14 @@ public class msSceneController
                 Tuner tuner = node as Tuner;
                 return Row(ref gfx, msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix), row => new tunerMVController(tuner, _eve, row));
             case EType.RGBLight:
-                return Row(ref gfx, msFactory.CreateRGBRow(node.name), row => new rgbLightMVController(node as RGBLight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null));
+                return Row(ref gfx, msFactory.CreateRGBRow(node.name), row => new rgbLightMVController(node as RGBLight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[1], selection)));
             case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
                 return Row(ref gfx, msFactory.CreateRow(node.name), row => new unknownMVController(node, _eve, row));
             case EType.Dimmer:
-                return Row(ref gfx, msFactory.CreateRowWidgetDimmer(node.name), row => new widgetDimmerMVController(node as Dimmer, _eve, row));
+                List<Icon> power = (node as Dimmer).power.icons;
+                return Row(ref gfx, msFactory.CreateRowWidgetDimmer(node.name), row => new widgetDimmerMVController(node as Dimmer, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(power[0], Color.white, power[1], selection), msUtility.CreateIconModel(power[1], selection)));
             case EType.TextEntry:
                 return Row(ref gfx, msFactory.CreateInputText(node.name), row => new inputMVController(node as TextEntry, _eve, row, this));
             case EType.DatePicker:
@@ -134,7 +140,8 @@ public class msSceneController
             case EType.Dynamic:
                 return Row(ref gfx, msFactory.CreateDynamic(node.name), row => new dynamicMVController(node as Dynamic, _eve, row, msUtility.Resources(), this));
             case EType.Browser:
-                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new browserMVController(node as Browser, _eve, row, this));
+                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new browserMVController(node as Browser, _eve, row, this),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white)));
             case EType.BarGraph:
                 return Row(ref gfx, msFactory.CreateBarGraph(node.name), row => new barGraphMVController(node as BarGraph, _eve, row, this));
             case EType.DynamicWebPage:
@@ -142,25 +149,32 @@ public class msSceneController
             case EType.IPCameraImage:
                 return Row(ref gfx, msFactory.CreateIPCamera(node.name), row => new ipCameraImageMVController(node as IPCameraImage, _eve, row, msUtility.Resources(), this));
             case EType.Web:
-                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new webMVController(node as Web, _eve, row, this, false));
+                return Row(ref gfx, msFactory.CreateBrowser(node.name), row => new webMVController(node as Web, _eve, row, this, false),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white)));
             case EType.Combo:
                 return Row(ref gfx, msFactory.CreateDropDown(node.name), row => new comboMVController(node as syvelin.Eden.SceneGraph.Combo, _eve, row, msUtility.Resources(), this));
             case EType.Info:
                 return Row(ref gfx, msFactory.CreateInfo(node.name), row => new infoMVController(node as Info, _eve, row));
             case EType.InfoColor:
-                return Row(ref gfx, msFactory.CreateInfoColor(node.name), row => new infoColorMVController(node as InfoColor, _eve, row));
+                return Row(ref gfx, msFactory.CreateInfoColor(node.name), row => new infoColorMVController(node as InfoColor, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[0], selection), 0.75f));
             case EType.InfoText:
                 return Row(ref gfx, msFactory.CreateInfoColorText(node.name), row => new infoTextMVController(node as InfoText, _eve, row));
             case EType.Lock:
-                return Row(ref gfx, msFactory.CreateLock(node.name), row => new lockMVController(node as Lock, _eve, row));
+                return Row(ref gfx, msFactory.CreateLock(node.name), row => new lockMVController(node as Lock, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[1], selection)));
             case EType.Pulse:
-                return Row(ref gfx, msFactory.CreatePulse(node.name), row => new pulseMVController(node as Pulse, _eve, row));
+                return Row(ref gfx, msFactory.CreatePulse(node.name), row => new pulseMVController(node as Pulse, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[1], selection)));
             case EType.Scenario:
-                return Row(ref gfx, msFactory.CreateScenario(node.name), row => new scenarioMVController(node as Scenario, _eve, row));
+                return Row(ref gfx, msFactory.CreateScenario(node.name), row => new scenarioMVController(node as Scenario, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[0], selection)));
             case EType.RemoteScenario:
-                return Row(ref gfx, msFactory.CreateRemoteScenario(node.name), row => new remoteScenarioMVController(node as RemoteScenario, _eve, row, msUtility.Resources()));
+                return Row(ref gfx, msFactory.CreateRemoteScenario(node.name), row => new remoteScenarioMVController(node as RemoteScenario, _eve, row, msUtility.Resources()),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white)));
             case EType.Seeker:
-                return Row(ref gfx, msFactory.CreateSeeker(node.name), row => new seekerMVController(node as Seeker, _eve, row));
+                return Row(ref gfx, msFactory.CreateSeeker(node.name), row => new seekerMVController(node as Seeker, _eve, row),
+                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[0], selection), msUtility.CreateIconModel(node.icons[1], Color.white, node.icons[1], selection)));
             case EType.HUELight:
                 return Row(ref gfx, msFactory.CreateHUE(node.name), row => new hueLightMVController(node as HUELight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null, false, this));
             case EType.ListView:
@@ -170,10 +184,23 @@ public class msSceneController
         }
     }
 
-    // The row is gfx, so that it is destroyed if its controller cannot be built.
-    private static IBaseMVController Row<T>(ref syvelinIGui3dBaseController gfx, T row, Func<T, IBaseMVController> controller) where T : syvelinIGui3dBaseController
+    // The row is gfx, so that it is destroyed if its controller cannot be built; it gets its icons, if any, before the controller.
+    private static IBaseMVController Row<T>(ref syvelinIGui3dBaseController gfx, T row, Func<T, IBaseMVController> controller, Action<T> icons = null) where T : syvelinIGui3dBaseController
     {
         gfx = row;
+        icons?.Invoke(row);
         return controller(row);
+    }
+
+    // A shutter's icon as the list view gives it: white, and when selected its "_selected" texture in its own colour or the skin's.
+    private static IconModel ShutterIcon(Base node, int i)
+    {
+        if (i >= node.icons.Count)
+        {
+            return null;
+        }
+        IconModel icon = msUtility.CreateIconModel(node.icons[i], Color.white, node.icons[i], syvelin.Unity.Gui.System.skin.eveSelectionColor, "_selected");
+        icon.IconTextureColor = Color.white;
+        return icon;
     }
 }

@@ -66,6 +66,21 @@ public static class msUtility
         return (row + 1) * msScreen.AppHeight / kRowsPerScreen;
     }
 
+    // The icon model of a scene icon: its texture and the part of it to show, in its own colour where it enables colours,
+    // else in the colour given; and so the icon shown selected (none if null), whose texture is its srcId with the suffix.
+    public static IconModel CreateIconModel(syvelin.Eden.SceneGraph.Icon icon, Color32 color, syvelin.Eden.SceneGraph.Icon selected = null, Color32 selectedColor = default(Color32), string suffix = "")
+    {
+        IconModel model = new IconModel();
+        IconModel shown = selected == null ? new IconModel { IconTextureColor = Color.clear } : CreateIconModel(selected, selectedColor);
+        model.Init(_resources.GetTexture2D(icon.srcId),
+                   new Vector3(icon.textureTransform.size[0], icon.textureTransform.size[1]),
+                   new Vector3(icon.textureTransform.offset[0], icon.textureTransform.offset[1]),
+                   icon.enableColors ? new Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a) : color,
+                   selected == null ? null : _resources.GetTexture2D(selected.srcId + suffix),
+                   shown.IconTextureSize, shown.IconTextureOffset, shown.IconTextureColor);
+        return model;
+    }
+
     public static Color32 colorToColor32(Color c)
     {
         return c;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using syvelin.Eden.SceneGraph;
@@ -50,6 +51,18 @@ public class ListRowsBTests
             Assert.True(row.SwitchValue);
             run.FromServer("145", 0);
             run.Until(() => !row.SwitchValue);
+        }
+    }
+
+    [Fact]
+    public void SwitchRowShowsItsOffIconAndWhenOnItsOnIconInTheSelectionColour()
+    {
+        using (RunningApp run = new RunningApp()) {
+            var row = Row<syvelinGui3dEveRowSwitchProController>(run, "145");
+            Assert.Equal("light_off", row.icon.Icon.name);
+            TunerWeekTests.Tap(TunerWeekTests.Center(Button(row, "_switch")));
+            Assert.Equal("light_on", row.icon.Icon.name);
+            Assert.Equal((Color32)syvelinGui3dSystem.skin.selectionColor, row.icon.IconTextureColor);
         }
     }
 
@@ -161,6 +174,28 @@ public class ListRowsBTests
             } finally {
                 msUtility.editMode = syvelin.Eden.EEditMode.Normal;
             }
+        }
+    }
+
+    [Fact]
+    public void EditUIGivesTheSwitchsChosenSlotTheChosenIcon()
+    {
+        using (RunningApp run = new RunningApp()) {
+            var row = Row<syvelinGui3dEveRowSwitchProController>(run, "145");
+            Icon icon = run.app.eve.scene.GetComponentByReference("145").icons[0];
+            msUtility.editMode = syvelin.Eden.EEditMode.EditUI;
+            try {
+                TunerWeekTests.Tap(TunerWeekTests.Center(row.item));
+                Transform editor = HueLightRowTests.Shown();
+                TunerWeekTests.Tap(TunerWeekTests.Center(Button(editor.GetComponent<syvelinGui3dEveEditUIProController>(), "_icon0")));
+                TunerWeekTests.Tap(TunerWeekTests.Center(editor.Cast<Transform>().Select(t => t.GetComponent<syvelinGui3dButton>()).First(b => b != null && b.syvelinController.text.text == "icons_atlas" && b.name.StartsWith("_choice")).syvelinController.item));
+            } finally {
+                msUtility.editMode = syvelin.Eden.EEditMode.Normal;
+            }
+            Assert.Equal("icons_atlas", icon.srcId);
+            Assert.Equal(new[] { 0.25f, 0.25f, 0f, 0.75f }, icon.textureTransform.size.Concat(icon.textureTransform.offset));
+            Assert.Equal("icons_atlas", row.icon.Icon.name);
+            Assert.Equal(new Vector3(0.25f, 0.25f), row.icon.IconTextureSize);
         }
     }
 
