@@ -85,16 +85,23 @@ public class ComboRowTests : IDisposable
         }
     }
 
+    // The week timer pane of the combo row, opened in Timer mode on Monday.
+    static Transform MondayInTimerMode(RunningApp run)
+    {
+        var c = Show(run);
+        msUtility.editMode = EEditMode.Timer;
+        TunerWeekTests.Tap(Center(c.ComboGfx.item));
+        Transform pane = Pane(c, "_timerGfx");
+        Tap(Child(pane, "_week"), "_monday");
+        return pane;
+    }
+
     [Fact]
     public void EventModeTappedInTimerModeReachesTheServer()
     {
         using (RunningApp run = new RunningApp())
         {
-            var c = Show(run);
-            msUtility.editMode = EEditMode.Timer;
-            TunerWeekTests.Tap(Center(c.ComboGfx.item));
-            Transform pane = Pane(c, "_timerGfx");
-            Tap(Child(pane, "_week"), "_monday");
+            Transform pane = MondayInTimerMode(run);
             Tap(Child(pane, "_event0"), "_mode");
             run.Until(() => run.Served("combo_mode").GetTimers().GetTimerWeekByIndex(0).events.Exists(e => e.hour == 7 && e.mode == 1));
         }
@@ -105,11 +112,7 @@ public class ComboRowTests : IDisposable
     {
         using (RunningApp run = new RunningApp("\"isSunriseSunsetPresent\": true,"))
         {
-            var c = Show(run);
-            msUtility.editMode = EEditMode.Timer;
-            TunerWeekTests.Tap(Center(c.ComboGfx.item));
-            Transform pane = Pane(c, "_timerGfx");
-            Tap(Child(pane, "_week"), "_monday");
+            Transform pane = MondayInTimerMode(run);
             Assert.Null(Child(Child(pane, "_event0"), "_mode"));
         }
     }
