@@ -46,6 +46,20 @@ public class ComboRowTests : IDisposable
     }
 
     [Fact]
+    public void RowOnTheFirstPageDrawsItsIconsPartOfTheAtlas()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            var c = (comboMVController)run.app.sceneController.controllers.Find(r => r.referenceID == "combo_mode");
+            Material icon = Child(c.ComboGfx.item.transform, "_icon").GetComponent<MeshRenderer>().material;
+            Assert.Equal("icons_atlas", icon.GetTexture("_MainTex").name);
+            Assert.Equal(new Vector2(0.25f, 0.25f), icon.GetTextureScale("_MainTex"));
+            Assert.Equal(new Vector2(0.25f, 0.75f), icon.GetTextureOffset("_MainTex"));
+            Assert.Equal(new Color32(255, 128, 0, 255), (Color32)icon.color);
+        }
+    }
+
+    [Fact]
     public void ValueAfterADisabledItemShowsThatItem()
     {
         using (RunningApp run = new RunningApp())

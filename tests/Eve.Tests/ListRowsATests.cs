@@ -92,6 +92,21 @@ public class ListRowsATests
     }
 
     [Fact]
+    public void OpenLockDrawsItsSelectedIconAndAClosedOneItsPlainIcon()
+    {
+        using (RunningApp run = new RunningApp()) {
+            syvelinGui3dEveRowLockProController row = (syvelinGui3dEveRowLockProController)run.Show("lock_door").baseGfx;
+            Material icon = TunerWeekTests.Child(row.item.transform, "_icon").GetComponent<MeshRenderer>().material;
+            Assert.Equal("lock_open", icon.GetTexture("_MainTex").name);
+            Assert.Equal(syvelinGui3dSystem.skin.selectionColor, icon.color);
+            run.FromServer("lock_door", 0);
+            run.Until(() => !row.isOpen);
+            Assert.Equal("lock_closed", icon.GetTexture("_MainTex").name);
+            Assert.Equal(Color.white, icon.color);
+        }
+    }
+
+    [Fact]
     public void PulseIsOneWhilePressedAndZeroOnceLetGo()
     {
         using (RunningApp run = new RunningApp()) {

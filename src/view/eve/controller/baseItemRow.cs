@@ -38,6 +38,8 @@ public class baseItemRow : MonoBehaviour, syvelinIGui3dBaseController
   public bool                           IsHide { get { return _isHide; } set { _isHide = value; gameObject.SetActive(!value); } }
   public bool                           IsDisable { get { return _isDisable; } set { _isDisable = value; _baseItem.isInteractive = !value; } }
   public syvelinGui3dEveRowChildComponentProEvent onClickComponentCallback { get { return _onClickComponentCallback; } set { _onClickComponentCallback = value; } }
+  //! The row's state shows the icon's selected texture.
+  protected virtual bool                iconSelected { get { return false; } }
   #endregion
 
   #region Methods
@@ -72,14 +74,24 @@ public class baseItemRow : MonoBehaviour, syvelinIGui3dBaseController
     _baseItem.mesh.isTrasparent = _withoutBackground;
     _baseItem.mesh.Update();
     _iconMesh.size = new Vector3(size.y, size.y);
-    _iconMesh.texture = _icon != null ? _icon.Icon : null;
-    _iconMesh.color = _icon != null ? (Color)_icon.IconTextureColor : Color.clear;
+    _iconMesh.texture = null;
+    _iconMesh.color = _icon != null ? drawIcon(_iconMesh, _icon, iconSelected) : Color.clear;
     _iconMesh.Update();
     _iconMesh.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -0.001f);
     _textItem.fontSize = syvelinGui3dSystem.fontSize * (_boldText ? 1.2f : 1.0f);
     _textItem.offset = new Vector3(size.y, 0.0f, 0.0f);
     _textItem.containerSize = new Vector3(size.x - size.y, size.y);
     _textItem.Update();
+  }
+
+  //! Draws the icon's part of its texture on the mesh, the selected one where asked and the icon has it; returns its tint.
+  protected static Color                drawIcon(syvelinGui3dMeshBorder mesh, IconModel icon, bool selected)
+  {
+    selected = selected && icon.IconSelected != null;
+    mesh.texture = selected ? icon.IconSelected : icon.Icon;
+    mesh.textureSize = selected ? icon.IconSelectedTextureSize : icon.IconTextureSize;
+    mesh.textureOffset = selected ? icon.IconSelectedTextureOffset : icon.IconTextureOffset;
+    return selected ? icon.IconSelectedTextureColor : icon.IconTextureColor;
   }
   #endregion
 }

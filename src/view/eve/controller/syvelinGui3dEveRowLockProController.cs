@@ -11,6 +11,7 @@ public class syvelinGui3dEveRowLockProController : syvelinGui3dEveRowProControll
 
   #region Properties
   public bool                           isOpen { get { return _isOpen; } set { _isOpen = value; } }
+  protected override bool               iconSelected { get { return _isOpen; } }
   public bool                           isTimerMode { set { _lock.item.gameObject.SetActive(!value); } }
   public Action                         onLockClick { get { return _onLockClick; } set { _onLockClick = value; } }
   #endregion

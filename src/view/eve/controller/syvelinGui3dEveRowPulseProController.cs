@@ -11,6 +11,7 @@ public class syvelinGui3dEveRowPulseProController : syvelinGui3dEveRowProControl
 
   #region Properties
   public bool                           isPressed { get { return _isPressed; } set { _isPressed = value; } }
+  protected override bool               iconSelected { get { return _isPressed; } }
   public bool                           isTimerMode { set { _pulse.item.gameObject.SetActive(!value); } }
   public Action<bool>                   onPulse { get { return _onPulse; } set { _onPulse = value; } }
   #endregion

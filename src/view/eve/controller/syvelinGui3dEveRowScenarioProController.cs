@@ -11,6 +11,7 @@ public class syvelinGui3dEveRowScenarioProController : syvelinGui3dEveRowProCont
 
   #region Properties
   public bool                           isActive { get { return _isActive; } set { _isActive = value; } }
+  protected override bool               iconSelected { get { return _isActive; } }
   public bool                           isTimerMode { set { _run.item.gameObject.SetActive(!value); } }
   public Action                         onRunClick { get { return _onRunClick; } set { _onRunClick = value; } }
   #endregion

@@ -27,8 +27,8 @@ public class syvelinGui3dEveRowSeekerProController : syvelinGui3dEveRowProContro
 
   public void                           SetIcon(IconModel left, IconModel right)
   {
-    _back.item.mesh.texture = left.Icon;
-    _forward.item.mesh.texture = right.Icon;
+    drawIcon(_back.item.mesh, left, false);
+    drawIcon(_forward.item.mesh, right, false);
   }
 
   public override void                  Update()

@@ -52,7 +52,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinGui3dEveRowProContr
       bool selected = i == (int) _state;
       _buttons[i].item.mesh.color = selected ? syvelinGui3dSystem.skin.selectionColor : syvelinGui3dSystem.backgroundColor;
       if (_icons[i] != null) {
-        _buttons[i].item.mesh.texture = selected ? _icons[i].IconSelected : _icons[i].Icon;
+        drawIcon(_buttons[i].item.mesh, _icons[i], selected);
       }
       syvelinGui3dEveControls.Place(_buttons[i], new Vector3(size.x - (size.y * (3 - kSlots[i])), 0.0f, -0.01f), new Vector3(size.y, size.y));
     }
