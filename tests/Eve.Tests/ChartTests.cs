@@ -109,5 +109,10 @@ public class ChartTests : IDisposable
         Assert.Equal(new[] { "0", "0.5" }, Strings(a.GetProperty("points"), "x"));
         Assert.Equal(new[] { "4", "5" }, Strings(a.GetProperty("points"), "y"));
         Assert.Contains("\"rgba\":\"0000FF80\"", area.toJSONString());
+
+        line.shiftValues(4);
+        l = Parse(line.toJSONString());
+        Assert.Equal(new[] { "0", "0.3333", "0.6667" }, Strings(l.GetProperty("points"), "x"));
+        Assert.Equal(new[] { "2.25", "3", "4" }, Strings(l.GetProperty("points"), "y"));
     }
 }

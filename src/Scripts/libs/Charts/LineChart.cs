@@ -55,7 +55,7 @@ namespace GarvoTix.libs.Charts
         public void shiftValues(double v)
         {
             double currX = (double)this.points[points.Count - 1].x;
-            for (int i = points.Count - 2; i > 2; i--)
+            for (int i = points.Count - 2; i >= 0; i--)
             {
                 this.points[i + 1].x = this.points[i].x;
             }
