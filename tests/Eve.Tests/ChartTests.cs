@@ -87,6 +87,11 @@ public class ChartTests : IDisposable
         Assert.Equal(new[] { "1.5", "2", "3.5" }, Strings(b.GetProperty("steps")));
         Assert.Equal(new[] { "FF0000FF", "ff7e00FF", "ffde00FF" }, Strings(b.GetProperty("rgba")));
         Assert.Equal("7 kWh", text.GetProperty("name").GetString());
+
+        chart.makeDistribution(new List<double> { 5, 6 }, 0.25, 0.125);
+        json = Parse(chart.toJSONString());
+        Assert.Equal(new[] { "0.25", "0.25" }, Strings(json.GetProperty("bars"), "w"));
+        Assert.Equal(new[] { "0", "0.375" }, Strings(json.GetProperty("bars"), "x"));
     }
 
     [Fact]

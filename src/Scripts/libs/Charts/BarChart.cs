@@ -43,13 +43,13 @@ namespace GarvoTix.libs.Charts
             {
                 double val = dati[i];
 
-                Bar bar = new Bar(x, 100 / 1000.0);
+                Bar bar = new Bar(x, width);
                 this.bars.Add(bar);
 
                 BarItem item = new BarItem(val, "FFFF00FF");
                 bar.Add(item);
 
-                x += 1f / dati.Count;
+                x += (float)(width + space);
             }
         }
 
