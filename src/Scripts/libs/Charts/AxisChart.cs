@@ -72,6 +72,7 @@ namespace GarvoTix.libs.Charts
         public void Refresh()
         {
             this.texts.Clear();
+            this.lines.Clear();
 
             //calcolo lo 0 in Scala normalizzata nel caso ci fossero numeri negativi
             _zero = 1 / (this._max - this._min) * Math.Abs(_min);
