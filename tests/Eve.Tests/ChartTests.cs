@@ -63,8 +63,8 @@ public class ChartTests : IDisposable
 
         JsonElement texts = Parse("[" + axis.toJSONText() + "]");
 
-        Assert.Equal(new[] { "0", "20", "40", "0", "-20", "-40", "30", "31", "01", "" }, Strings(texts, "name"));
-        Assert.Equal("0.3", texts[4].GetProperty("y").GetString());
+        Assert.Equal(new[] { "0", "20", "40", "-20", "-40", "30", "31", "01", "" }, Strings(texts, "name"));
+        Assert.Equal("0.3", texts[3].GetProperty("y").GetString());
     }
 
     [Fact]

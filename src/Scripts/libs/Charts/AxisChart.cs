@@ -120,8 +120,8 @@ namespace GarvoTix.libs.Charts
             }
 
             //parte negativa (sotto lo 0)
-            int negI = 0;
-            for (double j = _zero; j > 0.0; j -= val_step)
+            int negI = i > 0 ? -1 : 0; //the 0 is already in the normalized part
+            for (double j = _zero + negI * val_step; j > 0.0; j -= val_step)
             {
 
                 if (j != 0)
