@@ -8,6 +8,7 @@ namespace GarvoTix.libs.Charts
     {
         public double _value = 0.0f;
         public string _color = "FFFFFF80"; //By default Transparent White  
+        private static System.Random _rand = new System.Random();
 
         public BarItem(double value, string color = "FFFFFF80")
         {
@@ -17,8 +18,7 @@ namespace GarvoTix.libs.Charts
 
         public BarItem(string color = "FFFFFF80")
         {
-            System.Random rand = new System.Random();
-            _value = Convert.ToDouble(rand.Next(1000).ToString());
+            _value = Convert.ToDouble(_rand.Next(1000).ToString());
             _color = color;
         }
 
