@@ -66,7 +66,7 @@ namespace GarvoTix.libs.Charts
 
         public string toJSONString(double scale = 1)
         {
-            if (this.items.Count == 0) return "";
+            if (this.items.Count == 0) return "{\"w\":\"" + _width + "\", \"x\":\"" + _xpos + "\" ,\"steps\": [], \"rgba\":[]}";
 
             string ret = "{\"w\":\"" + _width + "\", \"x\":\"" + _xpos + "\" ,\"steps\": [";
 
