@@ -27,11 +27,13 @@ namespace GarvoTix.libs.Charts
 
         public override string toJSONText()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
 
             string magnitude = string.Format(textFormatOfValue, 1);
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return "";
         }
 
@@ -52,6 +54,7 @@ namespace GarvoTix.libs.Charts
 
         public override string toJSONString()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
@@ -85,6 +88,7 @@ namespace GarvoTix.libs.Charts
 
 
             ret += "]}";
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return ret;
         }
     }

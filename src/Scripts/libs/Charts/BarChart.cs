@@ -59,6 +59,7 @@ namespace GarvoTix.libs.Charts
         }
         public override string toJSONString()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
@@ -91,10 +92,15 @@ namespace GarvoTix.libs.Charts
             {
                 return "{}";
             }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
+            }
         }
 
         public override string toJSONText()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
@@ -138,6 +144,10 @@ namespace GarvoTix.libs.Charts
             catch
             {
                 return "";
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             }
         }
     }

@@ -23,12 +23,14 @@ namespace GarvoTix.libs.Charts
 
         public override string toJSONText()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
 
             double xx = 1;
             string ret = "\t{ \"name\":\"" + lineTitle + "\",\"x\":\"1\",\"y\":\"" + (xx + 0.01).ToString() + "\",\"r\":\"0\",\"s\":\"n\",\"a\":\"mr\",\"pt\":\"10\",\"rgba\":\"" + this._color + this._alpha + "\" }";
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return ret;
         }
 
@@ -65,6 +67,7 @@ namespace GarvoTix.libs.Charts
 
         public override string toJSONString()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
@@ -113,6 +116,10 @@ namespace GarvoTix.libs.Charts
             }
             catch (Exception ex)
             {
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             }
 
             return "";

@@ -24,6 +24,11 @@ namespace GarvoTix.libs.Charts
 
         public override string toJSONString()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
+            customCulture.NumberFormat.NumberDecimalSeparator = ".";
+            System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
+
             string ret = "{" +
                          "\t\"name\":\"Mixed Line\"," +
                          "\t\"type\":\"mixedline\"," +
@@ -70,15 +75,18 @@ namespace GarvoTix.libs.Charts
 
 
             ret += "]}";
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return ret;
         }
 
         public override string toJSONText()
         {
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
 
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return "";
         }
     }

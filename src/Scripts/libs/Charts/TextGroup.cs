@@ -23,6 +23,7 @@ namespace GarvoTix.libs.Charts
         public string toJSONText()
         {
             string ret = "";
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 System.Globalization.CultureInfo customCulture = (System.Globalization.CultureInfo)System.Threading.Thread.CurrentThread.CurrentCulture.Clone();
@@ -50,6 +51,7 @@ namespace GarvoTix.libs.Charts
                 }
             }
             catch { }
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
 
             return ret;
         }
