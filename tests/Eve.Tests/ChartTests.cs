@@ -63,8 +63,8 @@ public class ChartTests : IDisposable
 
         JsonElement texts = Parse("[" + axis.toJSONText() + "]");
 
-        Assert.Equal(new[] { "0", "20", "40", "0", "-20", "-40", "30", "31", "01", "" }, Strings(texts, "name"));
-        Assert.Equal("0.3", texts[4].GetProperty("y").GetString());
+        Assert.Equal(new[] { "0", "20", "40", "-20", "-40", "30", "31", "01", "" }, Strings(texts, "name"));
+        Assert.Equal("0.3", texts[3].GetProperty("y").GetString());
     }
 
     [Fact]
@@ -87,6 +87,11 @@ public class ChartTests : IDisposable
         Assert.Equal(new[] { "1.5", "2", "3.5" }, Strings(b.GetProperty("steps")));
         Assert.Equal(new[] { "FF0000FF", "ff7e00FF", "ffde00FF" }, Strings(b.GetProperty("rgba")));
         Assert.Equal("7 kWh", text.GetProperty("name").GetString());
+
+        chart.makeDistribution(new List<double> { 5, 6 }, 0.25, 0.125);
+        json = Parse(chart.toJSONString());
+        Assert.Equal(new[] { "0.25", "0.25" }, Strings(json.GetProperty("bars"), "w"));
+        Assert.Equal(new[] { "0", "0.375" }, Strings(json.GetProperty("bars"), "x"));
     }
 
     [Fact]
@@ -109,5 +114,10 @@ public class ChartTests : IDisposable
         Assert.Equal(new[] { "0", "0.5" }, Strings(a.GetProperty("points"), "x"));
         Assert.Equal(new[] { "4", "5" }, Strings(a.GetProperty("points"), "y"));
         Assert.Contains("\"rgba\":\"0000FF80\"", area.toJSONString());
+
+        line.shiftValues(4);
+        l = Parse(line.toJSONString());
+        Assert.Equal(new[] { "0", "0.3333", "0.6667" }, Strings(l.GetProperty("points"), "x"));
+        Assert.Equal(new[] { "2.25", "3", "4" }, Strings(l.GetProperty("points"), "y"));
     }
 }
