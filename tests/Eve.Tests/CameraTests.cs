@@ -60,6 +60,9 @@ public class CameraTests : IDisposable
 			int first = Frame(row);
 			run.Until(() => Frame(row) != first);
 			Assert.Equal(320, row.item.mesh.texture.width);
+			syvelin.Eden.SceneGraph.Base node = run.app.eve.scene.GetComponentByReference("camera_garden_live");
+			node.SetValue("on");
+			run.Until(() => !node.isWaitingResponse && "on".Equals(run.Served("camera_garden_live").GetValueForDispatch()));
 
 			msSceneController second = new msSceneController(run.app.eve);
 			second.ShowNode(run.app.sceneController.currentNode);

@@ -256,7 +256,7 @@ public class ipCameraImageMVController : IBaseMVController
 
     private Boolean isValid()
     {
-        return (_ipCameraImageGfx != null && _eve != null && _ipCameraPopUp != null && _ipCameraImageNode != null);
+        return (_ipCameraImageGfx != null && _eve != null && _ipCameraImageNode != null);
     }
 
     private void onBuildOptions()
