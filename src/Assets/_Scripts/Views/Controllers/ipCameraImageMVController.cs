@@ -19,6 +19,7 @@ public class ipCameraImageMVController : IBaseMVController
 
     Texture2D _cameraTexture;
     msSceneController _msSceneController;
+    Action _onReloadScene;
 
     public syvelin.Eden.SceneGraph.IPCameraImage IpCameraNode { get { return _ipCameraImageNode; } }
     public syvelin.Eden.IEveClientController Eve { get { return _eve; } }
@@ -41,7 +42,7 @@ public class ipCameraImageMVController : IBaseMVController
         onChangeEditMode(msUtility.editMode);
         msUtility.onChangeEditMode += onChangeEditMode;
 
-        global::msSceneController.onReloadScene += delegate
+        _onReloadScene = delegate
         {
             if (!msScreen.IsForced)
             {
@@ -54,6 +55,7 @@ public class ipCameraImageMVController : IBaseMVController
                 GameObject.Destroy(_popupGfx.item.gameObject);
             }
         };
+        global::msSceneController.onReloadScene += _onReloadScene;
 
         if (_ipCameraImageNode != null && _ipCameraImageGfx != null)
         {
@@ -154,6 +156,7 @@ public class ipCameraImageMVController : IBaseMVController
     public void Destroy()
     {
         msUtility.onChangeEditMode -= onChangeEditMode;
+        global::msSceneController.onReloadScene -= _onReloadScene;
 
         if (_ipCameraImageNode != null)
         {
