@@ -116,6 +116,12 @@ internal class customWidgetMVController : IBaseMVController
 		{
 			CustomWidget node = this._node;
 			node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			node.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(node.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			if (node.userClick != null)
+			{
+				Pulse userClick = node.userClick;
+				userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
+			}
 		}
 		this._eve = null;
 		this._node = null;

@@ -78,6 +78,8 @@ internal class dynamicWebPageMVController : IBaseMVController
 			DynamicWebPage node = this._node;
 			node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 		}
+		WebPageManager webManager = this._webManager;
+		webManager.onUpdate = (webPageManagerEvent)Delegate.Remove(webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
 		if (this.web != null)
 		{
 			this.web.Stop();

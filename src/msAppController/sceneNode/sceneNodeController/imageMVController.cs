@@ -83,6 +83,7 @@ internal class imageMVController : IBaseMVController
         if (_imageNode != null)
         {
             _imageNode.onValueChangeCallback = null;
+            _imageNode.onGuiBehaviourChangeCallback -= onGuiBehaviourChangeCallback;
         }
         if (_m_resources != null && _imageGfx != null)
         {

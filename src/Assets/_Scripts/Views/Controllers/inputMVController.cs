@@ -77,6 +77,8 @@ internal class inputMVController : IBaseMVController
         {
             _inputNode.onValueChangeCallback -= onValueChangeCallback;
             _inputNode.onGuiBehaviourChangeCallback -= onGuiBehaviourChangeCallback;
+            if (_inputNode.infoValue != null)
+                _inputNode.infoValue.onValueChangeCallback -= onInfoValueChangeCallback;
         }
 
         _eve = null;
