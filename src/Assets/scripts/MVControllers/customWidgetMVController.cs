@@ -69,6 +69,7 @@ internal class customWidgetMVController : IBaseMVController
 			Texture2D texture2D = new Texture2D(2, 2);
 			if (this._node.heigth > 0 && this._node.width > 0)
 			{
+				UnityEngine.Object.Destroy(texture2D);
 				texture2D = new Texture2D(this._node.width, this._node.heigth);
 			}
 			if (this._node.userClick != null)
@@ -156,9 +157,11 @@ internal class customWidgetMVController : IBaseMVController
 			Texture2D texture2D = new Texture2D(2, 2);
 			if (this._node.heigth > 0 && this._node.width > 0)
 			{
+				UnityEngine.Object.Destroy(texture2D);
 				texture2D = new Texture2D(this._node.width, this._node.heigth);
 			}
 			texture2D.LoadImage(data);
+			UnityEngine.Object.Destroy(this._baseGfx.image);
 			this._baseGfx.image = texture2D;
 			this._baseGfx.letterBox = true;
 			this._baseGfx.imageColor = Color.white;

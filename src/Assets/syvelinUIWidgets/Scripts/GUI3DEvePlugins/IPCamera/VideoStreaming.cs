@@ -94,6 +94,7 @@ public class VideoStreaming
         _cancel.Cancel();
         _client.Dispose();
         _items.Clear();
+        UnityEngine.Object.Destroy(_texture);
         syvelin.Console.WriteLine("[VideoStreaming] " + _url + " stopped after " + _frames + " frames");
     }
     #endregion
