@@ -241,6 +241,7 @@ public class dynamicMVController : IBaseMVController
 					{
 						Info destinationComponentID = this._destinationComponentID;
 						destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+						this._destinationComponentID = null;
 					}
 					this.formList = new List<FormListDataModel>();
 					int num = 0;
