@@ -228,10 +228,12 @@ public class ComboRowTests : IDisposable
     public void ForceTimerModelRoundTrip()
     {
         var list = new List<ForceTimerModel> {
-            new ForceTimerModel { ComponentID = "combo_mode", StartDate = new DateTime(2018, 6, 1, 8, 30, 0), EndDate = new DateTime(2018, 6, 3), Value = "2" } };
+            new ForceTimerModel { ComponentID = "combo_mode", StartDate = new DateTime(2018, 6, 1, 8, 30, 0), EndDate = new DateTime(2018, 6, 3), Value = "2" },
+            new ForceTimerModel { ComponentID = "combo \"a\\b\"", StartDate = new DateTime(2018, 6, 4), EndDate = new DateTime(2018, 6, 5), Value = "3" } };
         var back = ForceTimerModel.FromJSON(ForceTimerModel.ToJSON(list));
         Assert.Equal(ForceTimerModel.ToJSON(list), ForceTimerModel.ToJSON(back));
         Assert.Equal(new DateTime(2018, 6, 1, 8, 30, 0), back[0].StartDate);
+        Assert.Equal("combo \"a\\b\"", back[1].ComponentID);
     }
 
     [Theory]

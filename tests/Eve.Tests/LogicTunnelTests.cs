@@ -3,7 +3,7 @@ using syvelin.Eden.SceneGraph;
 using UnityEngine;
 using Xunit;
 
-// The manager keeps its tunnel node in a static field, so these run with the other engine tests, one at a time.
+// The ping runs in the engine's frame loop and the managers share msUPnPMessage's instance id, so these run with the other engine tests, one at a time.
 [Collection("Engine")]
 public class LogicTunnelTests : System.IDisposable
 {
@@ -39,6 +39,35 @@ public class LogicTunnelTests : System.IDisposable
         Assert.Null(LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(json, "other"));
         json["receiver"] = LogicDataTunnelProtocol.EVEBroadcastID;
         Assert.NotNull(LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(json, "other"));
+    }
+
+    [Fact]
+    public void ProtocolTextKeepsAQuoteOrBackslashInTheComponentReference()
+    {
+        LogicDataTunnelProtocol sent = new LogicDataTunnelProtocol(ELogicDataTunnelPluginType.ForceTimer, ELogicDataTunnelCommandType.Request, "app", "EVE_Logic", "combo \"a\\b\"");
+        Dictionary<string, object> json = fastJSON.JSON.Parse(sent.ToString()) as Dictionary<string, object>;
+        Assert.Equal("combo \"a\\b\"", LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(json, "EVE_Logic").componentReference);
+    }
+
+    [Fact]
+    public void MessageTextsOfTheSameSecondOrWithAnUnreadableTimestampAreAllRead()
+    {
+        string first = new LogicDataTunnelProtocol(ELogicDataTunnelPluginType.LogicPing, ELogicDataTunnelCommandType.Response, "EVE_Logic", "app", "", Params("pluginVersion", "1")).ToString();
+        string second = new LogicDataTunnelProtocol(ELogicDataTunnelPluginType.LogicPing, ELogicDataTunnelCommandType.Response, "EVE_Logic", "app", "", Params("pluginVersion", "2")).ToString();
+        Assert.Equal("1", LogicDataTunnelProtocol.DecodeBase64(LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(first, "app").parameters["pluginVersion"]));
+        Assert.Equal("2", LogicDataTunnelProtocol.DecodeBase64(LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(second, "app").parameters["pluginVersion"]));
+        Assert.NotNull(LogicDataTunnelProtocol.ToLogicDataTunnelProtocol("{\"plugin\":\"logicping\",\"command\":\"response\",\"sender\":\"EVE_Logic\",\"receiver\":\"app\",\"timestamp\":\"1765494881\",\"componentreference\":\"\"}", "app"));
+    }
+
+    [Fact]
+    public void EachManagerSendsThroughItsOwnNode()
+    {
+        LogicDataTunnel first = TestScene.Tunnel(), second = TestScene.Tunnel();
+        LogicDataTunnelManager manager = new LogicDataTunnelManager(first, "app");
+        new LogicDataTunnelManager(second, "app");
+        manager.RefreshUPnPGraph();
+        Assert.Equal("upnp", first.json["plugin"]);
+        Assert.Null(second.json);
     }
 
     [Fact]

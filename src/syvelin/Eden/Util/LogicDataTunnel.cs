@@ -113,7 +113,7 @@ public class LogicDataTunnelProtocol
                                    "\"sender\":\"" + _senderID + "\"," +
                                    "\"receiver\":\"" + _receiverID + "\"," +
                                     "\"timestamp\":\"" + System.DateTime.Now.ToString() + "\"," +
-                                    "\"componentreference\":\"" + _componentReference + "\"," +
+                                    "\"componentreference\":\"" + _componentReference.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"," +
                                    "\"parameters\":[";
 
             foreach (var curParameter in parameters) {
@@ -129,7 +129,7 @@ public class LogicDataTunnelProtocol
                                   "\"sender\":\"" + _senderID + "\"," +
                                   "\"receiver\":\"" + _receiverID + "\"," +
                                    "\"timestamp\":\"" + System.DateTime.Now.ToString() + "\"," +
-                                   "\"componentreference\":\"" + _componentReference + "\"}";
+                                   "\"componentreference\":\"" + _componentReference.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
         }
         return ret;
 
@@ -148,10 +148,10 @@ public class LogicDataTunnelProtocol
                     string receiver = jsonParse["receiver"].ToString();
                     if (receiver == id || receiver == EVE_BROADCAST_ID) {
 						System.DateTime timestamp = System.DateTime.MinValue;
-						if (jsonParse.ContainsKey("timestamp")) {
-							System.DateTime.TryParse(jsonParse["timestamp"].ToString(), out timestamp);
+						if (jsonParse.ContainsKey("timestamp") && !System.DateTime.TryParse(jsonParse["timestamp"].ToString(), out timestamp)) {
+							timestamp = _lastMessage;
 						}
-						if (jsonParse.ContainsKey("plugin") && jsonParse.ContainsKey("command") && jsonParse.ContainsKey("sender") && jsonParse.ContainsKey("timestamp") && jsonParse.ContainsKey("componentreference") && _lastMessage < timestamp) {
+						if (jsonParse.ContainsKey("plugin") && jsonParse.ContainsKey("command") && jsonParse.ContainsKey("sender") && jsonParse.ContainsKey("timestamp") && jsonParse.ContainsKey("componentreference") && _lastMessage <= timestamp) {
                             ELogicDataTunnelPluginType plugin = ELogicDataTunnelPluginType.Unknown;
                             ELogicDataTunnelCommandType command = ELogicDataTunnelCommandType.Unknown;
                             System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
@@ -194,7 +194,7 @@ public class LogicDataTunnelProtocol
                                 }
                             }
                             ret = new LogicDataTunnelProtocol(plugin, command, senderID, receiverID, componentReference, parameters);
-							_lastMessage = System.DateTime.Now;
+							_lastMessage = timestamp;
 						}
                         else {
                             return null;

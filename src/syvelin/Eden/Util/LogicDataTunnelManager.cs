@@ -6,7 +6,7 @@ using fastJSON;
 public class LogicDataTunnelManager
 {
     private UPnPGraph _upnpGraph = null;
-    private static LogicDataTunnel _logicDataTunnelNode = null;
+    private LogicDataTunnel _logicDataTunnelNode = null;
 
     private LogicDataTunnelManagerEvent _onUPnPGraphRefresh = null;
     private LogicDataTunnelManagerUPnPMethodEvent _onUPnPBrowseResponse = null;

@@ -120,7 +120,7 @@ public class msNotificationManager
 			_username = eveConnection.userName;
 			_serverSeriesID = eveConnection.serverSerial;
 
-			string url = string.Format("http://www.vendor.example/services/updaterequest.php?par1={0}&par2={1}&par3={2}&par4={3}", _md5Project, _username, _registrationId, _serverSeriesID);
+			string url = string.Format("https://www.vendor.example/services/updaterequest.php?par1={0}&par2={1}&par3={2}&par4={3}", _md5Project, Uri.EscapeDataString(_username), _registrationId, _serverSeriesID);
 
             syvelin.Console.WriteLine("REQUEST --> " + url);
 
@@ -149,7 +149,7 @@ public class msNotificationManager
         {
             if (enableNotification)
             {
-                if (UnityEngine.Application.isMobilePlatform || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86)
+                if (UnityEngine.Application.isMobilePlatform || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86 || Application.platform == RuntimePlatform.WSAPlayerARM)
                 {
                     syvelin.Console.WriteLine("UpdateState");
 
@@ -174,7 +174,7 @@ public class msNotificationManager
                             if (string.IsNullOrEmpty(acc.notification) || (!string.IsNullOrEmpty(acc.notification) && acc.notification.ToLower() != "false"))
                             {
                                 noErrors = false;
-                                json = json + "{\"username\":\"" + acc.user + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
+                                json = json + "{\"username\":\"" + acc.user.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
                             }
                             else
                             {
@@ -264,7 +264,7 @@ public class msNotificationManager
 
                     var codedString = msUtility.SHA1HashStringForUTF8String(SystemInfo.deviceUniqueIdentifier + "vendor");
 
-                    string url = string.Format("http://www.vendor.example/services/clientrequest.php?par1={0}&par2={1}&par3={2}&par4={3}&par5={4}", SystemInfo.deviceUniqueIdentifier, json, type, appname, codedString);
+                    string url = string.Format("https://www.vendor.example/services/clientrequest.php?par1={0}&par2={1}&par3={2}&par4={3}&par5={4}", SystemInfo.deviceUniqueIdentifier, Uri.EscapeDataString(json), type, appname, codedString);
 
                     try
                     {
