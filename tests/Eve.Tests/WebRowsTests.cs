@@ -128,6 +128,30 @@ public class WebRowsTests
         }
     }
 
+    [Fact]
+    public void RowsBuiltWithoutASceneControllerTakeAFavoritesClickWithoutAFavourite()
+    {
+        Scene scene = Scene.Load("{\"children\":[{\"type\":\"Page\",\"children\":[{\"type\":\"Browser\",\"reference\":\"b\"},{\"type\":\"Web\",\"reference\":\"w\"},"
+            + "{\"type\":\"HUELight\",\"reference\":\"h\"},{\"type\":\"Combo\",\"reference\":\"c\"}]}]}");
+        syvelinIGui3dEveRowBrowserProController browser = msFactory.CreateBrowser("b"), web = msFactory.CreateBrowser("w");
+        syvelinIGui3dEveRowHUEProController hue = msFactory.CreateHUE("h");
+        syvelinIGui3dEveRowDropDownProController combo = msFactory.CreateDropDown("c");
+        new browserMVController((Browser)scene.GetComponentByReference("b"), null, browser);
+        new webMVController((Web)scene.GetComponentByReference("w"), null, web);
+        new hueLightMVController((HUELight)scene.GetComponentByReference("h"), null, hue, msUtility.Resources(), null);
+        new comboMVController((Combo)scene.GetComponentByReference("c"), null, combo, msUtility.Resources());
+        try {
+            msUtility.editMode = EEditMode.Favorites;
+            foreach (syvelinIGui3dEveRowProController row in new syvelinIGui3dEveRowProController[] { browser, web, hue, combo }) {
+                row.baseItemRow.onClickComponentCallback();
+                Assert.False(row.baseItemRow.isConfirmActionBarVisible);
+            }
+            Assert.Null(scene.GetComponentByReference("b").parent.favoriteList);
+        } finally {
+            msUtility.editMode = EEditMode.Normal;
+        }
+    }
+
     [Theory]
     [InlineData(0, 1, true, EBarGraphVisual.Square, EBarGraphOrientation.Vertical)]
     [InlineData(1, 0, true, EBarGraphVisual.Square, EBarGraphOrientation.Horizontal)]

@@ -119,8 +119,11 @@ public class webMVController : IBaseMVController
                 };
                 break;
             case EEditMode.Favorites:
-                _msSceneController.AddFavoriteToCurrentNode(_webNode);
-                _webGfx.baseItemRow.isConfirmActionBarVisible = true;
+                if (_msSceneController != null)
+                {
+                    _msSceneController.AddFavoriteToCurrentNode(_webNode);
+                    _webGfx.baseItemRow.isConfirmActionBarVisible = true;
+                }
                 break;
         }
     }

@@ -389,8 +389,11 @@ public class hueLightMVController : IBaseMVController
                     };
                 break;
             case EEditMode.Favorites:
-                _msSceneController.AddFavoriteToCurrentNode(_hueLightNode);
-                _hueLightGfx.baseItemRow.isConfirmActionBarVisible = true;
+                if (_msSceneController != null)
+                {
+                    _msSceneController.AddFavoriteToCurrentNode(_hueLightNode);
+                    _hueLightGfx.baseItemRow.isConfirmActionBarVisible = true;
+                }
                 break;
         }
     }

@@ -227,8 +227,11 @@ public class browserMVController : IBaseMVController
                 };
                 break;
             case EEditMode.Favorites:
-                _msSceneController.AddFavoriteToCurrentNode(_browserNode);
-                _browserGfx.baseItemRow.isConfirmActionBarVisible = true;
+                if (_msSceneController != null)
+                {
+                    _msSceneController.AddFavoriteToCurrentNode(_browserNode);
+                    _browserGfx.baseItemRow.isConfirmActionBarVisible = true;
+                }
                 break;
             default:
                 break;

@@ -553,8 +553,11 @@ public class comboMVController : IBaseMVController
                 break;
             case EEditMode.Favorites:
                 {
-                    _msSceneController.AddFavoriteToCurrentNode(_comboNode);
-                    this._comboGfx.baseItemRow.isConfirmActionBarVisible = true;
+                    if (_msSceneController != null)
+                    {
+                        _msSceneController.AddFavoriteToCurrentNode(_comboNode);
+                        this._comboGfx.baseItemRow.isConfirmActionBarVisible = true;
+                    }
                 }
                 break;
             case EEditMode.ForceTimer:
