@@ -131,6 +131,18 @@ public class ComboRowTests : IDisposable
         }
     }
 
+    [Fact]
+    public void RowRebuiltWithTheWeekTimerOpenLeavesTheLogicsAnswersAlone()
+    {
+        using (RunningApp run = new RunningApp())
+        {
+            MondayInTimerMode(run);
+            run.app.sceneController.RefreshCurrentNode();
+            run.app.eve.scene.logicDataTunnel.ApplyServerValue(new LogicDataTunnelProtocol(ELogicDataTunnelPluginType.Timer, ELogicDataTunnelCommandType.Response, "EVE_Logic",
+                msUtility.InstanceID(), "combo_mode", new Dictionary<string, string> { { "days_get", "" } }).ToString());
+        }
+    }
+
     [Theory]
     [InlineData(EEditMode.ForceTimer)]
     [InlineData(EEditMode.TimerCalendar)]

@@ -179,6 +179,7 @@ public class comboMVController : IBaseMVController
 
         if (_timerGfx != null)
         {
+            _comboNode.scene.logicDataTunnel.onValueChangeCallback -= onCalendarDaysLogicDataMessage;
             GameObject.Destroy(_timerGfx.item.gameObject);
             _timerGfx = null;
         }
