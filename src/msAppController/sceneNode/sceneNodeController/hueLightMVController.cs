@@ -21,6 +21,7 @@ public class hueLightMVController : IBaseMVController
 	private bool popUpisClose = true;
 	private syvelinIGui3dEvePopUpProController _popupGfx;
 	private Icon _iconPopUp;
+	private Action _onReloadScene;
     #endregion;
 
     private msSceneController _msSceneController;
@@ -54,7 +55,7 @@ public class hueLightMVController : IBaseMVController
 		onChangeEditMode(msUtility.editMode);
 		msUtility.onChangeEditMode += onChangeEditMode;
 		
-		msSceneController.onReloadScene += ()=>
+		msSceneController.onReloadScene += _onReloadScene = ()=>
 		{
 			if(_popupGfx != null)
 				GameObject.Destroy(_popupGfx.item.gameObject);
@@ -278,6 +279,7 @@ public class hueLightMVController : IBaseMVController
     public void Destroy()
     {
 		msUtility.onChangeEditMode -= onChangeEditMode;
+		msSceneController.onReloadScene -= _onReloadScene;
 		
 		if(_hueLightNode != null)
 		{
