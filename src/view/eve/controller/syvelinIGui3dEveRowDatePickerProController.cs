@@ -10,4 +10,5 @@ public interface syvelinIGui3dEveRowDatePickerProController : syvelinIGui3dEveRo
   DateTime                              Value { get; set; }
   syvelinGui3dEveRowDatePickerProEvent  onValueChange { get; set; }
   bool                                  isTimerMode { set; }
+  void                                  SetIcon(IconModel icon);
 }

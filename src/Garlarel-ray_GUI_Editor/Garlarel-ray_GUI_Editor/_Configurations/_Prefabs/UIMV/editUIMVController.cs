@@ -1931,6 +1931,8 @@ public class editUIMVController : IBaseMVController
                             }
 
                             iconModel.Init(textureLeft, sizeLeft, offsetLeft, colorLeft, null, UnityEngine.Vector2.zero, UnityEngine.Vector2.zero, UnityEngine.Color.clear);
+
+                            rowDatePickerController.SetIcon(iconModel);
                         }
 
                         // Update Edit UI
