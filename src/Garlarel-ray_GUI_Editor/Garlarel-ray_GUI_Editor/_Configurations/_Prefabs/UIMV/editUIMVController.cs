@@ -1110,7 +1110,7 @@ public class editUIMVController : IBaseMVController
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
                                                 colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
 
-                            if (node.icons[1].enableColors)
+                            if (node.icons[0].enableColors)
                             {
                                 colorRight = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
                             }
@@ -1205,7 +1205,7 @@ public class editUIMVController : IBaseMVController
                             UnityEngine.Color32 colorLeft = UnityEngine.Color.white,
                                                 colorRight = syvelin.Unity.Gui.System.skin.selectionColor;
 
-                            if (node.icons[1].enableColors)
+                            if (node.icons[0].enableColors)
                             {
                                 colorRight = new UnityEngine.Color32(node.icons[0].color.r, node.icons[0].color.g, node.icons[0].color.b, node.icons[0].color.a);
                             }
@@ -1222,7 +1222,7 @@ public class editUIMVController : IBaseMVController
                             UnityEngine.Color32 colorLeft1 = UnityEngine.Color.white,
                                                 colorRight1 = syvelin.Unity.Gui.System.skin.selectionColor;
 
-                            if (node.icons[0].enableColors)
+                            if (node.icons[1].enableColors)
                             {
                                 colorLeft1 = new UnityEngine.Color32(node.icons[1].color.r, node.icons[1].color.g, node.icons[1].color.b, node.icons[1].color.a);
                             }
