@@ -131,6 +131,8 @@ public class comboMVController : IBaseMVController
                 catch (Exception e)
                 {
                     syvelin.Console.WriteLine(e.Message);
+                    dropDownItemsIndexes.Remove(c);
+                    continue;
                 }
                 c++;
             }
