@@ -1314,7 +1314,7 @@ public class listViewMVController : IBaseMVController
                         {
                             remoteScenarioRow.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
                             rowBkgColorA = true;
-                            remoteScenarioRow.baseItemRow.isMapStyle = false;
+                            remoteScenarioRow.baseItemRow.isMapStyle = true;
                             remoteScenarioRow.baseItemRow.withoutBackground = node.disableCircle;
                         }
 
