@@ -125,7 +125,7 @@ public class msSceneController
                 return Row(ref gfx, msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix), row => new tunerMVController(tuner, _eve, row));
             case EType.RGBLight:
                 return Row(ref gfx, msFactory.CreateRGBRow(node.name), row => new rgbLightMVController(node as RGBLight, _eve, row, msUtility.Resources(), node.icons.Count > 0 ? node.icons[0] : null),
-                    row => row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons[1], selection)));
+                    row => { if (node.icons.Count > 0) row.SetIcon(msUtility.CreateIconModel(node.icons[0], Color.white, node.icons.Count > 1 ? node.icons[1] : null, selection)); });
             case EType.Dimmer when (node as Dimmer).power == null || (node as Dimmer).intensity == null:
                 return Row(ref gfx, msFactory.CreateRow(node.name), row => new unknownMVController(node, _eve, row));
             case EType.Dimmer:
