@@ -131,6 +131,8 @@ public class comboMVController : IBaseMVController
                 catch (Exception e)
                 {
                     syvelin.Console.WriteLine(e.Message);
+                    dropDownItemsIndexes.Remove(c);
+                    continue;
                 }
                 c++;
             }
@@ -179,6 +181,7 @@ public class comboMVController : IBaseMVController
 
         if (_timerGfx != null)
         {
+            _comboNode.scene.logicDataTunnel.onValueChangeCallback -= onCalendarDaysLogicDataMessage;
             GameObject.Destroy(_timerGfx.item.gameObject);
             _timerGfx = null;
         }
@@ -553,8 +556,11 @@ public class comboMVController : IBaseMVController
                 break;
             case EEditMode.Favorites:
                 {
-                    _msSceneController.AddFavoriteToCurrentNode(_comboNode);
-                    this._comboGfx.baseItemRow.isConfirmActionBarVisible = true;
+                    if (_msSceneController != null)
+                    {
+                        _msSceneController.AddFavoriteToCurrentNode(_comboNode);
+                        this._comboGfx.baseItemRow.isConfirmActionBarVisible = true;
+                    }
                 }
                 break;
             case EEditMode.ForceTimer:
