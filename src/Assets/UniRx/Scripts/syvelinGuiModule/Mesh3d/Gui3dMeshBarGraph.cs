@@ -17,6 +17,12 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 			if(_isEmpty != value)
 			{ 
 				_isEmpty = value; 
+				if(!_isEmpty)
+				{
+					float						position = _lastPosition;
+					Rebuild(_barsCount, _eMode, _eOrientation);
+					SetPosition(position);
+				}
 				update_mesh();
 			}
 		}
@@ -174,7 +180,7 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 			c[n + 0].r = c[n + 1].r = c[n + 2].r = c[n + 3].r = color.r;
 			c[n + 0].g = c[n + 1].g = c[n + 2].g = c[n + 3].g = color.g;
 			c[n + 0].b = c[n + 1].b = c[n + 2].b = c[n + 3].b = color.b;
-			c[n + 0].a = c[n + 1].a = c[n + 2].a = c[n + 3].a = _minAlpha;
+			c[n + 0].a = c[n + 1].a = c[n + 2].a = c[n + 3].a = j < _lastIndex ? _maxAlpha : _minAlpha;
 		}
 		_meshFilter.mesh.colors						= c;	
 	}
@@ -189,6 +195,10 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 			position								= 0;
 		}
 		_lastPosition								= position;
+		if(_isEmpty)
+		{
+			return;
+		}
 		int 										curBar = (int)(position * _barsCount);	
 		int 										minBar = 0;	
 		int 										maxBar = _barsCount;	
@@ -272,7 +282,7 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 				c[m + 0].r = c[m + 1].r = c[m + 2].r = c[m + 3].r = color.r;
 				c[m + 0].g = c[m + 1].g = c[m + 2].g = c[m + 3].g = color.g;
 				c[m + 0].b = c[m + 1].b = c[m + 2].b = c[m + 3].b = color.b;
-				c[m + 0].a = c[m + 1].a = c[m + 2].a = c[m + 3].a = _minAlpha;
+				c[m + 0].a = c[m + 1].a = c[m + 2].a = c[m + 3].a = j < _lastIndex ? _maxAlpha : _minAlpha;
 			}
 		}
 		_meshFilter.mesh.colors 					= c;
