@@ -50,6 +50,24 @@ public class MeshTests
 		graph.SetColors(new[] { Color.blue, Color.red }, new[] { 0f, 1f }, false);
 		graph.Rebuild(3);
 		Assert.Equal(new Color(.5f, 0f, .5f, .2f), graph.mesh.colors[4]);
+
+		graph.SetPosition(0.7f);
+		graph.SetBarColor(Color.blue, 0);
+		Assert.Equal(new[] { 1f, 1f, .2f }, Alphas(graph));
+		graph.SetColors(new[] { Color.blue, Color.red }, new[] { 0f, 1f }, false);
+		Assert.Equal(new[] { 1f, 1f, .2f }, Alphas(graph));
+	}
+
+	[Fact]
+	public void EmptiedBarGraphKeepsItsPositionAndShowsItAgain()
+	{
+		var graph = BarGraph(10);
+		graph.isEmpty = true;
+		graph.SetPosition(0.3f);
+		Assert.Empty(graph.mesh.vertices);
+		graph.isEmpty = false;
+		Assert.Equal(new Vector3(2f, -1f), graph.mesh.vertices[39]);
+		Assert.Equal(new[] { 1f, 1f, 1f, .2f, .2f, .2f, .2f, .2f, .2f, .2f }, Alphas(graph));
 	}
 
 	[Fact]
@@ -84,6 +102,13 @@ public class MeshTests
 		Assert.Equal(new Vector3(-.1f, .1f), v[0]);
 		Assert.Equal(new Vector3(0f, 0f), v[1]);
 		Assert.Equal(new Vector3(2.1f, -1.1f), v[4]);
+
+		border.isInner = true;
+		border.scale = new Vector3(0.5f, 0.5f, 1f);
+		border.Update();
+		v = border.mesh.vertices;
+		Assert.Equal(new Vector3(.5f, -.25f), v[0]);
+		Assert.Equal(new Vector3(1.5f, -.75f), v[4]);
 	}
 
 	[Fact]

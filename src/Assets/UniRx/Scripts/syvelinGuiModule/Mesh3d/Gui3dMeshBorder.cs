@@ -119,7 +119,7 @@ public class syvelinGui3dMeshBorder : syvelinIGui3dMeshBorder
 
         float x										= _size.x * _scale.x;
         float y										= _size.y * _scale.y;
-        _meshFilter.mesh							= syvelin.Unity.MeshFactory.CreateBorder(_size.x, _size.y,
+        _meshFilter.mesh							= syvelin.Unity.MeshFactory.CreateBorder(x, y,
 																						_thickness, _isInner, 
 																						_cornerRadius, _cornerResolution, _cornersMask, _fade, _meshFilter.mesh);
 		if(_scale != Vector3.one)
