@@ -94,6 +94,25 @@ public class TunerWeekTests
 	}
 
 	[Fact]
+	public void HoursGoToTheShownDayOnlyAndADayLeftOutOfEditingKeepsItsOwn()
+	{
+		var t = Tuner(2f);
+		t.GetDay(3);
+		TapHour(Hour(t, "05"), 0.75f);
+		Assert.Equal(75f, t.hoursWeekValues[5]);
+		Assert.Equal(week[72 + 5], t.hoursWeekValues[72 + 5]);
+
+		Tap(Center(t.btnEdit.item));
+		Tap(Center(Day(t, "_wednesday")));
+		Tap(Center(Day(t, "_wednesday")));
+		TapHour(Hour(t, "05"), 0.25f);
+		Tap(Center(t.btnEdit.item));
+		Assert.Equal(25f, t.hoursWeekValues[5]);
+		Assert.Equal(week[48 + 5], t.hoursWeekValues[48 + 5]);
+		Assert.Equal(syvelinGui3dSystem.skin.selectionColor, Day(t, "_monday").mesh.color);
+	}
+
+	[Fact]
 	public void CopiedTunerIsPastedThroughTheMessageBox()
 	{
 		var a = Tuner(2f);

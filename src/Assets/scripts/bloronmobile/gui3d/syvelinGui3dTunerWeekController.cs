@@ -65,11 +65,10 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
   }
   // tuning from a week point of view
   public syvelinIGui3dButtonController      GetDay(byte id) {
-    _currentDay = id;
-    if (_currentDay > 6) {
-      _currentDay = 6;
+    if (id > 6) {
+      id = 6;
     }
-    return _days[_currentDay];
+    return _days[id];
   }
   public void                           SelectToday() {
     int day = (int) DateTime.Now.DayOfWeek;
@@ -88,11 +87,17 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
       if ((_multiDays & oneDay) == oneDay) {
         _multiDays = (byte) (_multiDays & ~oneDay);
         _days[id].item.mesh.color = syvelinGui3dSystem.backgroundColor;
+        // the day edited stays one of the selected days
+        for (byte i = 0; i < 7 && _currentDay == id; i++) {
+          if ((_multiDays & (1 << i)) != 0) {
+            _currentDay = i;
+          }
+        }
       } else {
         _multiDays = (byte) (_multiDays | oneDay);
         _days[id].item.mesh.color = syvelinGui3dSystem.skin.selectionColor;
+        _currentDay = id;
       }
-      _currentDay = id;
     } else {
       _multiDays = oneDay;
       _days[_currentDay].item.mesh.color = syvelinGui3dSystem.backgroundColor;
@@ -199,6 +204,10 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 
   public void                   onDestroy()
   {
+    syvelinGui3dSystem.mainSelectionManager.onHitCallback -= on_selection_manager;
+    if (sourceCopy == this) {
+      sourceCopy = null;
+    }
     _baseItem.Term();
   }
 
@@ -236,8 +245,8 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 
   private void                  paste_Clicked(syvelinSelectionManager.SelectionData oData)
   {
-    _paste.item.mesh.alphaColor = syvelinGui3dSystem.skin.selectionColor;
     if (sourceCopy != null) {
+      _paste.item.mesh.alphaColor = syvelinGui3dSystem.skin.selectionColor;
       string nameNode = sourceCopy.item.gameObject.transform.parent != null ? sourceCopy.item.gameObject.transform.parent.name : sourceCopy.item.gameObject.name;
       syvelinGui3dSystem.ShowMessageBox("Paste Setting from " + nameNode + " ?", false, (byte) ((1 << (int) syvelinMessageBoxMetrics.kOk) | (1 << (int) syvelinMessageBoxMetrics.kCancel)), "OK", "", "Cancel", on_paste_messagebox);
     }
