@@ -200,6 +200,25 @@ public class ListRowsBTests
     }
 
     [Fact]
+    public void EditUIGivenFewerIconsThanTheChosenSlotChoosesTheFirst()
+    {
+        using (RunningApp run = new RunningApp()) {
+            var row = Row<syvelinGui3dEveRowSwitchProController>(run, "145");
+            msUtility.editMode = syvelin.Eden.EEditMode.EditUI;
+            try {
+                TunerWeekTests.Tap(TunerWeekTests.Center(row.item));
+                var editor = HueLightRowTests.Shown().GetComponent<syvelinGui3dEveEditUIProController>();
+                TunerWeekTests.Tap(TunerWeekTests.Center(Button(editor, "_icon1")));
+                editor.SetIcons(run.app.eve.scene.GetComponentByReference("145").icons.Take(1).ToList());
+                EngineLoop.Frame();
+                Assert.Equal(syvelinGui3dSystem.skin.selectionColor, Button(editor, "_icon0").mesh.color);
+            } finally {
+                msUtility.editMode = syvelin.Eden.EEditMode.Normal;
+            }
+        }
+    }
+
+    [Fact]
     public void ShutterShowsTheTappedButtonSelectedWithItsSelectedIcon()
     {
         var row = Alone(msFactory.CreateShutter("Shutter"));

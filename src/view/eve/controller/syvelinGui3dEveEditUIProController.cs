@@ -81,6 +81,7 @@ public class syvelinGui3dEveEditUIProController : MonoBehaviour, syvelinIGui3dEv
       Destroy(oIcon.item.gameObject);
     }
     _icons.Clear();
+    _slot = 0;
     for (int i = 0; i < icons.Count; i++) {
       int id = i;
       _icons.Add(syvelinGui3dEveControls.Button(transform, "_icon" + i, delegate { _slot = id; layout(); }));
