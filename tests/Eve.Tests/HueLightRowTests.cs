@@ -101,6 +101,18 @@ public class HueLightRowTests
         }
     }
 
+    [Fact]
+    public void PopUpListsItsItemsOneBelowTheOther()
+    {
+        syvelinIGui3dEvePopUpProController popUp = msFactory.CreatePopUp();
+        syvelinIGui3dButtonController first = syvelinGui3dSystem.Create3dButton().syvelinController, second = syvelinGui3dSystem.Create3dButton().syvelinController;
+        first.item.size = second.item.size = new Vector3(5f, 1f);
+        popUp.list.AddItem(first);
+        popUp.list.AddItem(second);
+        Assert.Equal(-msUtility.CalculateHeightRow(), first.item.transform.localPosition.y, 4);
+        Assert.Equal(-msUtility.CalculateHeightRow() - 1f, second.item.transform.localPosition.y, 4);
+    }
+
     [Theory]
     [InlineData(1.0f, 0.6f, 0.2f, 30.0f, 0.8f)]
     [InlineData(1.0f, 0.2f, 0.6f, 330.0f, 0.8f)]
