@@ -63,7 +63,7 @@ public static class msScreen
 	{
 		get
 		{
-			return ((Screen.width - Screen.safeArea.width) / 2) * syvelin.Unity.Gui.System.mainCamera.pixelSize.y;
+			return ((Screen.width - Screen.safeArea.width) / 2) * syvelin.Unity.Gui.System.mainCamera.pixelSize.x;
 		}
 	}
 
