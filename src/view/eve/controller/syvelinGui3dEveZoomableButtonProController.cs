@@ -125,7 +125,7 @@ public class syvelinGui3dEveZoomableButtonProController : syvelinIGui3dEveZoomab
 	{
 		get
 		{
-			return _base.zHeight + _zHeight;
+			return _zHeight;
 		}
 	}
 
