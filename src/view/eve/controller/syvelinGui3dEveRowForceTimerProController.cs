@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 //! One forced value, as a row: "_start" and "_end" (its dates; a tap moves one on by a day; the StartDate style hides
@@ -43,8 +44,8 @@ public class syvelinGui3dEveRowForceTimerProController : syvelinGui3dEveRowProCo
   {
     base.Update();
     Vector3 third = new Vector3(item.size.x / 3.0f, item.size.y);
-    _start.text.text = _startDateTime.ToString("yyyy-MM-dd");
-    _end.text.text = _endDateTime.ToString("yyyy-MM-dd");
+    _start.text.text = _startDateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+    _end.text.text = _endDateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     _end.item.gameObject.SetActive(_uiStyle == EForceTimerRowStyle.StartEndDate);
     syvelinGui3dEveControls.Place(_start, new Vector3(0.0f, 0.0f, -0.01f), third);
     syvelinGui3dEveControls.Place(_end, new Vector3(third.x, 0.0f, -0.01f), third);
