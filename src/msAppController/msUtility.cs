@@ -121,6 +121,12 @@ public static class msUtility
         return textFormat.Replace("%s", "{0}");
     }
 
+    // The text as a JSON string holds it: its backslashes and double quotes escaped.
+    public static string EscapeJSON(string text)
+    {
+        return (text ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"");
+    }
+
     // Whether the server gives the times of sunrise and sunset, for timer events at those times, as the loaded scene says.
     public static bool isSunriseSunsetPresent
     {

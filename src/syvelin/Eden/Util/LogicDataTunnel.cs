@@ -107,13 +107,14 @@ public class LogicDataTunnelProtocol
     public override string ToString()
     {
         string ret = "";
+        string componentReference = _componentReference.Replace("\\", "\\\\").Replace("\"", "\\\"");
         if (_parameters != null && _parameters.Count > 0) {
             ret = "{ \"plugin\":\"" + _plugin.ToString().ToLower() + "\"," +
                                    "\"command\":\"" + _command.ToString().ToLower() + "\"," + 
                                    "\"sender\":\"" + _senderID + "\"," +
                                    "\"receiver\":\"" + _receiverID + "\"," +
                                     "\"timestamp\":\"" + System.DateTime.Now.ToString() + "\"," +
-                                    "\"componentreference\":\"" + _componentReference.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"," +
+                                    "\"componentreference\":\"" + componentReference + "\"," +
                                    "\"parameters\":[";
 
             foreach (var curParameter in parameters) {
@@ -129,7 +130,7 @@ public class LogicDataTunnelProtocol
                                   "\"sender\":\"" + _senderID + "\"," +
                                   "\"receiver\":\"" + _receiverID + "\"," +
                                    "\"timestamp\":\"" + System.DateTime.Now.ToString() + "\"," +
-                                   "\"componentreference\":\"" + _componentReference.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
+                                   "\"componentreference\":\"" + componentReference + "\"}";
         }
         return ret;
 

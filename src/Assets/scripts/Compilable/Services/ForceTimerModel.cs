@@ -23,8 +23,8 @@ public class ForceTimerModel
         List<string> items = new List<string>();
         foreach (ForceTimerModel ftm in list)
         {
-            items.Add("{\"componentId\":\"" + Escape(ftm.ComponentID) + "\",\"startDate\":\"" + ftm.StartDate.ToString("s", CultureInfo.InvariantCulture) +
-                      "\",\"endDate\":\"" + ftm.EndDate.ToString("s", CultureInfo.InvariantCulture) + "\",\"value\":\"" + Escape(ftm.Value) + "\"}");
+            items.Add("{\"componentId\":\"" + msUtility.EscapeJSON(ftm.ComponentID) + "\",\"startDate\":\"" + ftm.StartDate.ToString("s", CultureInfo.InvariantCulture) +
+                      "\",\"endDate\":\"" + ftm.EndDate.ToString("s", CultureInfo.InvariantCulture) + "\",\"value\":\"" + msUtility.EscapeJSON(ftm.Value) + "\"}");
         }
         return "[" + string.Join(",", items) + "]";
     }
@@ -51,16 +51,6 @@ public class ForceTimerModel
             ret.Clear();
         }
         return ret;
-    }
-
-    #endregion
-
-    #region Private Methods
-
-    //! The text as a JSON string holds it: its backslashes and double quotes escaped.
-    private static string Escape(string text)
-    {
-        return (text ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
 
     #endregion

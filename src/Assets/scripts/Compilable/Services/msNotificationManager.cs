@@ -174,7 +174,7 @@ public class msNotificationManager
                             if (string.IsNullOrEmpty(acc.notification) || (!string.IsNullOrEmpty(acc.notification) && acc.notification.ToLower() != "false"))
                             {
                                 noErrors = false;
-                                json = json + "{\"username\":\"" + acc.user.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
+                                json = json + "{\"username\":\"" + msUtility.EscapeJSON(acc.user) + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
                             }
                             else
                             {
