@@ -78,9 +78,9 @@ public class LogicDataTunnelManager
         LogicDataTunnel logicDataTunnelNode =  (sender as LogicDataTunnel);
         if ( eChanger == EChanger.Input ) {
             if (_onLogicDataProtocolMessageReceive != null) {
-                LogicDataTunnelProtocol loginMessage = LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(logicDataTunnelNode.json, _instanceID);
-                if (loginMessage != null) {
-                    _onLogicDataProtocolMessageReceive(loginMessage);
+                LogicDataTunnelProtocol message = LogicDataTunnelProtocol.ToLogicDataTunnelProtocol(logicDataTunnelNode.json, _instanceID);
+                if (message != null) {
+                    _onLogicDataProtocolMessageReceive(message);
                 }
             }
             parseLogicDataTunnelResponse(logicDataTunnelNode.json);
