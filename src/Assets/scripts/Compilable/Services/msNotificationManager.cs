@@ -163,7 +163,7 @@ public class msNotificationManager
                     syvelin.Console.WriteLine("UpdateState accounts: " + accounts.allAccounts.Count);
 
 
-                    bool noErrors = true;
+                    bool noUsers = true;
                     
                     foreach (syvelin.syvelinIAccount acc in accounts.allAccounts)
                     {
@@ -173,7 +173,7 @@ public class msNotificationManager
                         {
                             if (string.IsNullOrEmpty(acc.notification) || (!string.IsNullOrEmpty(acc.notification) && acc.notification.ToLower() != "false"))
                             {
-                                noErrors = false;
+                                noUsers = false;
                                 json = json + "{\"username\":\"" + msUtility.EscapeJSON(acc.user) + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
                             }
                             else
@@ -193,7 +193,7 @@ public class msNotificationManager
 
                     json = json.Substring(0, json.Length - 1);
 
-                    if (!noErrors)
+                    if (!noUsers)
                     {
                         json = json + "]}}";
                     }
