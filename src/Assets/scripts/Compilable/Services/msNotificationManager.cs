@@ -64,19 +64,19 @@ public class msNotificationManager
 
                            syvelin.Console.WriteLine("try to register for push notifications");
 
-                           NotificationServices.RegisterForPushNotifications( (NotificationServicesRegisterForPushNotificationsResult result1, Error error1) =>
+                           NotificationServices.RegisterForPushNotifications( (NotificationServicesRegisterForPushNotificationsResult registerResult, Error registerError) =>
                            {
-                               if (error1 == null)
+                               if (registerError == null)
                                {
-                                   syvelin.Console.WriteLine("Remote notification registration finished successfully. Device token: " + result1.DeviceToken);
+                                   syvelin.Console.WriteLine("Remote notification registration finished successfully. Device token: " + registerResult.DeviceToken);
 
-                                   RegistrationId = result1.DeviceToken;
+                                   RegistrationId = registerResult.DeviceToken;
 
                                    UpdateState();
                                }
                                else
                                {
-                                   syvelin.Console.WriteLine("Remote notification registration failed with error. Error: " + error1.Description);
+                                   syvelin.Console.WriteLine("Remote notification registration failed with error. Error: " + registerError.Description);
                                }
                            });
                        }
