@@ -575,9 +575,9 @@ public void OnNotificationsReceived(INotification item)
 
                             if (!string.IsNullOrEmpty(token))
                             {
-                                HttpClient httpClient1 = new HttpClient();
+                                HttpClient pushClient = new HttpClient();
 
-                                httpClient1.Headers.Add("Authorization", "Bearer " + token);
+                                pushClient.Headers.Add("Authorization", "Bearer " + token);
 
 
 
@@ -587,11 +587,11 @@ public void OnNotificationsReceived(INotification item)
 
 								Debug.Log("CONTENT OF NOTIFICATION IS  --> " + content.ToString());
 
-                                httpClient1.Post(new Uri("https://api.vendor.example/api/PushNotification"), content, HttpCompletionOption.AllResponseContent, (r1) =>
+                                pushClient.Post(new Uri("https://api.vendor.example/api/PushNotification"), content, HttpCompletionOption.AllResponseContent, (pushResult) =>
                                 {
                                     try
                                     {
-                                        var resp = r1.ReadAsString();
+                                        var resp = pushResult.ReadAsString();
 
                                         Debug.Log("PUSH NOTIFICATION UPDATE ENDPOINT RESPONSE --> " + resp);
                                     }
