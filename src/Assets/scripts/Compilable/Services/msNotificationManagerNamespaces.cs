@@ -1,2 +1,2 @@
-// The namespace that msNotificationManager.cs imports; nothing of its is used.
+// The namespace that msNotificationManager.cs imports; nothing of it is used.
 namespace syvelin.Unity.Gui.Pro { }
