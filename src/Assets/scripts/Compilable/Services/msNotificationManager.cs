@@ -64,19 +64,19 @@ public class msNotificationManager
 
                            syvelin.Console.WriteLine("try to register for push notifications");
 
-                           NotificationServices.RegisterForPushNotifications( (NotificationServicesRegisterForPushNotificationsResult result1, Error error1) =>
+                           NotificationServices.RegisterForPushNotifications( (NotificationServicesRegisterForPushNotificationsResult registerResult, Error registerError) =>
                            {
-                               if (error1 == null)
+                               if (registerError == null)
                                {
-                                   syvelin.Console.WriteLine("Remote notification registration finished successfully. Device token: " + result1.DeviceToken);
+                                   syvelin.Console.WriteLine("Remote notification registration finished successfully. Device token: " + registerResult.DeviceToken);
 
-                                   RegistrationId = result1.DeviceToken;
+                                   RegistrationId = registerResult.DeviceToken;
 
                                    UpdateState();
                                }
                                else
                                {
-                                   syvelin.Console.WriteLine("Remote notification registration failed with error. Error: " + error1.Description);
+                                   syvelin.Console.WriteLine("Remote notification registration failed with error. Error: " + registerError.Description);
                                }
                            });
                        }
@@ -163,7 +163,7 @@ public class msNotificationManager
                     syvelin.Console.WriteLine("UpdateState accounts: " + accounts.allAccounts.Count);
 
 
-                    bool noErrors = true;
+                    bool noUsers = true;
                     
                     foreach (syvelin.syvelinIAccount acc in accounts.allAccounts)
                     {
@@ -173,7 +173,7 @@ public class msNotificationManager
                         {
                             if (string.IsNullOrEmpty(acc.notification) || (!string.IsNullOrEmpty(acc.notification) && acc.notification.ToLower() != "false"))
                             {
-                                noErrors = false;
+                                noUsers = false;
                                 json = json + "{\"username\":\"" + msUtility.EscapeJSON(acc.user) + "\",\"uid\":\"" + acc.license + "\",\"device_id\":\"" + _registrationId + "\"},";
                             }
                             else
@@ -193,7 +193,7 @@ public class msNotificationManager
 
                     json = json.Substring(0, json.Length - 1);
 
-                    if (!noErrors)
+                    if (!noUsers)
                     {
                         json = json + "]}}";
                     }
@@ -575,9 +575,9 @@ public void OnNotificationsReceived(INotification item)
 
                             if (!string.IsNullOrEmpty(token))
                             {
-                                HttpClient httpClient1 = new HttpClient();
+                                HttpClient pushClient = new HttpClient();
 
-                                httpClient1.Headers.Add("Authorization", "Bearer " + token);
+                                pushClient.Headers.Add("Authorization", "Bearer " + token);
 
 
 
@@ -587,11 +587,11 @@ public void OnNotificationsReceived(INotification item)
 
 								Debug.Log("CONTENT OF NOTIFICATION IS  --> " + content.ToString());
 
-                                httpClient1.Post(new Uri("https://api.vendor.example/api/PushNotification"), content, HttpCompletionOption.AllResponseContent, (r1) =>
+                                pushClient.Post(new Uri("https://api.vendor.example/api/PushNotification"), content, HttpCompletionOption.AllResponseContent, (pushResult) =>
                                 {
                                     try
                                     {
-                                        var resp = r1.ReadAsString();
+                                        var resp = pushResult.ReadAsString();
 
                                         Debug.Log("PUSH NOTIFICATION UPDATE ENDPOINT RESPONSE --> " + resp);
                                     }
