@@ -254,8 +254,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 
   private void                  on_paste_messagebox(byte id) {
     if (id == (byte) syvelinMessageBoxMetrics.kOk) {
-      syvelinGui3dTunerWeekController source = sourceCopy;
-      this.SetData(source.hoursWeekValues);
+      this.SetData(sourceCopy.hoursWeekValues);
       SelectDay(_currentDay);
     }
     syvelinGui3dSystem.HideMessageBox();

@@ -231,7 +231,7 @@ public class syvelinGui3dMeshBarGraph : syvelinIGui3dMeshBarGraph
 	public void SetDefaultColors()
 	{
 		SetAlpha(0.2f, 1);
-		Color color 								= new Color32((byte)255, (byte)165, (byte)000, (byte)255);
+		Color color 								= new Color32(255, 165, 0, 255);
 		_barsColors									= new Color[] { Color.green, 
 																	Color.yellow, 
 																	Color.yellow, 
