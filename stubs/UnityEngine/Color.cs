@@ -25,8 +25,8 @@ namespace UnityEngine
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
         public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
 
-        public static implicit operator Color32(Color c) { return new Color32(b8(c.r), b8(c.g), b8(c.b), b8(c.a)); }
-        static byte b8(float f) { return (byte)Mathf.Round(Mathf.Clamp01(f) * 255f); }
+        public static implicit operator Color32(Color c) { return new Color32(toByte(c.r), toByte(c.g), toByte(c.b), toByte(c.a)); }
+        static byte toByte(float f) { return (byte)Mathf.Round(Mathf.Clamp01(f) * 255f); }
     }
 
     public struct Color32
