@@ -11,7 +11,7 @@ public class barGraphMVController : IBaseMVController
     private SceneWeekTimerCollection timers;
     private msSceneController _msSceneController;
 
-    public BarGraph SwitchNode
+    public BarGraph BarGraphNode
     {
         get { return _barGraphNode; }
     }
@@ -21,7 +21,7 @@ public class barGraphMVController : IBaseMVController
         get { return _eve; }
     }
 
-    public syvelinIGui3dEveRowBarGraphProController SwitchGfx
+    public syvelinIGui3dEveRowBarGraphProController BarGraphGfx
     {
         get { return _barGraphGfx; }
     }
