@@ -148,7 +148,7 @@ public class barGraphMVController : IBaseMVController
             {
                 try
                 {
-                    color1 = new Color32((Byte)_barGraphNode.color1.r, (Byte)_barGraphNode.color1.g, (Byte)_barGraphNode.color1.b, (Byte)_barGraphNode.color1.a);
+                    color1 = new Color32(_barGraphNode.color1.r, _barGraphNode.color1.g, _barGraphNode.color1.b, _barGraphNode.color1.a);
                 }
                 catch { }
             }
@@ -156,7 +156,7 @@ public class barGraphMVController : IBaseMVController
             {
                 try
                 {
-                    color2 = new Color32((Byte)_barGraphNode.color2.r, (Byte)_barGraphNode.color2.g, (Byte)_barGraphNode.color2.b, (Byte)_barGraphNode.color2.a);
+                    color2 = new Color32(_barGraphNode.color2.r, _barGraphNode.color2.g, _barGraphNode.color2.b, _barGraphNode.color2.a);
                 }
                 catch { }
             }
@@ -164,7 +164,7 @@ public class barGraphMVController : IBaseMVController
             {
                 try
                 {
-                    color3 = new Color32((Byte)_barGraphNode.color3.r, (Byte)_barGraphNode.color3.g, (Byte)_barGraphNode.color3.b, (Byte)_barGraphNode.color3.a);
+                    color3 = new Color32(_barGraphNode.color3.r, _barGraphNode.color3.g, _barGraphNode.color3.b, _barGraphNode.color3.a);
                 }
                 catch { }
             }
@@ -172,12 +172,12 @@ public class barGraphMVController : IBaseMVController
             {
                 try
                 {
-                    color4 = new Color32((Byte)_barGraphNode.color4.r, (Byte)_barGraphNode.color4.g, (Byte)_barGraphNode.color4.b, (Byte)_barGraphNode.color4.a);
+                    color4 = new Color32(_barGraphNode.color4.r, _barGraphNode.color4.g, _barGraphNode.color4.b, _barGraphNode.color4.a);
                 }
                 catch { }
             }
 
-            _barGraphGfx.SetMeshBarGraph(visualMode, visualOrientation, (Int32)_barGraphNode.bars, color1, color2, color3, color4);
+            _barGraphGfx.SetMeshBarGraph(visualMode, visualOrientation, _barGraphNode.bars, color1, color2, color3, color4);
             _barGraphGfx.baseItemRow.isTimed = _barGraphNode.isTimed;
             _barGraphGfx.onClickComponentCallback += onBuildOptions;
 
