@@ -23,7 +23,7 @@ public interface syvelinIGui3dEveTimerProController : syvelinIGui3dBaseControlle
   Action<syvelinIGui3dEveTimerProController, syvelinIGui3dEveEventSummaryProController> onEventStateCallback { get; set; }
   Action<syvelinIGui3dEveTimerProController, syvelinIGui3dEveEventSummaryProController> onEventModeCallback { get; set; }
   void                                  AddTimer(string name);
-  syvelinIGui3dEveEventSummaryProController AddEvent(byte daysMask, byte hour, byte minutes, byte mode, bool enabled);
+  syvelinIGui3dEveEventSummaryProController AddEvent(byte daysMask, byte hour, byte minutes, byte mode, bool disable);
   void                                  SetEventUserData(syvelinIGui3dEveEventSummaryProController summary, object data);
   object                                GetEventUserData(syvelinIGui3dEveEventSummaryProController summary);
   void                                  SetEventController(syvelinIGui3dEventProController eventController);
