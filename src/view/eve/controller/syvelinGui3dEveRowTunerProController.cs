@@ -48,11 +48,11 @@ public class syvelinGui3dEveRowTunerProController : syvelinGui3dEveRowProControl
   }
 
   //! The minus button's icon, the row's icon and the plus button's icon.
-  public void                           setIcons(IconModel first, IconModel second, IconModel third)
+  public void                           setIcons(IconModel minusIcon, IconModel rowIcon, IconModel plusIcon)
   {
-    _minus.item.mesh.texture = first.Icon;
-    icon = second;
-    _plus.item.mesh.texture = third.Icon;
+    _minus.item.mesh.texture = minusIcon.Icon;
+    icon = rowIcon;
+    _plus.item.mesh.texture = plusIcon.Icon;
     Update();
   }
 

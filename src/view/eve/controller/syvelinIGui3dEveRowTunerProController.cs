@@ -7,5 +7,5 @@ public interface syvelinIGui3dEveRowTunerProController : syvelinIGui3dEveRowProC
   float                                 zHeigthNumericPad { set; }
   bool                                  isTimerMode { set; }
   Action<syvelinIGui3dEveRowTunerProController> onValueChange { get; set; }
-  void                                  setIcons(IconModel first, IconModel second, IconModel third);
+  void                                  setIcons(IconModel minusIcon, IconModel rowIcon, IconModel plusIcon);
 }
