@@ -1,4 +1,4 @@
-//! A Pro button; only its graphic states are named so far.
+//! A Pro button; only its graphic states are named.
 public class syvelinGui3dButtonProController : syvelinIGui3dButtonProController
 {
     public enum EGfxState

@@ -1,3 +1,3 @@
-// Namespaces that syvelinGui3dEveZoomableButtonProController.cs imports; nothing of theirs is used yet.
+// Namespaces that syvelinGui3dEveZoomableButtonProController.cs imports; nothing of theirs is used.
 namespace syvelin.Gui3d.Gui2x { }
 namespace syvelin.Gui3d.Model { }
