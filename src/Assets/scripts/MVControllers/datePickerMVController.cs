@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class datePickerMVController : IBaseMVController
 {
-	public DatePicker PulseNode
+	public DatePicker DatePickerNode
 	{
 		get
 		{
@@ -23,7 +23,7 @@ public class datePickerMVController : IBaseMVController
 		}
 	}
 
-	public syvelinIGui3dEveRowDatePickerProController PulseGfx
+	public syvelinIGui3dEveRowDatePickerProController DatePickerGfx
 	{
 		get
 		{
