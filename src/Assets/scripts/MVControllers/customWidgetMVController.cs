@@ -59,10 +59,8 @@ internal class customWidgetMVController : IBaseMVController
 		this._msSceneController = msSceneController;
 		if (this._node != null && this._baseGfx != null)
 		{
-			CustomWidget node2 = this._node;
-			node2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(node2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			CustomWidget node3 = this._node;
-			node3.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(node3.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._node.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._node.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
 			this._node.ComputeGuiBehaviour();
 			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			byte[] data = Convert.FromBase64String(this._node.value);
@@ -74,8 +72,7 @@ internal class customWidgetMVController : IBaseMVController
 			}
 			if (this._node.userClick != null)
 			{
-				Pulse userClick = this._node.userClick;
-				userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
+				this._node.userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._node.userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
 			}
 			texture2D.LoadImage(data);
 			this._baseGfx.image = texture2D;
@@ -84,8 +81,7 @@ internal class customWidgetMVController : IBaseMVController
 			this._baseGfx.item.mesh.isEmpty = true;
 			this._baseGfx.item.mesh.Update();
 			this._baseGfx.isSwitch = true;
-			syvelinIGui3dEveImageProController baseGfx2 = this._baseGfx;
-			baseGfx2.onDownCallback = (syvelinGui3dImageProEvent)Delegate.Combine(baseGfx2.onDownCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
+			this._baseGfx.onDownCallback = (syvelinGui3dImageProEvent)Delegate.Combine(this._baseGfx.onDownCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
 			{
 				if (!this._node.isDisable && !this._node.isHide)
 				{
@@ -95,8 +91,7 @@ internal class customWidgetMVController : IBaseMVController
 					}
 				}
 			}));
-			syvelinIGui3dEveImageProController baseGfx3 = this._baseGfx;
-			baseGfx3.onUpCallback = (syvelinGui3dImageProEvent)Delegate.Combine(baseGfx3.onUpCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
+			this._baseGfx.onUpCallback = (syvelinGui3dImageProEvent)Delegate.Combine(this._baseGfx.onUpCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
 			{
 				if (!this._node.isDisable && !this._node.isHide)
 				{
@@ -120,8 +115,7 @@ internal class customWidgetMVController : IBaseMVController
 			node.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(node.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
 			if (node.userClick != null)
 			{
-				Pulse userClick = node.userClick;
-				userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
+				node.userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(node.userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
 			}
 		}
 		this._eve = null;

@@ -70,14 +70,11 @@ public class datePickerMVController : IBaseMVController
 		if (this._datePickerNode != null && this._datePickerGfx != null)
 		{
 			this._datePickerGfx.baseItemRow.boldText = this._datePickerNode.boldText;
-			DatePicker datePickerNode2 = this._datePickerNode;
-			datePickerNode2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(datePickerNode2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			DatePicker datePickerNode3 = this._datePickerNode;
-			datePickerNode3.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(datePickerNode3.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._datePickerNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._datePickerNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._datePickerNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._datePickerNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
 			this._datePickerGfx.dateOnly = this._datePickerNode.dateOnly;
 			this._datePickerGfx.Value = this._datePickerNode.value;
-			syvelinIGui3dEveRowDatePickerProController datePickerGfx2 = this._datePickerGfx;
-			datePickerGfx2.onValueChange = (syvelinGui3dEveRowDatePickerProEvent)Delegate.Combine(datePickerGfx2.onValueChange, new syvelinGui3dEveRowDatePickerProEvent(delegate(syvelinIGui3dEveRowDatePickerProController sender)
+			this._datePickerGfx.onValueChange = (syvelinGui3dEveRowDatePickerProEvent)Delegate.Combine(this._datePickerGfx.onValueChange, new syvelinGui3dEveRowDatePickerProEvent(delegate(syvelinIGui3dEveRowDatePickerProController sender)
 			{
 				this._datePickerNode.SetValue(sender.Value);
 			}));
@@ -95,10 +92,8 @@ public class datePickerMVController : IBaseMVController
 		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Remove(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
 		if (this._datePickerNode != null)
 		{
-			DatePicker datePickerNode = this._datePickerNode;
-			datePickerNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(datePickerNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
-			DatePicker datePickerNode2 = this._datePickerNode;
-			datePickerNode2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(datePickerNode2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._datePickerNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._datePickerNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._datePickerNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._datePickerNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 		}
 		this._eve = null;
 		this._datePickerNode = null;

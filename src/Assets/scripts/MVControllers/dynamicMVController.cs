@@ -72,13 +72,10 @@ public class dynamicMVController : IBaseMVController
 		if (this._dynamicNode != null && this._dynamicGfx != null)
 		{
 			this._dynamicGfx.baseItemRow.boldText = this._dynamicNode.boldText;
-			syvelin.Eden.SceneGraph.Dynamic dynamicNode2 = this._dynamicNode;
-			dynamicNode2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(dynamicNode2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			syvelin.Eden.SceneGraph.Dynamic dynamicNode3 = this._dynamicNode;
-			dynamicNode3.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(dynamicNode3.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._dynamicNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._dynamicNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._dynamicNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._dynamicNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
 			// this._dynamicNode.SetValue("{\"type\":\"formlist\",\"selectedValue\":\"1\",\"destinationComponentID\":\"144\",\"data\":[\"145\",\"Switch 145\",\"146\",\"Switch 146\",\"147\",\"Switch 147\",]}");
-			syvelinIGui3dEveDynamicProController dynamicGfx2 = this._dynamicGfx;
-			dynamicGfx2.onSelectionChangedCallback = (syvelinGui3dEveDynamicProEvent)Delegate.Combine(dynamicGfx2.onSelectionChangedCallback, new syvelinGui3dEveDynamicProEvent(delegate(syvelinIGui3dEveDynamicProController sender)
+			this._dynamicGfx.onSelectionChangedCallback = (syvelinGui3dEveDynamicProEvent)Delegate.Combine(this._dynamicGfx.onSelectionChangedCallback, new syvelinGui3dEveDynamicProEvent(delegate(syvelinIGui3dEveDynamicProController sender)
 			{
 				if (this._destinationComponentID != null)
 				{
@@ -93,8 +90,7 @@ public class dynamicMVController : IBaseMVController
 				}
 			}));
 			this._dynamicNode.ComputeGuiBehaviour();
-			syvelinIGui3dEveDynamicProController dynamicGfx3 = this._dynamicGfx;
-			dynamicGfx3.onClickComponentCallback = (syvelinGui3dEveRowChildComponentProEvent)Delegate.Combine(dynamicGfx3.onClickComponentCallback, new syvelinGui3dEveRowChildComponentProEvent(this.onBuildOptions));
+			this._dynamicGfx.onClickComponentCallback = (syvelinGui3dEveRowChildComponentProEvent)Delegate.Combine(this._dynamicGfx.onClickComponentCallback, new syvelinGui3dEveRowChildComponentProEvent(this.onBuildOptions));
 			this.parseJson(this._dynamicNode.value);
 		}
 	}
@@ -104,15 +100,12 @@ public class dynamicMVController : IBaseMVController
 		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Remove(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
 		if (this._destinationComponentID != null)
 		{
-			Info destinationComponentID = this._destinationComponentID;
-			destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+			this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
 		}
 		if (this._dynamicNode != null)
 		{
-			syvelin.Eden.SceneGraph.Dynamic dynamicNode = this._dynamicNode;
-			dynamicNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(dynamicNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
-			syvelin.Eden.SceneGraph.Dynamic dynamicNode2 = this._dynamicNode;
-			dynamicNode2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(dynamicNode2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._dynamicNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._dynamicNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._dynamicNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._dynamicNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 		}
 		this._eve = null;
 		this._dynamicNode = null;
@@ -239,8 +232,7 @@ public class dynamicMVController : IBaseMVController
 					}
 					if (this._destinationComponentID != null)
 					{
-						Info destinationComponentID = this._destinationComponentID;
-						destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+						this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
 						this._destinationComponentID = null;
 					}
 					this.formList = new List<FormListDataModel>();
@@ -258,8 +250,7 @@ public class dynamicMVController : IBaseMVController
 							this._destinationComponentID = (this._dynamicNode.scene.GetComponentByReference(text) as Info);
 							if (this._destinationComponentID != null)
 							{
-								Info destinationComponentID2 = this._destinationComponentID;
-								destinationComponentID2.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(destinationComponentID2.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+								this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
 							}
 						}
 					}

@@ -59,13 +59,11 @@ internal class dynamicWebPageMVController : IBaseMVController
 		this._baseGfx = baseGfx;
 		this._webManager = msUtility.WebPageManager();
 		this._msSceneController = msSceneController;
-		WebPageManager webManager = this._webManager;
-		webManager.onUpdate = (webPageManagerEvent)Delegate.Combine(webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
+		this._webManager.onUpdate = (webPageManagerEvent)Delegate.Combine(this._webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
 		if (this._node != null && this._baseGfx != null)
 		{
 			this._baseGfx.boldText = this._node.boldText;
-			DynamicWebPage node2 = this._node;
-			node2.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(node2.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			this.onGuiBehaviourChangeCallback(this._node);
 		}
@@ -75,11 +73,9 @@ internal class dynamicWebPageMVController : IBaseMVController
 	{
 		if (this._node != null)
 		{
-			DynamicWebPage node = this._node;
-			node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
 		}
-		WebPageManager webManager = this._webManager;
-		webManager.onUpdate = (webPageManagerEvent)Delegate.Remove(webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
+		this._webManager.onUpdate = (webPageManagerEvent)Delegate.Remove(this._webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
 		if (this.web != null)
 		{
 			this.web.Stop();
