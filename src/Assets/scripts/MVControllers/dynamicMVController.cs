@@ -236,18 +236,18 @@ public class dynamicMVController : IBaseMVController
 						this._destinationComponentID = null;
 					}
 					this.formList = new List<FormListDataModel>();
-					int num = 0;
-					string text = "";
+					int defaultIndex = 0;
+					string destinationReference = "";
 					if (dictionary.ContainsKey("defaultIndex"))
 					{
-						int.TryParse(dictionary["defaultIndex"].ToString(), out num);
+						int.TryParse(dictionary["defaultIndex"].ToString(), out defaultIndex);
 					}
 					if (dictionary.ContainsKey("destinationComponentID"))
 					{
-						text = dictionary["destinationComponentID"].ToString();
-						if (!string.IsNullOrEmpty(text))
+						destinationReference = dictionary["destinationComponentID"].ToString();
+						if (!string.IsNullOrEmpty(destinationReference))
 						{
-							this._destinationComponentID = (this._dynamicNode.scene.GetComponentByReference(text) as Info);
+							this._destinationComponentID = (this._dynamicNode.scene.GetComponentByReference(destinationReference) as Info);
 							if (this._destinationComponentID != null)
 							{
 								this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
@@ -265,14 +265,14 @@ public class dynamicMVController : IBaseMVController
 					{
 						while (enumerator.MoveNext())
 						{
-							FormListDataModel formListDataModel2 = enumerator.Current;
+							FormListDataModel formListDataModel = enumerator.Current;
 							if (this._m_resources != null && this._dynamicNode != null)
 							{
-								this._dynamicGfx.AddItem(formListDataModel2.name, new Color32(this._dynamicNode.icons[0].color.r, this._dynamicNode.icons[0].color.g, this._dynamicNode.icons[0].color.b, this._dynamicNode.icons[0].color.a), this._m_resources.GetTexture2D(this._dynamicNode.icons[0].srcId), msUtility.textureTransform(this._dynamicNode.icons[0].textureTransform.size, this._dynamicNode.icons[0].textureTransform.offset));
+								this._dynamicGfx.AddItem(formListDataModel.name, new Color32(this._dynamicNode.icons[0].color.r, this._dynamicNode.icons[0].color.g, this._dynamicNode.icons[0].color.b, this._dynamicNode.icons[0].color.a), this._m_resources.GetTexture2D(this._dynamicNode.icons[0].srcId), msUtility.textureTransform(this._dynamicNode.icons[0].textureTransform.size, this._dynamicNode.icons[0].textureTransform.offset));
 							}
 						}
 					}
-					this._dynamicGfx.selectedItem = num;
+					this._dynamicGfx.selectedItem = defaultIndex;
 					this._dynamicGfx.Update();
 					return;
 				}
@@ -286,14 +286,14 @@ public class dynamicMVController : IBaseMVController
 						stringListDataModel.name = (list[j + 1] as string);
 						this.stringList.Add(stringListDataModel);
 					}
-					using (List<StringListDataModel>.Enumerator enumerator2 = this.stringList.GetEnumerator())
+					using (List<StringListDataModel>.Enumerator enumerator = this.stringList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (enumerator.MoveNext())
 						{
-							StringListDataModel stringListDataModel2 = enumerator2.Current;
+							StringListDataModel stringListDataModel = enumerator.Current;
 							if (this._m_resources != null && this._dynamicNode != null)
 							{
-								this._dynamicGfx.AddItem(stringListDataModel2.name, new Color32(this._dynamicNode.icons[0].color.r, this._dynamicNode.icons[0].color.g, this._dynamicNode.icons[0].color.b, this._dynamicNode.icons[0].color.a), this._m_resources.GetTexture2D(this._dynamicNode.icons[0].srcId), msUtility.textureTransform(this._dynamicNode.icons[0].textureTransform.size, this._dynamicNode.icons[0].textureTransform.offset));
+								this._dynamicGfx.AddItem(stringListDataModel.name, new Color32(this._dynamicNode.icons[0].color.r, this._dynamicNode.icons[0].color.g, this._dynamicNode.icons[0].color.b, this._dynamicNode.icons[0].color.a), this._m_resources.GetTexture2D(this._dynamicNode.icons[0].srcId), msUtility.textureTransform(this._dynamicNode.icons[0].textureTransform.size, this._dynamicNode.icons[0].textureTransform.offset));
 							}
 						}
 					}
