@@ -221,15 +221,15 @@ public class comboMVController : IBaseMVController
         if (!isValid())
             return;
 
-        Combo cmbClb = sender as Combo;
+        Combo combo = sender as Combo;
 
         switch (eChanger)
         {
             case EChanger.GUI:
                 try
                 {
-                    this._comboGfx.selectedItem = this.dropDownItemsIndexes.FirstOrDefault(x => x.Value == cmbClb.value).Key;
-                    this._comboGfx.isFeedbackBarVisible = cmbClb.isWaitingResponse;
+                    this._comboGfx.selectedItem = this.dropDownItemsIndexes.FirstOrDefault(x => x.Value == combo.value).Key;
+                    this._comboGfx.isFeedbackBarVisible = combo.isWaitingResponse;
                     this._comboGfx.Update();
                 }
                 catch
@@ -543,8 +543,8 @@ public class comboMVController : IBaseMVController
                 break;
             case EEditMode.EditUI:
                 {
-                    editUIMVController editMVControllerProtocol = new editUIMVController(_comboNode, _comboGfx, true);
-                    editMVControllerProtocol.onRemoveClicked = delegate (editUIMVController sender)
+                    editUIMVController editorController = new editUIMVController(_comboNode, _comboGfx, true);
+                    editorController.onRemoveClicked = delegate (editUIMVController sender)
                     {
                         _comboNode.parent.RemoveChild(_comboNode);
                         if (_msSceneController != null)
@@ -595,12 +595,12 @@ public class comboMVController : IBaseMVController
 
                         Dictionary<string, string> dataParameters = new Dictionary<string, string>();
                         dataParameters.Add("set", ftmJSON);
-                        LogicDataTunnelProtocol requestForTimerDays = new LogicDataTunnelProtocol(
+                        LogicDataTunnelProtocol requestForForceTimer = new LogicDataTunnelProtocol(
                             ELogicDataTunnelPluginType.ForceTimer,
                             ELogicDataTunnelCommandType.Request,
                             msUtility.InstanceID(), LogicDataTunnelProtocol.EVELogicID, _comboNode.reference, dataParameters);
 
-                        msUtility.logicDataTunnelManager().SendMessage(requestForTimerDays);
+                        msUtility.logicDataTunnelManager().SendMessage(requestForForceTimer);
 
                         GameObject.Destroy(_forceTimerGfx.item.gameObject);
                         _forceTimerGfx = null;
@@ -618,12 +618,12 @@ public class comboMVController : IBaseMVController
 
                     Dictionary<string, string> dataParameters = new Dictionary<string, string>();
                     dataParameters.Add("get", "");
-                    LogicDataTunnelProtocol requestForTimerDaysLogicDataMessage = new LogicDataTunnelProtocol(
+                    LogicDataTunnelProtocol requestForceTimerLogicDataMessage = new LogicDataTunnelProtocol(
                         ELogicDataTunnelPluginType.ForceTimer,
                         ELogicDataTunnelCommandType.Request,
                         msUtility.InstanceID(), LogicDataTunnelProtocol.EVELogicID, _comboNode.reference, dataParameters);
 
-                    msUtility.logicDataTunnelManager().SendMessage(requestForTimerDaysLogicDataMessage);
+                    msUtility.logicDataTunnelManager().SendMessage(requestForceTimerLogicDataMessage);
                 }
                 break;
             case EEditMode.TimerCalendar:
@@ -658,12 +658,12 @@ public class comboMVController : IBaseMVController
 
                         Dictionary<string, string> dataParameters = new Dictionary<string, string>();
                         dataParameters.Add("set", ftmJSON);
-                        LogicDataTunnelProtocol requestForTimerDays = new LogicDataTunnelProtocol(
+                        LogicDataTunnelProtocol requestForTimerCalendar = new LogicDataTunnelProtocol(
                             ELogicDataTunnelPluginType.TimerCalendar,
                             ELogicDataTunnelCommandType.Request,
                             msUtility.InstanceID(), LogicDataTunnelProtocol.EVELogicID, _comboNode.reference, dataParameters);
 
-                        msUtility.logicDataTunnelManager().SendMessage(requestForTimerDays);
+                        msUtility.logicDataTunnelManager().SendMessage(requestForTimerCalendar);
 
                         GameObject.Destroy(_forceTimerGfx.item.gameObject);
                         _forceTimerGfx = null;
@@ -829,13 +829,13 @@ public class comboMVController : IBaseMVController
                             String daysBase64Decoded = LogicDataTunnelProtocol.DecodeBase64(request.parameters["days_get"]);
                             if (!string.IsNullOrEmpty(daysBase64Decoded))
                             {
-                                List<object> rolesJson = syvelin.syvelinJson.ParseAsArray(daysBase64Decoded);
-                                if (rolesJson != null)
+                                List<object> daysJson = syvelin.syvelinJson.ParseAsArray(daysBase64Decoded);
+                                if (daysJson != null)
                                 {
-                                    foreach (string i in rolesJson)
+                                    foreach (string day in daysJson)
                                     {
                                         System.Array.Resize(ref selectedDays, selectedDays.Length + 1);
-                                        DateTime.TryParse(i, System.Globalization.CultureInfo.InvariantCulture, 0, out selectedDays[selectedDays.Length - 1]);
+                                        DateTime.TryParse(day, System.Globalization.CultureInfo.InvariantCulture, 0, out selectedDays[selectedDays.Length - 1]);
                                     }
                                 }
 
