@@ -26,7 +26,7 @@ public class listViewMVController : IBaseMVController
 
     private syvelin.Eden.SceneGraph.Base _baseNode = null;
 
-    private syvelin.Eden.SceneGraph.Icon tmpIcon = null;
+    private syvelin.Eden.SceneGraph.Icon listViewIcon = null;
     private bool rowBkgColorA = true;
     private List<syvelin.Eden.SceneGraph.Base> callbackList = new List<Base>();
     private syvelinIGui3dEveListViewProController _listView = null;
@@ -47,7 +47,7 @@ public class listViewMVController : IBaseMVController
         this._eve = eve;
         this._listViewGfx = listViewGfx;
         this._m_resources = m_resources;
-        tmpIcon = listViewNode.icons[0];
+        listViewIcon = listViewNode.icons[0];
         this._msSceneController = msSceneController;
         this._iconPopUp = iconPopUp;
         onChangeEditMode(msUtility.editMode);
@@ -154,9 +154,9 @@ public class listViewMVController : IBaseMVController
 
                     _listView.item.size = new Vector3(msScreen.AppWidth, msScreen.AppHeight);
                     bkgColorA = true;
-                    foreach (Base js in _listViewNode.components)
+                    foreach (Base component in _listViewNode.components)
                     {
-                        var child = CreateGfxComponent(js, _m_resources);
+                        var child = CreateGfxComponent(component, _m_resources);
                         if (child != null)
                         {
                             _listView.addItemToList(child);
@@ -299,8 +299,8 @@ public class listViewMVController : IBaseMVController
                         dropDownRow.text.text = node.name;
                         dropDownRow.text.Update();
                         gfx = dropDownRow;
-                        comboMVController tmpcontroller = new comboMVController(combo, _eve, dropDownRow, m_resources, _msSceneController, true);
-                        this.mvcList.Add(tmpcontroller);
+                        comboMVController comboController = new comboMVController(combo, _eve, dropDownRow, m_resources, _msSceneController, true);
+                        this.mvcList.Add(comboController);
                     }
                     catch (Exception ex)
                     {
@@ -388,8 +388,8 @@ public class listViewMVController : IBaseMVController
                             info.text.text = node.name;
                             info.text.Update();
 
-                            infoColorMVController infoModel = new infoColorMVController(n, _eve, info);
-                            this.mvcList.Add(infoModel);
+                            infoColorMVController controller = new infoColorMVController(n, _eve, info);
+                            this.mvcList.Add(controller);
 
                             gfx = info;
                         }
@@ -449,8 +449,8 @@ public class listViewMVController : IBaseMVController
                         infoText.text.text = node.name;
                         infoText.text.Update();
 
-                        infoTextMVController infoModel = new infoTextMVController(child, _eve, infoText);
-                        this.mvcList.Add(infoModel);
+                        infoTextMVController controller = new infoTextMVController(child, _eve, infoText);
+                        this.mvcList.Add(controller);
 
                         gfx = infoText;
                     }
@@ -1571,8 +1571,8 @@ public class listViewMVController : IBaseMVController
                     syvelinIGui3dEveRowTunerProController tunerRow = null;
                     try
                     {
-                        syvelin.Eden.SceneGraph.Tuner th = node as syvelin.Eden.SceneGraph.Tuner;
-                        tunerRow = msFactory.CreateTuner(node.name, th.min, th.max, th.step, th.digits, th.suffix);
+                        syvelin.Eden.SceneGraph.Tuner tuner = node as syvelin.Eden.SceneGraph.Tuner;
+                        tunerRow = msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix);
                         tunerRow.baseItemRow.ignoreOptions = true;
                         tunerRow.zHeigthNumericPad = -1.5f;
                         //changeColor item?
@@ -1590,7 +1590,7 @@ public class listViewMVController : IBaseMVController
                         tunerRow.text.text = node.name;
                         tunerRow.text.Update();
 
-                        tunerMVController controller = new tunerMVController(th, _eve, tunerRow);
+                        tunerMVController controller = new tunerMVController(tuner, _eve, tunerRow);
                         this.mvcList.Add(controller);
 
                         gfx = tunerRow;
@@ -1680,7 +1680,7 @@ public class listViewMVController : IBaseMVController
                             rgbRow.baseItemRow.withoutBackground = node.disableCircle;
                         }                        
 
-                        rgbLightMVController controller = new rgbLightMVController(child, _eve, rgbRow, m_resources, tmpIcon, true);
+                        rgbLightMVController controller = new rgbLightMVController(child, _eve, rgbRow, m_resources, listViewIcon, true);
                         this.mvcList.Add(controller);
 
                         gfx = rgbRow;
