@@ -176,10 +176,10 @@ public class hueLightMVController : IBaseMVController
 					i++;
 				}
 				
-				rgbPopUp.onColorPresetChangeCallback += (senderss,id,color) => {
+				rgbPopUp.onColorPresetChangeCallback += (picker,id,color) => {
 					
 					HSBColor hsb = new HSBColor(color);
-					hsb.b = senderss.GetPresetButton(id).shadeAlpha;
+					hsb.b = picker.GetPresetButton(id).shadeAlpha;
 					
 					color = hsb.ToColor();
 					
@@ -187,7 +187,7 @@ public class hueLightMVController : IBaseMVController
 
 				};
 				
-				rgbPopUp.onMouseUpCallback += (sendersss,color) => {
+				rgbPopUp.onMouseUpCallback += (picker,color) => {
 					if(_hueLightNode.color != null)
 					{
 						_hueLightNode.color.SetValue(
@@ -196,7 +196,7 @@ public class hueLightMVController : IBaseMVController
 					}
 				};
 				
-				rgbPopUp.onColorPresetClickCallback += (senderss,id,color) => {
+				rgbPopUp.onColorPresetClickCallback += (picker,id,color) => {
 					if(_hueLightNode.color != null)
 					{
 						_hueLightNode.color.SetValue(

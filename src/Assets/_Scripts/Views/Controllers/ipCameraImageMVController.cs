@@ -65,7 +65,7 @@ public class ipCameraImageMVController : IBaseMVController
 
             if (_ipCameraImageNode.viewMode != EComponentGuiViewMode.KeepOpened)
             {
-                IconModel irm = new IconModel();
+                IconModel iconModel = new IconModel();
                 Texture2D tex = m_resources.GetTexture2D(_ipCameraImageNode.icons[0].srcId);
                 Vector3 iconSize = new Vector3(_ipCameraImageNode.icons[0].textureTransform.size[0], _ipCameraImageNode.icons[0].textureTransform.size[1]);
                 Vector3 iconOffset = new Vector3(_ipCameraImageNode.icons[0].textureTransform.offset[0], _ipCameraImageNode.icons[0].textureTransform.offset[1]);
@@ -73,8 +73,8 @@ public class ipCameraImageMVController : IBaseMVController
                 Color32 activeColor = syvelin.Unity.Gui.System.skin.selectionColor;
                 if (_ipCameraImageNode.icons[0].enableColors) { color = new Color32(_ipCameraImageNode.icons[0].color.r, _ipCameraImageNode.icons[0].color.g, _ipCameraImageNode.icons[0].color.b, _ipCameraImageNode.icons[0].color.a); }
 
-                irm.Init(tex, iconSize, iconOffset, color, null, Vector2.zero, Vector2.zero, activeColor);
-                _ipCameraImageGfx.setIcon(irm);
+                iconModel.Init(tex, iconSize, iconOffset, color, null, Vector2.zero, Vector2.zero, activeColor);
+                _ipCameraImageGfx.setIcon(iconModel);
             }
             else
             {
