@@ -72,7 +72,7 @@ internal class imageMVController : IBaseMVController
         {
             _imageGfx.IsHide = sender.isHide;
             _imageGfx.IsDisable = sender.isDisable;
-			_imageGfx.isBlinking = (sender as syvelin.Eden.SceneGraph.Base).isBlinking;
+			_imageGfx.isBlinking = sender.isBlinking;
 		}
     }
 
