@@ -290,16 +290,16 @@ public class comboMVController : IBaseMVController
                                 for (int i = 0; i < events.Count; i++)
                                 {
                                     SceneWeekTimer.Event t = events[i];
-                                    syvelinIGui3dEveEventSummaryProController sum = sender.AddEvent(t.daysMask, t.hour, t.minutes, t.mode, ((t.daysMask & 0x80) == 0x80) ? false : true);
-                                    sender.SetEventUserData(sum, t);
+                                    syvelinIGui3dEveEventSummaryProController summary = sender.AddEvent(t.daysMask, t.hour, t.minutes, t.mode, ((t.daysMask & 0x80) == 0x80) ? false : true);
+                                    sender.SetEventUserData(summary, t);
 
                                     byte option = Byte.Parse(t.value);
                                     syvelinIGui3dEveRowDropDownProController opt = CloneComponent();
                                     opt.selectedItem = option;
                                     opt.Update();
 
-                                    sum.AddComponent(opt);
-                                    sum.Update();
+                                    summary.AddComponent(opt);
+                                    summary.Update();
                                 }
                             }
                         }
