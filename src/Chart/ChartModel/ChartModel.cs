@@ -50,8 +50,7 @@ namespace Assets.ms.Models.Chart.ChartModel
 
             foreach (var item in layer0)
             {
-                EChartModelType itemType = item.ChartModelType;
-                switch (itemType)
+                switch (item.ChartModelType)
                 {
                     case EChartModelType.Bar:
                         #region BARRE
@@ -91,8 +90,7 @@ namespace Assets.ms.Models.Chart.ChartModel
 
             foreach (var item in layer1)
             {
-                EChartModelType itemType = item.ChartModelType;
-                switch (itemType)
+                switch (item.ChartModelType)
                 {
                     case EChartModelType.Bar:
                         #region BARRE
