@@ -56,7 +56,7 @@ namespace GarvoTix.libs.Charts
 
         public void shiftValues(double v)
         {
-            double currX = (double)this.points[points.Count - 1].x;
+            double currX = this.points[points.Count - 1].x;
             for (int i = points.Count - 2; i >= 0; i--)
             {
                 this.points[i + 1].x = this.points[i].x;
