@@ -28,8 +28,8 @@ namespace GarvoTix.libs.Charts
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
 
-            double xx = 1;
-            string ret = "\t{ \"name\":\"" + lineTitle + "\",\"x\":\"1\",\"y\":\"" + (xx + 0.01).ToString() + "\",\"r\":\"0\",\"s\":\"n\",\"a\":\"mr\",\"pt\":\"10\",\"rgba\":\"" + this._color + this._alpha + "\" }";
+            double y = 1;
+            string ret = "\t{ \"name\":\"" + lineTitle + "\",\"x\":\"1\",\"y\":\"" + (y + 0.01).ToString() + "\",\"r\":\"0\",\"s\":\"n\",\"a\":\"mr\",\"pt\":\"10\",\"rgba\":\"" + this._color + this._alpha + "\" }";
             System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return ret;
         }
