@@ -28,8 +28,8 @@ namespace GarvoTix.libs.Charts
             customCulture.NumberFormat.NumberDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;
 
-            double xx = 1;
-            string ret = "\t{ \"name\":\"" + lineTitle + "\",\"x\":\"1\",\"y\":\"" + (xx + 0.01).ToString() + "\",\"r\":\"0\",\"s\":\"n\",\"a\":\"mr\",\"pt\":\"10\",\"rgba\":\"" + this._color + this._alpha + "\" }";
+            double y = 1;
+            string ret = "\t{ \"name\":\"" + lineTitle + "\",\"x\":\"1\",\"y\":\"" + (y + 0.01).ToString() + "\",\"r\":\"0\",\"s\":\"n\",\"a\":\"mr\",\"pt\":\"10\",\"rgba\":\"" + this._color + this._alpha + "\" }";
             System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return ret;
         }
@@ -56,7 +56,7 @@ namespace GarvoTix.libs.Charts
 
         public void shiftValues(double v)
         {
-            double currX = (double)this.points[points.Count - 1].x;
+            double currX = this.points[points.Count - 1].x;
             for (int i = points.Count - 2; i >= 0; i--)
             {
                 this.points[i + 1].x = this.points[i].x;
