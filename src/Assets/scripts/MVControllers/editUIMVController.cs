@@ -1100,7 +1100,7 @@ public class editUIMVController : IBaseMVController
                         syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                         if (rowTunerController != null)
                         {
-                            IconModel icon3 = new IconModel();
+                            IconModel minusIcon = new IconModel();
 
                             UnityEngine.Texture2D textureRight = msUtility.Resources().GetTexture2D(node.icons[0].srcId);
 
@@ -1116,8 +1116,8 @@ public class editUIMVController : IBaseMVController
                             }
 
                             // Icon2
-                            icon3.Init(textureRight, sizeRight, offsetRight, colorLeft, null, Vector2.zero, Vector2.zero, colorRight);
-                            IconModel icon2 = new IconModel();
+                            minusIcon.Init(textureRight, sizeRight, offsetRight, colorLeft, null, Vector2.zero, Vector2.zero, colorRight);
+                            IconModel plusIcon = new IconModel();
 
                             UnityEngine.Texture2D textureLeft1 = msUtility.Resources().GetTexture2D(node.icons[1].srcId);
 
@@ -1132,10 +1132,10 @@ public class editUIMVController : IBaseMVController
                                 colorLeft1 = new UnityEngine.Color32(node.icons[1].color.r, node.icons[1].color.g, node.icons[1].color.b, node.icons[1].color.a);
                             }
 
-                            icon2.Init(textureLeft1, sizeLeft1, offsetLeft1, colorLeft1, null, Vector2.zero, Vector2.zero, colorRight1);
+                            plusIcon.Init(textureLeft1, sizeLeft1, offsetLeft1, colorLeft1, null, Vector2.zero, Vector2.zero, colorRight1);
 
                             // Icon 4
-                            IconModel icon4 = new IconModel();
+                            IconModel rowIcon = new IconModel();
 
                             UnityEngine.Texture2D textureRight1 = msUtility.Resources().GetTexture2D(node.icons[3].srcId);
 
@@ -1150,9 +1150,9 @@ public class editUIMVController : IBaseMVController
                                 colorLeft2 = new UnityEngine.Color32(node.icons[3].color.r, node.icons[3].color.g, node.icons[3].color.b, node.icons[3].color.a);
                             }
 
-                            icon4.Init(textureRight1, sizeRight1, offsetRight1, colorLeft2, null, Vector2.zero, Vector2.zero, colorRight2);
+                            rowIcon.Init(textureRight1, sizeRight1, offsetRight1, colorLeft2, null, Vector2.zero, Vector2.zero, colorRight2);
 
-                            rowTunerController.setIcons(icon3, icon4, icon2);
+                            rowTunerController.setIcons(minusIcon, rowIcon, plusIcon);
                         }
 
                         // Update Edit UI
@@ -1195,7 +1195,7 @@ public class editUIMVController : IBaseMVController
                         syvelinIGui3dEveRowTunerProController rowTunerController = _itemGfx as syvelinIGui3dEveRowTunerProController;
                         if (rowTunerController != null)
                         {
-                            IconModel icon3 = new IconModel();
+                            IconModel minusIcon = new IconModel();
 
                             UnityEngine.Texture2D textureRight = msUtility.Resources().GetTexture2D(node.icons[0].srcId);
 
@@ -1211,8 +1211,8 @@ public class editUIMVController : IBaseMVController
                             }
 
                             // Icon2
-                            icon3.Init(textureRight, sizeRight, offsetRight, colorLeft, null, Vector2.zero, Vector2.zero, colorRight);
-                            IconModel icon2 = new IconModel();
+                            minusIcon.Init(textureRight, sizeRight, offsetRight, colorLeft, null, Vector2.zero, Vector2.zero, colorRight);
+                            IconModel plusIcon = new IconModel();
 
                             UnityEngine.Texture2D textureLeft1 = msUtility.Resources().GetTexture2D(node.icons[1].srcId);
 
@@ -1227,10 +1227,10 @@ public class editUIMVController : IBaseMVController
                                 colorLeft1 = new UnityEngine.Color32(node.icons[1].color.r, node.icons[1].color.g, node.icons[1].color.b, node.icons[1].color.a);
                             }
 
-                            icon2.Init(textureLeft1, sizeLeft1, offsetLeft1, colorLeft1, null, Vector2.zero, Vector2.zero, colorRight1);
+                            plusIcon.Init(textureLeft1, sizeLeft1, offsetLeft1, colorLeft1, null, Vector2.zero, Vector2.zero, colorRight1);
 
                             // Icon 4
-                            IconModel icon4 = new IconModel();
+                            IconModel rowIcon = new IconModel();
 
                             UnityEngine.Texture2D textureRight1 = msUtility.Resources().GetTexture2D(node.icons[3].srcId);
 
@@ -1245,10 +1245,10 @@ public class editUIMVController : IBaseMVController
                                 colorLeft2 = new UnityEngine.Color32(node.icons[3].color.r, node.icons[3].color.g, node.icons[3].color.b, node.icons[3].color.a);
                             }
 
-                            icon4.Init(textureRight1, sizeRight1, offsetRight1, colorLeft2, null, Vector2.zero, Vector2.zero, colorRight2);
+                            rowIcon.Init(textureRight1, sizeRight1, offsetRight1, colorLeft2, null, Vector2.zero, Vector2.zero, colorRight2);
 
 
-                            rowTunerController.setIcons(icon3, icon4, icon2);
+                            rowTunerController.setIcons(minusIcon, rowIcon, plusIcon);
                         }
 
                         // Update Edit UI
