@@ -59,8 +59,8 @@ internal class customWidgetMVController : IBaseMVController
 		this._msSceneController = msSceneController;
 		if (this._node != null && this._baseGfx != null)
 		{
-			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			this._node.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._node.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._node.onGuiBehaviourChangeCallback += this.onGuiBehaviourChangeCallback;
+			this._node.onValueChangeCallback += this.onValueChangeCallback;
 			this._node.ComputeGuiBehaviour();
 			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			byte[] data = Convert.FromBase64String(this._node.value);
@@ -72,7 +72,7 @@ internal class customWidgetMVController : IBaseMVController
 			}
 			if (this._node.userClick != null)
 			{
-				this._node.userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._node.userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
+				this._node.userClick.onValueChangeCallback += this.onUserClickValueChangeCallback;
 			}
 			texture2D.LoadImage(data);
 			this._baseGfx.image = texture2D;
@@ -81,7 +81,7 @@ internal class customWidgetMVController : IBaseMVController
 			this._baseGfx.item.mesh.isEmpty = true;
 			this._baseGfx.item.mesh.Update();
 			this._baseGfx.isSwitch = true;
-			this._baseGfx.onDownCallback = (syvelinGui3dImageProEvent)Delegate.Combine(this._baseGfx.onDownCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
+			this._baseGfx.onDownCallback += delegate(syvelinIGui3dEveImageProController sender, int index)
 			{
 				if (!this._node.isDisable && !this._node.isHide)
 				{
@@ -90,8 +90,8 @@ internal class customWidgetMVController : IBaseMVController
 						this._node.userClick.SetValue(1);
 					}
 				}
-			}));
-			this._baseGfx.onUpCallback = (syvelinGui3dImageProEvent)Delegate.Combine(this._baseGfx.onUpCallback, new syvelinGui3dImageProEvent(delegate(syvelinIGui3dEveImageProController sender, int index)
+			};
+			this._baseGfx.onUpCallback += delegate(syvelinIGui3dEveImageProController sender, int index)
 			{
 				if (!this._node.isDisable && !this._node.isHide)
 				{
@@ -101,7 +101,7 @@ internal class customWidgetMVController : IBaseMVController
 					}
 					this._node.OpenMapTemplate();
 				}
-			}));
+			};
 			this._baseGfx.Update();
 		}
 	}
@@ -111,11 +111,11 @@ internal class customWidgetMVController : IBaseMVController
 		if (this._node != null)
 		{
 			CustomWidget node = this._node;
-			node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			node.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(node.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			node.onGuiBehaviourChangeCallback -= this.onGuiBehaviourChangeCallback;
+			node.onValueChangeCallback -= this.onValueChangeCallback;
 			if (node.userClick != null)
 			{
-				node.userClick.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(node.userClick.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onUserClickValueChangeCallback));
+				node.userClick.onValueChangeCallback -= this.onUserClickValueChangeCallback;
 			}
 		}
 		this._eve = null;

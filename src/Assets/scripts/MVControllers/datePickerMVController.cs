@@ -66,18 +66,18 @@ public class datePickerMVController : IBaseMVController
 		this._datePickerGfx = datePickerGfx;
 		this._msSceneController = msSceneController;
 		this.onChangeEditMode(msUtility.editMode);
-		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Combine(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
+		msUtility.onChangeEditMode += this.onChangeEditMode;
 		if (this._datePickerNode != null && this._datePickerGfx != null)
 		{
 			this._datePickerGfx.baseItemRow.boldText = this._datePickerNode.boldText;
-			this._datePickerNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._datePickerNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			this._datePickerNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._datePickerNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._datePickerNode.onGuiBehaviourChangeCallback += this.onGuiBehaviourChangeCallback;
+			this._datePickerNode.onValueChangeCallback += this.onValueChangeCallback;
 			this._datePickerGfx.dateOnly = this._datePickerNode.dateOnly;
 			this._datePickerGfx.Value = this._datePickerNode.value;
-			this._datePickerGfx.onValueChange = (syvelinGui3dEveRowDatePickerProEvent)Delegate.Combine(this._datePickerGfx.onValueChange, new syvelinGui3dEveRowDatePickerProEvent(delegate(syvelinIGui3dEveRowDatePickerProController sender)
+			this._datePickerGfx.onValueChange += delegate(syvelinIGui3dEveRowDatePickerProController sender)
 			{
 				this._datePickerNode.SetValue(sender.Value);
-			}));
+			};
 			this._datePickerNode.ComputeGuiBehaviour();
 			this._datePickerGfx.onClickComponentCallback += this.onBuildOptions;
 			this._datePickerGfx.IsDisable = (this._datePickerNode.isWaitingResponse || this._datePickerNode.isDisable);
@@ -89,11 +89,11 @@ public class datePickerMVController : IBaseMVController
 
 	public void Destroy()
 	{
-		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Remove(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
+		msUtility.onChangeEditMode -= this.onChangeEditMode;
 		if (this._datePickerNode != null)
 		{
-			this._datePickerNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._datePickerNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
-			this._datePickerNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._datePickerNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._datePickerNode.onValueChangeCallback -= this.onValueChangeCallback;
+			this._datePickerNode.onGuiBehaviourChangeCallback -= this.onGuiBehaviourChangeCallback;
 		}
 		this._eve = null;
 		this._datePickerNode = null;

@@ -68,14 +68,14 @@ public class dynamicMVController : IBaseMVController
 		this._msSceneController = msSceneController;
 		this._m_resources = m_resources;
 		this.onChangeEditMode(msUtility.editMode);
-		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Combine(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
+		msUtility.onChangeEditMode += this.onChangeEditMode;
 		if (this._dynamicNode != null && this._dynamicGfx != null)
 		{
 			this._dynamicGfx.baseItemRow.boldText = this._dynamicNode.boldText;
-			this._dynamicNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._dynamicNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
-			this._dynamicNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._dynamicNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
+			this._dynamicNode.onGuiBehaviourChangeCallback += this.onGuiBehaviourChangeCallback;
+			this._dynamicNode.onValueChangeCallback += this.onValueChangeCallback;
 			// this._dynamicNode.SetValue("{\"type\":\"formlist\",\"selectedValue\":\"1\",\"destinationComponentID\":\"144\",\"data\":[\"145\",\"Switch 145\",\"146\",\"Switch 146\",\"147\",\"Switch 147\",]}");
-			this._dynamicGfx.onSelectionChangedCallback = (syvelinGui3dEveDynamicProEvent)Delegate.Combine(this._dynamicGfx.onSelectionChangedCallback, new syvelinGui3dEveDynamicProEvent(delegate(syvelinIGui3dEveDynamicProController sender)
+			this._dynamicGfx.onSelectionChangedCallback += delegate(syvelinIGui3dEveDynamicProController sender)
 			{
 				if (this._destinationComponentID != null)
 				{
@@ -88,24 +88,24 @@ public class dynamicMVController : IBaseMVController
 						this._destinationComponentID.SetValue(this.stringList[sender.selectedItem].id);
 					}
 				}
-			}));
+			};
 			this._dynamicNode.ComputeGuiBehaviour();
-			this._dynamicGfx.onClickComponentCallback = (syvelinGui3dEveRowChildComponentProEvent)Delegate.Combine(this._dynamicGfx.onClickComponentCallback, new syvelinGui3dEveRowChildComponentProEvent(this.onBuildOptions));
+			this._dynamicGfx.onClickComponentCallback += this.onBuildOptions;
 			this.parseJson(this._dynamicNode.value);
 		}
 	}
 
 	public void Destroy()
 	{
-		msUtility.onChangeEditMode = (msUtilityEvent)Delegate.Remove(msUtility.onChangeEditMode, new msUtilityEvent(this.onChangeEditMode));
+		msUtility.onChangeEditMode -= this.onChangeEditMode;
 		if (this._destinationComponentID != null)
 		{
-			this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+			this._destinationComponentID.onValueChangeCallback -= this.onDestinationComponentIDValueChangeCallback;
 		}
 		if (this._dynamicNode != null)
 		{
-			this._dynamicNode.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._dynamicNode.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onValueChangeCallback));
-			this._dynamicNode.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._dynamicNode.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._dynamicNode.onValueChangeCallback -= this.onValueChangeCallback;
+			this._dynamicNode.onGuiBehaviourChangeCallback -= this.onGuiBehaviourChangeCallback;
 		}
 		this._eve = null;
 		this._dynamicNode = null;
@@ -232,7 +232,7 @@ public class dynamicMVController : IBaseMVController
 					}
 					if (this._destinationComponentID != null)
 					{
-						this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Remove(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+						this._destinationComponentID.onValueChangeCallback -= this.onDestinationComponentIDValueChangeCallback;
 						this._destinationComponentID = null;
 					}
 					this.formList = new List<FormListDataModel>();
@@ -250,7 +250,7 @@ public class dynamicMVController : IBaseMVController
 							this._destinationComponentID = (this._dynamicNode.scene.GetComponentByReference(destinationReference) as Info);
 							if (this._destinationComponentID != null)
 							{
-								this._destinationComponentID.onValueChangeCallback = (Base.PtrOnValueChangeCallback)Delegate.Combine(this._destinationComponentID.onValueChangeCallback, new Base.PtrOnValueChangeCallback(this.onDestinationComponentIDValueChangeCallback));
+								this._destinationComponentID.onValueChangeCallback += this.onDestinationComponentIDValueChangeCallback;
 							}
 						}
 					}

@@ -59,11 +59,11 @@ internal class dynamicWebPageMVController : IBaseMVController
 		this._baseGfx = baseGfx;
 		this._webManager = msUtility.WebPageManager();
 		this._msSceneController = msSceneController;
-		this._webManager.onUpdate = (webPageManagerEvent)Delegate.Combine(this._webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
+		this._webManager.onUpdate += this.onUpdate;
 		if (this._node != null && this._baseGfx != null)
 		{
 			this._baseGfx.boldText = this._node.boldText;
-			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Combine(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._node.onGuiBehaviourChangeCallback += this.onGuiBehaviourChangeCallback;
 			this._baseGfx.onClickComponentCallback += this.onBuildOptions;
 			this.onGuiBehaviourChangeCallback(this._node);
 		}
@@ -73,9 +73,9 @@ internal class dynamicWebPageMVController : IBaseMVController
 	{
 		if (this._node != null)
 		{
-			this._node.onGuiBehaviourChangeCallback = (Base.PtrOnGuiBehaviourChangeCallback)Delegate.Remove(this._node.onGuiBehaviourChangeCallback, new Base.PtrOnGuiBehaviourChangeCallback(this.onGuiBehaviourChangeCallback));
+			this._node.onGuiBehaviourChangeCallback -= this.onGuiBehaviourChangeCallback;
 		}
-		this._webManager.onUpdate = (webPageManagerEvent)Delegate.Remove(this._webManager.onUpdate, new webPageManagerEvent(this.onUpdate));
+		this._webManager.onUpdate -= this.onUpdate;
 		if (this.web != null)
 		{
 			this.web.Stop();
