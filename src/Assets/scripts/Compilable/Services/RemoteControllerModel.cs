@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class RemoteControllerModel
 {
-    #region Private MethodsRemoteControllerModel
+    #region Private Variables
 
 
 
